@@ -1,0 +1,7 @@
+namespace ERP
+{
+    public class Security_BLL
+    {
+       
+    }
+}
