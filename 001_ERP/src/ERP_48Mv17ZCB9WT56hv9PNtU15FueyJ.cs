@@ -11,12 +11,12 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using BO;
-using BLL.DAL.SQLite;
-using BLL.DAL.WebService;
-using ERP.Classes;
-using ERP.Classes.Common;
-using ERP.Classes.Theme;
-using ERP.ERP.Task.LeaveTransfer.adapter;
+using ERP;
+using ERP;
+using ERP;
+using ERP;
+using ERP;
+using ERP;
 using Newtonsoft.Json;
 
 using static Android.App.DatePickerDialog;

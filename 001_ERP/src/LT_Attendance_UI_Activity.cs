@@ -4,7 +4,7 @@ using Android.Views;
 using Android.Widget;
 using System;
 using System.Collections.Generic;
-using Com.Arcanacoders.Imageloading;
+using ERP;
 using FFImageLoading.Views;
 using Newtonsoft.Json;
 using Android.Content.PM;

@@ -6,7 +6,7 @@ using Android.Content.Res;
 using Android.Graphics;
 using Android.OS;
 using Android.Runtime;
-using Android.Text.Style;
+using Android.Text;
 using Android.Views;
 using Android.Widget;
 using AndroidX.CardView.Widget;

@@ -12,11 +12,11 @@ using Android.Views;
 using Android.Widget;
 using Android.Net;
 using AndroidX.CardView.Widget;
-using ERP.BLL;
+using ERP;
 using Plugin.CurrentActivity;
 using Newtonsoft.Json;
 using BO;
-using MyDatabaseAccess;
+using ERP;
 using System.Net;
 
 namespace ERP

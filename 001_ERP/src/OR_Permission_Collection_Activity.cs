@@ -5,7 +5,7 @@ using Android.Content;
 using Android.Content.Res;
 using Android.OS;
 using Android.Runtime;
-using Android.Text.Util;
+using Android.Text;
 using Android.Views;
 using Android.Widget;
 using System;

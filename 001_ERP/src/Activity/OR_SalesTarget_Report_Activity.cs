@@ -1,7 +1,7 @@
 using Android.App;
 using Android.OS;
 using Android.Widget;
-using BLL;
+using ERP;
 using System;
 using BO;
 using System.Threading;

@@ -1,7 +1,7 @@
 using Android.App;
 using Android.Content.PM;
 using BO;
-using DLL;
+using ERP;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,6 +1,6 @@
 using ERP;
 using BO;
-using DLL;
+using ERP;
 using System;
 using System.Collections.Generic;
 using Android.App;

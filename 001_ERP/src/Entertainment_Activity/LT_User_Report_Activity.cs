@@ -106,7 +106,7 @@ namespace ERP
                         rep_bo = await new LT_WebService_Access().Report_Get_User_Access_Report(bo);
                         if (rep_bo._res_status)
                         {
-                            res_bo = await new MyCommon_BLL().Show_Report(rep_bo._File_Byte, MyStatic_Class._Report_Name, bo._report_format, this);
+                            res_bo = new MyCommon_BLL().Show_Report(rep_bo._File_Byte, MyStatic_Class._Report_Name, bo._report_format, this);
                             if (!res_bo._Result)
                             {
                                 RunOnUiThread(new Action(delegate ()

@@ -127,7 +127,7 @@ namespace ERP
 
         #region "Report"
 
-        public BO.Report_BO Report_Get_User_Access_Report(BO.LT_Report_BO bo)
+        public async System.Threading.Tasks.Task<BO.Report_BO> Report_Get_User_Access_Report(BO.LT_Report_BO bo)
         {
             BO.Report_BO ret_obj = new BO.Report_BO();
             try

@@ -698,7 +698,7 @@ namespace ERP
                 ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
                 prodialog.Show();
 
-                new System.Threading.Thread(async delegate
+                new System.Threading.Thread(async delegate ()
                 {
                     try
                     {
@@ -756,7 +756,7 @@ namespace ERP
                 try
                 {
                     prodialog.Show();
-                    new System.Threading.Thread(async delegate
+                    new System.Threading.Thread(async delegate ()
                     {
                         try
                         {

@@ -6,7 +6,7 @@ using Android.Widget;
 using Android.OS;
 using Android.Content;
 using Android.Content.PM;
-using Android.Preferences;
+using Android;
 using Android.Media;
 using Android.Views;
 using System.Security.Cryptography.X509Certificates;

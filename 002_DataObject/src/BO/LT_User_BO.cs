@@ -53,6 +53,11 @@ namespace BO
         public string _invoice_permission { set; get; }
         public string _delivery_permission { set; get; }
         public string _isvalid_user { set; get; } = "0";
+
+        public static class Option
+        {
+            public const int Select = 4;
+        }
  
         public string _token = "";
         public byte[] _user_image { set; get; }

@@ -2,7 +2,7 @@ using Android.App;
 using Android.OS;
 using Android.Widget;
 using BO;
-using BLL;
+using ERP;
 using System.Threading;
 using System;
 using Android.Content;

@@ -10,7 +10,7 @@ using System.IO;
 using System.Runtime.Serialization.Json;
 
 
-using Common_Lib;
+using ERP;
 
 namespace ERP
 {

@@ -4,12 +4,12 @@ using Android.Views;
 using Android.Widget;
 using Android.OS;
 using System;
-using PopUp_Picker_Control;
+using ERP;
 using System.Collections.Generic;
 using FFImageLoading;
 using FFImageLoading.Cache;
 using System.Threading;
-using MyPicker;
+using ERP;
 
 
 namespace ERP

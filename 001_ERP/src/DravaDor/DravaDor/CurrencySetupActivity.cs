@@ -3,7 +3,7 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using MyPicker;
+using ERP;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

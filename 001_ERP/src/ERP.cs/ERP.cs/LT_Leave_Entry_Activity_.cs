@@ -5,7 +5,7 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Widget;
-using BusinessObject;
+using BO;
 using Newtonsoft.Json;
 
 namespace ERP

@@ -12,7 +12,7 @@ using Android.Content.Res;
 using System.Threading;
 using BO;
 using System.Globalization;
-using ERP.CommonForm;
+using ERP;
 using static ERP.SQL_Access_Class.LT_User_Access_DBController;
 
 namespace ERP

@@ -11,7 +11,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using BO;
-using ERP.CommonForm;
+using ERP;
 using static ERP.SQL_Access_Class.LT_User_Access_DBController;
 
 namespace ERP

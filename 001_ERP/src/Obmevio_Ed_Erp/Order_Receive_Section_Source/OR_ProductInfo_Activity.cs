@@ -5,7 +5,7 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Com.Arcana.Colorpicker;
+using ERP;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using BusinessObject;
+using BO;
 
 namespace ERP
 {

@@ -3,7 +3,7 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Widget;
-using ERP.MyClasses;
+using ERP;
 using BO;
 using System;
 using System.Collections.Generic;

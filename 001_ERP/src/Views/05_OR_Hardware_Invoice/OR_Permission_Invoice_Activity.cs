@@ -140,10 +140,10 @@ namespace ERP
 
                     obj = Get_User_Object();
 
-                    obj._op = (int)MyEnums.MyOperation.INSERT;
+                    obj._op = (int)MyEnum.Operation_Type.Insert;
 
                     if(_option=="2")
-                    obj._op = (int)MyEnums.MyOperation.UPDATE;
+                    obj._op = (int)MyEnum.Operation_Type.Update;
 
                     if (new LT_WebService_Access().Set_Permission_Invoice(obj)._Result)
                     {
@@ -176,7 +176,7 @@ namespace ERP
             {
                 obj._c_code = _me._cc;
                 obj._entry_by = _me._uid.ToString();
-                obj._op = (int)MyEnums.MyOperation.INSERT;
+                obj._op = (int)MyEnum.Operation_Type.Insert;
                 obj._xml_str = Get_Xml_String();
             }
             catch (Exception)

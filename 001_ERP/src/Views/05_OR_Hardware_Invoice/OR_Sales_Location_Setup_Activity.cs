@@ -178,7 +178,7 @@ namespace ERP
 
 
                     obj = Get_User_Object();
-                    obj._op = (int)MyEnums.MyOperation.DELETE;
+                    obj._op = (int)MyEnum.Operation_Type.Delete;
 
                     if (obj._Name == "")
                     {
@@ -351,7 +351,7 @@ namespace ERP
                 obj._entry_by = _me._uid;
                 obj._c_code = _me._cc;
 
-                obj._op = tv_unique_code.Text.Trim() == "" ? (int)MyEnums.MyOperation.INSERT : (int)MyEnums.MyOperation.UPDATE;
+                obj._op = tv_unique_code.Text.Trim() == "" ? (int)MyEnum.Operation_Type.Insert : (int)MyEnum.Operation_Type.Update;
 
             }
             catch (Exception)

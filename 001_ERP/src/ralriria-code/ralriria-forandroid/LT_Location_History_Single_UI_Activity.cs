@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 using Android.Content;
 using System.Globalization;
 using Android.Content.PM;
-using ERP.Classess;
+using ERP;
 using FFImageLoading.Views;
 using Android.Util;
 using Android.Views;

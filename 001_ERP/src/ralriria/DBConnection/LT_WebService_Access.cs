@@ -1,6 +1,6 @@
 using Android.App;
 using Android.Content;
-using Android.Database;
+using Android;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
@@ -20,7 +20,7 @@ namespace ERP
     {
         BO.LT_User_Access_BO _me = new BO.LT_User_Access_BO();
 
-        private string _web_api = "https://api.service-host.example/PCL.svc/";
+        private string _web_api = MyStatic_Class._WebService_URL;
       
         public LT_WebService_Access()
         {
@@ -241,7 +241,7 @@ namespace ERP
                 var request = new MemoryStream();
                 var ser = new DataContractJsonSerializer(typeof(BO.DB_Access_BO));
                 ser.WriteObject(request, bo);
-                var strResultData = new MemoryStream(webclient.UploadData("https://api.service-host.example/PCL.svc/LT_Get_Country_List", "POST", request.ToArray()));
+                var strResultData = new MemoryStream(webclient.UploadData(_web_api + "LT_Get_Country_List", "POST", request.ToArray()));
                 ser = new DataContractJsonSerializer(typeof(List<BO.Master_BO>));
                 ret_obj = ser.ReadObject(strResultData) as List<BO.Master_BO>;
 
@@ -477,7 +477,7 @@ namespace ERP
                 var request = new MemoryStream();
                 var ser = new DataContractJsonSerializer(typeof(BO.LT_User_Access_BO));
                 ser.WriteObject(request, bo);
-                var strResultData = new MemoryStream(webclient.UploadData("https://api.service-host.example/PCL.svc/Get_LT_Valid_User_Login", "POST", request.ToArray()));
+                var strResultData = new MemoryStream(webclient.UploadData(_web_api + "Get_LT_Valid_User_Login", "POST", request.ToArray()));
                 ser = new DataContractJsonSerializer(typeof(BO.LT_User_Access_BO));
                 ret_obj = ser.ReadObject(strResultData) as BO.LT_User_Access_BO;
             }
@@ -498,7 +498,7 @@ namespace ERP
                 var request = new MemoryStream();
                 var ser = new DataContractJsonSerializer(typeof(BO.LT_User_Access_BO));
                 ser.WriteObject(request, bo);
-                var strResultData = new MemoryStream(webclient.UploadData("https://api.service-host.example/PCL.svc/Get_LT_Valid_User", "POST", request.ToArray()));
+                var strResultData = new MemoryStream(webclient.UploadData(_web_api + "Get_LT_Valid_User", "POST", request.ToArray()));
                 ser = new DataContractJsonSerializer(typeof(BO.LT_User_Access_BO));
                 ret_obj = ser.ReadObject(strResultData) as BO.LT_User_Access_BO;
             }
@@ -519,7 +519,7 @@ namespace ERP
                 var request = new MemoryStream();
                 var ser = new DataContractJsonSerializer(typeof(BO.LT_User_Access_BO));
                 ser.WriteObject(request, bo);
-                var strResultData = new MemoryStream(webclient.UploadData("https://api.service-host.example/PCL.svc/Get_LT_Valid_User_Backend", "POST", request.ToArray()));
+                var strResultData = new MemoryStream(webclient.UploadData(_web_api + "Get_LT_Valid_User_Backend", "POST", request.ToArray()));
                 ser = new DataContractJsonSerializer(typeof(BO.LT_User_Access_BO));
                 ret_obj = ser.ReadObject(strResultData) as BO.LT_User_Access_BO;
             }

@@ -9,10 +9,14 @@ using Android.OS;
 using Android.Runtime;
 using Android.Widget;
 using Android.Views;
-using ERP.GoogleDrive;
+using ERP;
 using FFImageLoading.Views;
 using BO;
 using System.Globalization;
+using LT_Common_Access = ERP;
+using LT_Access_UI = ERP;
+using BlackAndWhite_Database_HH = ERP;
+using LT_Common_Class = ERP;
 
 namespace ERP
 {
@@ -96,7 +100,7 @@ namespace ERP
 
         private void FindViews()
         {
-            _me = new DataAccess.DataBase().LT_User_Own_Info_Select();
+            _me = new ERP.DataBase().LT_User_Own_Info_Select();
 
             if (_me._visit_image=="0")
             {

@@ -16,5 +16,10 @@ namespace BO
 
         public string _res_message = "";
 
+        public static class Option
+        {
+            public const int Select = 4;
+        }
+
     } /* DB_Access_BO */
 } /* BO */

@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Newtonsoft.Json;
-using DataAccess;
+using ERP;
 using FFImageLoading.Views;
 using System.Threading.Tasks;
 

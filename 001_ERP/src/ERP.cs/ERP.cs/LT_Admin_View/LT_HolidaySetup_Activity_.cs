@@ -6,7 +6,7 @@ using Android.Widget;
 using System.Threading;
 using System.Collections.Generic;
 using Plugin.CurrentActivity;
-using BusinessObject;
+using BO;
 using Newtonsoft.Json;
 
 namespace ERP

@@ -1,4 +1,4 @@
-using BusinessObject;
+using BO;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -7,15 +7,15 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using DLookUp;
-using HTTPS;
+using ERP;
+using ERP;
 using BO;
 using Android.Net;
 
 using System.Globalization;
-using Sales;
-using DBase;
-using AndriodApp1;
+using BO;
+using ERP;
+using ERP;
 
 namespace ERP
 {

@@ -6,14 +6,14 @@ using Android.Widget;
 using System;
 using System.Collections.Generic;
 using BO;
-using LocalNotification;
+using ERP;
 using System.Threading;
 using System.Linq;
 using Android.Runtime;
-using AndriodApp1;
-using DLookUp;
+using ERP;
+using ERP;
 using System.Globalization;
-using DBase;
+using ERP;
 
 namespace ERP
 {

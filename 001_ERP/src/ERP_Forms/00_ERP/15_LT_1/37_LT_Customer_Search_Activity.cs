@@ -6,11 +6,11 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using BO;
-using DatabaseModule;
+using ERP;
 using Newtonsoft.Json;
 using System.Threading;
 using Android.Content.PM;
-using BusinessObject;
+using BO;
 using System.Globalization;
 
 namespace ERP

@@ -4,7 +4,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using BO;
-using DatabaseModule;
+using ERP;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using BO;
-using DateControl;
+using ERP;
 using Newtonsoft.Json;
 
 namespace ERP

@@ -564,7 +564,7 @@ namespace ERP
             return ret_obj;
         }
 
-        public List<BO.Collection_View_BO> Get_Collection_Customer(BO.Collection_BO bo)
+        public async Task<List<BO.Collection_View_BO>> Get_Collection_Customer(BO.Collection_BO bo)
         {
             List<BO.Collection_View_BO> ret_obj = new List<BO.Collection_View_BO>();
             try

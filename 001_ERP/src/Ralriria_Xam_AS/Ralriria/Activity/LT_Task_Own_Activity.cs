@@ -6,7 +6,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Widget;
 using BO;
-using DLL;
+using ERP;
 using Newtonsoft.Json;
 using System;
 using System.Globalization;

@@ -4,7 +4,7 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Widget;
 using BO;
-using DLL;
+using ERP;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

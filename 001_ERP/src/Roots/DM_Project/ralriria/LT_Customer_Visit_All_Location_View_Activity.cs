@@ -5,7 +5,7 @@ using Android.Gms.Maps.Model;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using BusinessObject;
+using BO;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

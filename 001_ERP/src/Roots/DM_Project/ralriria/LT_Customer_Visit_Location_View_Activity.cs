@@ -6,7 +6,7 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using BusinessObject;
+using BO;
 using Newtonsoft.Json;
 using System;
 using System.Globalization;

@@ -4,7 +4,7 @@ using System;
 using Android.Widget;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using BusinessObject;
+using BO;
 using System.Threading;
 using Android.Views;
 using Android.Graphics;

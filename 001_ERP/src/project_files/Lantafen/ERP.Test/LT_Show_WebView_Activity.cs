@@ -6,7 +6,7 @@ using Android.Widget;
 using Android.OS;
 using Android.Graphics;
 using Android.Content.PM;
-using Android.Speech;
+using Android;
 using Android.Runtime;
 using Android.Views.InputMethods;
 using Android.Locations;
@@ -20,9 +20,9 @@ using Plugin.Geolocator.Abstractions;
 
 using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
-using BusinessObject;
-using OutletModel;
-using ClosingStock;
+using BO;
+using BO;
+using BO;
 
 using Android.Webkit;
 

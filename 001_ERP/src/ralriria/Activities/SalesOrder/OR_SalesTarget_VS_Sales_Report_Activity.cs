@@ -5,7 +5,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Android.Content;
-using BL;
+using ERP;
 using BO;
 using System.Threading;
 using Plugin.Geolocator;

@@ -5,7 +5,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Android.Content;
-using BL;
+using ERP;
 using BO;
 using System.Threading;
 using Plugin.Geolocator;
@@ -348,7 +348,7 @@ namespace ERP
             try
             {
                 string _prd_type_id = list_prd_type[spinner_prd_type.SelectedItemPosition]._Code;
-                List<Product_BO> _prd_list = new MyCommon_BLL().Get_Products(_prd_type_id);
+                List<Master_BO> _prd_list = new MyCommon_BLL().Get_Products(_prd_type_id);
                 list_prd_product = new MyCommon_BLL().Master_Object_With_All(_prd_list);
                 new LT_Load_Spinner().LT_Load_Common_Spinner(this, spinner_product, list_prd_product);
 

@@ -1,7 +1,7 @@
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
-using Android.Icu.Util;
+using Android;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;

@@ -13,7 +13,7 @@ using static Android.Gms.Maps.GoogleMap;
 using BO;
 using static Android.Views.View;
 using static ERP.MyEnum;
-using EDM_BLL;
+using ERP;
 using System.Threading.Tasks;
 
 namespace ERP

@@ -11,8 +11,9 @@ using Android.Runtime;
 using Android.Views;
 using Android.Views.InputMethods;
 using BO;
-using Java.Interop;
+using Java.Lang;
 using System.Threading;
+using Exception = System.Exception;
 
 namespace ERP
 {

@@ -11,7 +11,7 @@ using System.Threading;
 using ERP;
 using BO;
 using Java.Lang;
-using Java.Util.Functions;
+using Java.Util;
 using System.Web;
 using System.Globalization;
 using Newtonsoft.Json;

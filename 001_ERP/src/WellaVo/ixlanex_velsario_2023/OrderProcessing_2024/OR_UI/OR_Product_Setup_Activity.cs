@@ -6,8 +6,8 @@ using Android.Provider;
 using Android.Runtime;
 using Android.Views; 
 using Android.Widget; 
-using AndroidX.AppCompat.App;
-using BO.Global;
+using AndroidX.Core.App;
+using BO;
  
 using FFImageLoading.Views;
 using Newtonsoft.Json;

@@ -5,9 +5,9 @@ using Android.OS;
 using Android.Provider;
 using Android.Views;
 using Android.Widget;
-using AndroidX.AppCompat.App;
+using AndroidX.Core.App;
 using AndroidX.CardView.Widget;
-using BO.Global;
+using BO;
  
 using FFImageLoading.Views;
 using System;

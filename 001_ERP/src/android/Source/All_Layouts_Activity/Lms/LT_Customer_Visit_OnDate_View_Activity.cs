@@ -10,7 +10,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using Java.Sql;
+using Java.Util;
 using BO;
 using FFImageLoading;
 

@@ -8,7 +8,7 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using BO;
-using ERP.DataAccessLayer;
+using ERP;
 using Java.IO;
 
 namespace ERP

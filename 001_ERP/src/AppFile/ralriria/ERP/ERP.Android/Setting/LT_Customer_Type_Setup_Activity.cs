@@ -7,7 +7,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 
-using ERP.DataAccessLayer;
+using ERP;
 
 using Newtonsoft.Json;
 using System.Threading.Tasks;

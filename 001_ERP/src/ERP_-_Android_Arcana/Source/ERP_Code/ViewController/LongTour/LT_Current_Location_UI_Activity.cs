@@ -34,7 +34,7 @@ namespace ERP
         {
             base.OnCreate(bundle);
             ActionBar.Hide();
-            SetContentView(Resource.Layout.LT_Current_Location_Activity);
+            SetContentView(Resource.Layout.lt_current_location_activity);
             _option = Intent.GetIntExtra("option", (int)1);
             FindViews();
             HandleEvents();

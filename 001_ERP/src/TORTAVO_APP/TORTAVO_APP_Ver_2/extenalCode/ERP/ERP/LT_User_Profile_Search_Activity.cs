@@ -6,7 +6,7 @@ using System.Globalization;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Service.Voice;
+using Android;
 using Android.Views;
 using Android.Widget;
 using BO;

@@ -4,7 +4,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using BO;
-using BusinessObject;
+using BO;
 using FFImageLoading.Views;
 using Newtonsoft.Json;
 using Plugin.CurrentActivity;

@@ -275,7 +275,7 @@ namespace ERP
                             bo._loc = list_location[spinner_location.SelectedItemPosition]._Code;
                             bo._eby = list_user[spinner_user.SelectedItemPosition]._Code;
                             bo._cc = _me._cc;
-                            bo._op = (1).ToString();
+                            bo._op = 1;
                             _ulist = await new LT_WebService_Access().Get_Lt_User_Location_Info_Current(bo);
 
                             RunOnUiThread(() =>

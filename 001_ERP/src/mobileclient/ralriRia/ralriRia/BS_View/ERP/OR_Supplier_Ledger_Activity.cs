@@ -8,8 +8,8 @@ using Android.Content.PM;
 using System.Globalization;
 using Android.Views;
 using BO;
-using BLL;
-using BusinessObject;
+using ERP;
+using BO;
 using System.Threading;
 
 namespace ERP

@@ -9,12 +9,12 @@ using Android.Content.PM;
 using Android.Runtime;
 using Views = Android.Views;
 using System.IO;
-using BusinessObject;
+using BO;
 using System.Globalization;
 using Android.Views;
 using Android.Graphics.Drawables;
 using BO;
-using BLL;
+using ERP;
 using Android.Graphics;
 
 namespace ERP
@@ -93,8 +93,8 @@ namespace ERP
         {
             try
             {
-                list_warehouse = new BLL.TempDatabase_Update().Get_Warehouse_List();
-                list_supplier = new BLL.TempDatabase_Update().Get_Supplier_List();
+                list_warehouse = new ERP.TempDatabase_Update().Get_Warehouse_List();
+                list_supplier = new ERP.TempDatabase_Update().Get_Supplier_List();
 
                 LT_Load_Spinner spin = new LT_Load_Spinner();
                 spin.LT_Load_Supplier(this, spinner_supplier);

@@ -4,10 +4,10 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.CardView.Widget;
-using BLL;
+using ERP;
 using BO;
-using Common;
-using DataAccess;
+using ERP;
+using ERP;
 using System;
 
 

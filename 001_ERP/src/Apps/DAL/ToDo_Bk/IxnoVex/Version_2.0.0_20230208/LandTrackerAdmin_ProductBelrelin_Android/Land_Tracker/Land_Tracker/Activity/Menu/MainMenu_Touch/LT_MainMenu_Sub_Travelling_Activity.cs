@@ -4,7 +4,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.CardView.Widget;
-using Common;
+using ERP;
 using System;
 
 

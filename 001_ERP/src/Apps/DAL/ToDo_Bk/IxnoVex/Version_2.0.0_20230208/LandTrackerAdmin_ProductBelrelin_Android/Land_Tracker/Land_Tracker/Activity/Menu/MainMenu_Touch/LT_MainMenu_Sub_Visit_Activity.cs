@@ -4,9 +4,9 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.CardView.Widget;
-using BLL;
-using Common;
-using DataAccess;
+using ERP;
+using ERP;
+using ERP;
 using System;
 
 namespace ERP

@@ -1,11 +1,11 @@
 using Android.App;
 using Android.OS;
 using Android.Widget;
-using BLL;
+using ERP;
 using BO;
-using Common;
-using DataAccess;
-using Dialog;
+using ERP;
+using ERP;
+using ERP;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

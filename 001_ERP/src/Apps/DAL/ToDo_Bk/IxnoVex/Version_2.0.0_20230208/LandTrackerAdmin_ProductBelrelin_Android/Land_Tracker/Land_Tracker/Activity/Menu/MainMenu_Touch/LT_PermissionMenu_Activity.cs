@@ -2,9 +2,9 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Widget;
-using BLL;
-using Common;
-using DataAccess;
+using ERP;
+using ERP;
+using ERP;
 using System;
 using System.Globalization;
 

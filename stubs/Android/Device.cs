@@ -1,0 +1,305 @@
+// Stands in for the phone itself: its one UI thread and queue, the activity stack, the services and
+// broadcast receivers the app registers, the dialogs and toasts it shows, the intents it sends to other
+// apps, its position, camera answer and data folder. The device host (stubs/Device) drives it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Android.OS;
+
+namespace AndroidStandIn
+{
+    public static class Device
+    {
+        public static readonly UiThread Ui = new UiThread();
+        public static readonly List<Activity> Stack = new List<Activity>();
+        public static readonly List<Dialog> Dialogs = new List<Dialog>();
+        public static readonly List<string> Toasts = new List<string>();
+        public static readonly List<string> Opened = new List<string>();
+        public static readonly List<string> Crashes = new List<string>();
+        public static readonly Dictionary<Type, Service> Services = new Dictionary<Type, Service>();
+        public static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter)> Receivers = new List<(BroadcastReceiver, IntentFilter)>();
+        public static Assembly App;
+        public static double Latitude = 23.8103, Longitude = 90.4125;
+        public static event Action<double, double> Moved;
+        public static string PhotoFile;
+        static (Activity Caller, int Code, Intent Intent) _photoRequest;
+
+        /// <summary>Sets the app assembly and the data folder (the Personal folder), as installing the app does.</summary>
+        public static void Install(Assembly app, string dataDir)
+        {
+            App = app;
+            System.IO.Directory.CreateDirectory(dataDir);
+            System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", dataDir);
+            Android.OS.Environment.ExternalStorageDirectory = new Java.IO.File(System.IO.Path.Combine(dataDir, "sdcard"));
+            System.IO.Directory.CreateDirectory(Android.OS.Environment.ExternalStorageDirectory.Path);
+            foreach (var type in Registered<BroadcastReceiverAttribute>())
+                foreach (IntentFilterAttribute f in type.GetCustomAttributes(typeof(IntentFilterAttribute), false))
+                    Receivers.Add(((BroadcastReceiver)Activator.CreateInstance(type), new IntentFilter(f.Actions)));
+        }
+
+        /// <summary>A new phone: nothing running, nothing shown.</summary>
+        public static void Reset()
+        {
+            Ui.Invoke(() =>
+            {
+                Stack.Clear(); Dialogs.Clear(); Toasts.Clear(); Opened.Clear(); Crashes.Clear();
+                Services.Clear(); Receivers.Clear(); Moved = null; PhotoFile = null; _photoRequest = default;
+                lock (Android.Gms.Maps.GoogleMap.Maps) Android.Gms.Maps.GoogleMap.Maps.Clear();
+            });
+        }
+
+        public static Activity Top => Stack.Count > 0 ? Stack[Stack.Count - 1] : null;
+
+        public static IEnumerable<Type> Registered<T>() where T : Attribute =>
+            App == null ? Enumerable.Empty<Type>() : App.GetTypes().Where(t => t.GetCustomAttributes(typeof(T), false).Length > 0);
+
+        public static Type FindActivity(string name) =>
+            Registered<ActivityAttribute>().FirstOrDefault(t => t.Name == name || t.FullName == name);
+
+        public static void Move(double lat, double lng)
+        {
+            Latitude = lat;
+            Longitude = lng;
+            Moved?.Invoke(lat, lng);
+        }
+
+        // ---- activities ----
+        public static void StartActivity(Intent intent, Activity caller, int requestCode)
+        {
+            Ui.Post(() => Launch(intent, caller, requestCode));
+        }
+
+        static void Launch(Intent intent, Activity caller, int requestCode)
+        {
+            Type type = intent.ComponentType;
+            if (type == null)
+            {
+                if (intent.Action == Android.Provider.MediaStore.ActionImageCapture || intent.Action == Intent.ActionPick || intent.Action == Intent.ActionGetContent)
+                {
+                    _photoRequest = (caller, requestCode, intent);
+                    if (PhotoFile != null) AnswerPhoto();
+                    return;
+                }
+                Opened.Add((intent.Action ?? "") + (intent.Data != null ? " " + intent.Data : "") + (intent.Type != null ? " " + intent.Type : ""));
+                return;
+            }
+            var top = Top;
+            var activity = (Activity)Activator.CreateInstance(type);
+            activity.Intent = intent;
+            activity._caller = caller;
+            activity._requestCode = requestCode;
+            if (top != null) { top.OnPause(); }
+            Stack.Add(activity);
+            activity.OnCreate(null);
+            if (activity.IsFinishing) return;
+            activity.OnStart();
+            activity.OnResume();
+            if (top != null && Stack.Contains(top)) top.OnStop();
+        }
+
+        public static void Finish(Activity activity)
+        {
+            Ui.Post(() =>
+            {
+                if (!Stack.Contains(activity)) return;
+                bool wasTop = Top == activity;
+                Destroy(activity);
+                if (activity._caller != null && activity._requestCode >= 0 && Stack.Contains(activity._caller))
+                    activity._caller.OnActivityResult(activity._requestCode, activity._resultCode, activity._resultData);
+                if (wasTop && Top != null)
+                {
+                    Top.OnRestart();
+                    Top.OnStart();
+                    Top.OnResume();
+                }
+            });
+        }
+
+        static void Destroy(Activity activity)
+        {
+            Stack.Remove(activity);
+            Dialogs.RemoveAll(d => d.Context == activity);
+            activity.OnPause();
+            activity.OnStop();
+            activity.OnDestroy();
+        }
+
+        /// <summary>The back button: cancels the open dialog, or goes back from the top activity.</summary>
+        public static void Back()
+        {
+            var dialog = Dialogs.LastOrDefault();
+            if (dialog != null) { if (dialog.Cancelable) dialog.Cancel(); return; }
+            if (_photoRequest.Caller != null)
+            {
+                var r = _photoRequest;
+                _photoRequest = default;
+                r.Caller.OnActivityResult(r.Code, Result.Canceled, null);
+                return;
+            }
+            Top?.OnBackPressed();
+        }
+
+        /// <summary>The camera or gallery answers with this file.</summary>
+        public static void Photo(string file)
+        {
+            PhotoFile = file;
+            if (_photoRequest.Caller != null) AnswerPhoto();
+        }
+
+        static void AnswerPhoto()
+        {
+            var r = _photoRequest;
+            _photoRequest = default;
+            string file = PhotoFile;
+            PhotoFile = null;
+            var output = r.Intent.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri;
+            if (output != null && output.Path != null) System.IO.File.Copy(file, output.Path, true);
+            var data = new Intent();
+            data.SetData(Android.Net.Uri.FromFile(new Java.IO.File(file)));
+            r.Caller.OnActivityResult(r.Code, Result.Ok, data);
+        }
+
+        // ---- services and broadcasts ----
+        public static ComponentName StartService(Intent intent)
+        {
+            Type type = intent.ComponentType;
+            if (type == null) return null;
+            Ui.Post(() =>
+            {
+                if (!Services.TryGetValue(type, out var service))
+                {
+                    service = (Service)Activator.CreateInstance(type);
+                    Services[type] = service;
+                    service.OnCreate();
+                }
+                service.OnStartCommand(intent, StartCommandFlags.None, 1);
+            });
+            return new ComponentName(Application.Context, type);
+        }
+
+        public static bool StopService(Intent intent)
+        {
+            Type type = intent.ComponentType;
+            if (type == null || !Services.ContainsKey(type)) return false;
+            Ui.Post(() =>
+            {
+                if (Services.Remove(type, out var service)) service.OnDestroy();
+            });
+            return true;
+        }
+
+        public static void SendBroadcast(Intent intent)
+        {
+            Ui.Post(() =>
+            {
+                foreach (var (receiver, filter) in Receivers.ToList())
+                    if ((intent.ComponentType != null && receiver.GetType() == intent.ComponentType) || (intent.Action != null && filter.Actions.Contains(intent.Action)))
+                        receiver.OnReceive(Application.Context, intent);
+            });
+        }
+
+        public static void Crash(Exception e)
+        {
+            lock (Crashes) Crashes.Add(e.GetType().Name + ": " + e.Message);
+            Console.Error.WriteLine("crash: " + e);
+        }
+    }
+
+    /// <summary>The main thread and its message queue (Looper.MainLooper).</summary>
+    public class UiThread : SynchronizationContext
+    {
+        readonly Queue<Action> _queue = new Queue<Action>();
+        readonly List<(DateTime Due, Action Action)> _delayed = new List<(DateTime, Action)>();
+        Thread _thread;
+        bool _busy;
+
+        public bool IsCurrent => Thread.CurrentThread == _thread;
+
+        void EnsureStarted()
+        {
+            lock (_queue)
+            {
+                if (_thread != null) return;
+                _thread = new Thread(Loop) { IsBackground = true, Name = "main" };
+                _thread.Start();
+            }
+        }
+
+        void Loop()
+        {
+            SetSynchronizationContext(this);
+            while (true)
+            {
+                Action next = null;
+                lock (_queue)
+                {
+                    while (next == null)
+                    {
+                        var now = DateTime.UtcNow;
+                        int due = _delayed.FindIndex(d => d.Due <= now);
+                        if (due >= 0) { next = _delayed[due].Action; _delayed.RemoveAt(due); break; }
+                        if (_queue.Count > 0) { next = _queue.Dequeue(); break; }
+                        _busy = false;
+                        int wait = _delayed.Count == 0 ? Timeout.Infinite : Math.Max(1, (int)(_delayed.Min(d => d.Due) - now).TotalMilliseconds);
+                        Monitor.Wait(_queue, wait);
+                    }
+                    _busy = true;
+                }
+                try { next(); }
+                catch (Exception e) { Device.Crash(e); }
+            }
+        }
+
+        public void Post(Action action)
+        {
+            EnsureStarted();
+            lock (_queue) { _queue.Enqueue(action); Monitor.PulseAll(_queue); }
+        }
+
+        public void PostDelayed(Action action, long millis)
+        {
+            EnsureStarted();
+            lock (_queue) { _delayed.Add((DateTime.UtcNow.AddMilliseconds(millis), action)); Monitor.PulseAll(_queue); }
+        }
+
+        public void RemoveDelayed(Action action)
+        {
+            lock (_queue) _delayed.RemoveAll(d => d.Action == action);
+        }
+
+        /// <summary>Runs the function on the UI thread and waits for its result.</summary>
+        public T Invoke<T>(Func<T> func)
+        {
+            if (IsCurrent) return func();
+            T result = default;
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                Post(() => { try { result = func(); } catch (Exception e) { error = e; } finally { done.Set(); } });
+                done.Wait();
+            }
+            if (error != null) throw new AggregateException(error);
+            return result;
+        }
+
+        public void Invoke(Action action) => Invoke(() => { action(); return 0; });
+
+        /// <summary>No message waiting or running, and none due within the given time.</summary>
+        public bool IsIdle(int withinMillis)
+        {
+            lock (_queue)
+            {
+                var soon = DateTime.UtcNow.AddMilliseconds(withinMillis);
+                return !_busy && _queue.Count == 0 && !_delayed.Any(d => d.Due <= soon);
+            }
+        }
+
+        public override void Post(SendOrPostCallback d, object state) => Post(() => d(state));
+        public override void Send(SendOrPostCallback d, object state) => Invoke(() => d(state));
+        public override SynchronizationContext CreateCopy() => this;
+    }
+}

@@ -1,0 +1,54 @@
+// The tests' device: a fresh data folder, the web service stand-in on a free loopback port, the device
+// host on top; and the sign-in the screen tests start from: a company registered through the app's own
+// web service client, its admin signed in through the launcher.
+using DeviceHost;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ERP.Tests
+{
+    public sealed class Session : IDisposable
+    {
+        public const string Admin = "admin", Password = "pass123";
+
+        public Phone Phone { get; }
+        public string Dir { get; }
+
+        public Session()
+        {
+            Dir = Path.Combine(Path.GetTempPath(), "erp-tests", Guid.NewGuid().ToString("N"));
+            Phone = Phone.Start(Dir);
+        }
+
+        /// <summary>Registers a company with its admin, as the registration screen sends it.</summary>
+        public BO.Result_BO Register(string company = "Acme Traders", string user = Admin, string password = Password) =>
+            new LT_WebService_Access().Set_LT_Company_Assign_Ins_Upd_Del(new BO.LT_Company_BO
+            {
+                _c_name = company, _adress = "1 Road", _user_name = user, _user_pwd = password, _name = "Ada Admin",
+                _email = "ada@example.com", _mobile = "5550100", _business = "Trade", _country_code = "74", _option = "1",
+            }).Result;
+
+        /// <summary>Registers a company and signs its admin in on the launcher: the screen is the main menu.</summary>
+        public string SignIn()
+        {
+            Register();
+            return SignInAs(Admin, Password);
+        }
+
+        public string SignInAs(string user, string password)
+        {
+            Phone.StartActivity(null);
+            Phone.Click("btnOk");
+            Phone.Type("et_username", user);
+            Phone.Type("et_password", password);
+            Phone.Click("btn_next");
+            return Phone.Wait("== LT_MainMenu_Tracker_Activity");
+        }
+
+        public void Dispose()
+        {
+            Phone.Dispose();
+            try { Directory.Delete(Dir, true); } catch { }
+        }
+    }
+}
