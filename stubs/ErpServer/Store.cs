@@ -2,7 +2,7 @@
 // kept in one JSON file, written after each change and read at start.
 // File shape: { "counters": { "table": 1003, ... }, "tables": { "table": [ { ...record... }, ... ] } }
 // Lookup tables that no method of the app sets (e.g. "master" rows with _Unique_ID 4, 6, 22, 23, 24, 27,
-// 28, 31, "tutorial", "package") may be written into this file before a start; they are served as kept.
+// 28, 31, "tutorial", "package") ship in lookups/TABLE[.PART].json: a new store starts with them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,7 +51,11 @@ namespace ErpServer
 
         private void Load()
         {
-            if (!File.Exists(Path)) return;
+            if (!File.Exists(Path))
+            {
+                LoadLookups();
+                return;
+            }
             var root = JsonNode.Parse(File.ReadAllText(Path)) as JsonObject;
             if (root == null) return;
             if (root["counters"] is JsonObject counters)
@@ -63,6 +67,18 @@ namespace ErpServer
                         .OfType<JsonObject>()
                         .Select(o => (JsonObject)o.DeepClone())
                         .ToList();
+        }
+
+        /// <summary>A new store starts with the lookup rows that ship in lookups/TABLE[.PART].json (lists no method of the app sets).</summary>
+        private void LoadLookups()
+        {
+            string dir = System.IO.Path.Combine(AppContext.BaseDirectory, "lookups");
+            if (!Directory.Exists(dir)) return;
+            foreach (string file in Directory.GetFiles(dir, "*.json").OrderBy(f => f, StringComparer.Ordinal))
+            {
+                string table = System.IO.Path.GetFileNameWithoutExtension(file).Split('.')[0];
+                T(table).AddRange((JsonNode.Parse(File.ReadAllText(file)) as JsonArray ?? new JsonArray()).OfType<JsonObject>().Select(o => (JsonObject)o.DeepClone()));
+            }
         }
 
         public void Save()

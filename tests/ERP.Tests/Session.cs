@@ -45,6 +45,16 @@ namespace ERP.Tests
             return Phone.Wait("== LT_MainMenu_Tracker_Activity");
         }
 
+        /// <summary>The records the web service stand-in keeps in a table, as it last wrote them.</summary>
+        public List<System.Text.Json.Nodes.JsonObject> Kept(string table)
+        {
+            string file = Path.Combine(Dir, "erp-server.json");
+            if (!File.Exists(file)) return new List<System.Text.Json.Nodes.JsonObject>();
+            var tables = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file))["tables"];
+            return (tables?[table] as System.Text.Json.Nodes.JsonArray)?.OfType<System.Text.Json.Nodes.JsonObject>().ToList()
+                ?? new List<System.Text.Json.Nodes.JsonObject>();
+        }
+
         public void Dispose()
         {
             Phone.Dispose();
