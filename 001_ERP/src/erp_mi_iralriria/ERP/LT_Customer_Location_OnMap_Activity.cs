@@ -168,7 +168,7 @@ namespace ERP
                             _myMap.Clear();
 
                             //-- Set Customer Location --
-                            Android.Gms.Maps.Model.LatLng _myLocation = new Android.Gms.Maps.Model.LatLng(Double.Parse(_cust_bo._lat, System.Globalization.CultureInfo.InvariantCulture), Double.Parse(_cust_bo._lat, System.Globalization.CultureInfo.InvariantCulture));
+                            Android.Gms.Maps.Model.LatLng _myLocation = new Android.Gms.Maps.Model.LatLng(Double.Parse(_cust_bo._lat, System.Globalization.CultureInfo.InvariantCulture), Double.Parse(_cust_bo._lng, System.Globalization.CultureInfo.InvariantCulture));
 
                             Android.Gms.Maps.Model.MarkerOptions markerOpt1 = new Android.Gms.Maps.Model.MarkerOptions();
                             markerOpt1.SetPosition(_myLocation);

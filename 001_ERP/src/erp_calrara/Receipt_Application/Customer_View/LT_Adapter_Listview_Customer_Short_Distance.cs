@@ -80,7 +80,7 @@ namespace ERP
             holder.tv_type.Text = "Type : " + bo._ty_nm;
             holder.tv_location.Text = "Location : " + bo._lnm;
             holder.tv_distance.Text = "Distance : " + bo._cdist + " KM";
-            holder.tv_officer.Text = "Officer : " + bo._off_nm + " KM";
+            holder.tv_officer.Text = "Officer : " + bo._off_nm;
 
             _view.StartAnimation(AnimationUtils.LoadAnimation(_context, Resource.Animation.Lt_Anim_Alpha));
             return _view;
