@@ -113,8 +113,8 @@ namespace ErpServer
                 var row = Store.T("company_setup").FirstOrDefault(r => Eq(r.S("_c_code"), c.Q("_c_code")) && Eq(r.S("_option"), c.Q("_option")));
                 var bo = new Company_Setup_BO { _c_code = c.Q("_c_code") ?? "", _option = c.Q("_option") ?? "", _user_id = c.Q("_user_id") ?? "" };
                 string v = row.S("_value");
-                // A yes/no setting reads back as the bit the service keeps: "True"/"False".
-                bo._value = v == "1" ? "True" : v == "0" ? "False" : (v ?? "");
+                // A yes/no setting reads back as the bit the service keeps: "True"/"False"; the visit distance (6) as posted.
+                bo._value = c.Q("_option") == "6" ? (v ?? "") : v == "1" ? "True" : v == "0" ? "False" : (v ?? "");
                 return bo;
             });
 
