@@ -131,7 +131,7 @@ namespace AndroidStandIn
         /// <summary>The back button: cancels the open dialog, or goes back from the top activity.</summary>
         public static void Back()
         {
-            var dialog = Dialogs.LastOrDefault();
+            var dialog = Dialogs.LastOrDefault(d => d.Context == Top || !(d.Context is Activity));
             if (dialog != null) { if (dialog.Cancelable) dialog.Cancel(); return; }
             if (_photoRequest.Caller != null)
             {

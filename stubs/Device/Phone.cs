@@ -67,7 +67,12 @@ namespace DeviceHost
             return Settle();
         }
 
-        public string Type(string id, string text) => Act(() => Find<TextView>(id).Text = text);
+        public string Type(string id, string text) => Act(() =>
+        {
+            var view = Find<View>(id);
+            if (view is SeekBar bar) bar.Progress = int.Parse(text);
+            else (view as TextView ?? throw new InvalidOperationException(id + " is a " + view.GetType().Name)).Text = text;
+        });
         public string Click(string id) => Act(() => Touch(id));
         public string Check(string id) => Act(() => Find<CompoundButton>(id).PerformClick());
         public string Search(string id, string text) => Act(() => Find<SearchView>(id).SetQuery(text, true));
@@ -149,7 +154,10 @@ namespace DeviceHost
             return error == null ? screen : "error: " + (error.InnerException ?? error).Message + "\n" + screen;
         }
 
-        static Dialog OpenDialog => Device.Dialogs.LastOrDefault();
+        /// <summary>The dialogs the top screen shows (a dialog stays with the screen that opened it).</summary>
+        static List<Dialog> Shown => Device.Dialogs.Where(d => d.Context == Device.Top || !(d.Context is Activity)).ToList();
+
+        static Dialog OpenDialog => Shown.LastOrDefault();
 
         /// <summary>A touch: on the open dialog's view or button; outside it the dialog is cancelled; else on the screen's view.</summary>
         void Touch(string id)
@@ -200,7 +208,7 @@ namespace DeviceHost
             var top = Device.Top;
             s.AppendLine("== " + (top?.GetType().Name ?? "(no activity)"));
             if (top?.ContentView != null) PrintView(s, top.ContentView, "");
-            foreach (var dialog in Device.Dialogs.ToList())
+            foreach (var dialog in Shown)
             {
                 s.AppendLine("-- dialog" + (dialog.Title != null ? ": " + dialog.Title : "") + (dialog is ProgressDialog ? " (progress)" : ""));
                 if (dialog.Message != null) s.AppendLine("message: " + dialog.Message);
