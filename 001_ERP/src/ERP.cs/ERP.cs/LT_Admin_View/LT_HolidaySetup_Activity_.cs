@@ -302,6 +302,7 @@ namespace ERP
                 BO.LT_Holiday_BO bo = new BO.LT_Holiday_BO();
 
                 bo = Get_User_Object();
+                bo._op = Option;
 
                 Android.App.ProgressDialog progressDia = new MyCommon_BLL().Get_ProgressDialog(this, "Sending Please wait...");
 
