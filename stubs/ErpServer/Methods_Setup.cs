@@ -165,8 +165,18 @@ namespace ErpServer
                 if (c.Q("_op") == "4") rows = rows.Where(u => !Eq(u.S("_st"), "I"));
                 return rows.Select(UserView).Select(UserBasic).ToList();
             });
+            // Option 1 (LT_User_Report_Activity's permission report): each officer with the departments, locations and officers granted.
             On<LT_Report_BO, Report_BO>("Report_Get_User_Access_Report", c =>
-                Report(Title(c, "User information"), Where(c, Users(c.Q("_cc")), "_dept_code=_dept", "_loc_code=_loc", "_sub_user_id=_id").Select(UserView),
+                c.Q("_option") == "1"
+                ? Report(Title(c, "User permission"), Where(c, Users(c.Q("_cc")), "_dept_code=_dept", "_loc_code=_loc", "_sub_user_id=_id").Select(u =>
+                {
+                    var x = UserView(u);
+                    x["departments"] = string.Join(", ", Permission("dept", u.S("_id")).Select(DeptName));
+                    x["locations"] = string.Join(", ", Permission("loc", u.S("_id")).Select(LocName));
+                    x["officers"] = string.Join(", ", Permission("user", u.S("_id")).Select(id => FullName(User(id))));
+                    return x;
+                }), "_id", "_nm", "_fn", "departments", "locations", "officers")
+                : Report(Title(c, "User information"), Where(c, Users(c.Q("_cc")), "_dept_code=_dept", "_loc_code=_loc", "_sub_user_id=_id").Select(UserView),
                     "_id", "_nm", "_fn", "_dtn", "_dgn", "_ln", "_mob", "_em", "_st"));
 
             // ---- permissions: which departments, locations and officers a user may see; who is an admin;

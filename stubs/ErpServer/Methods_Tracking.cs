@@ -15,8 +15,8 @@ namespace ErpServer
         private void RegisterTracking()
         {
             // ---- locations, attendance, GPS off ----
-            On<LT_Location_BO, Result_BO>("Set_LT_Location_Tracking_Ins_Upd_Del", c => AddTrack(c, "location_track", "Location saved successfully."));
-            On<LT_Location_BO, Result_BO>("Set_LT_Location_Tracking_Ins_Upd_Del_Backend", c => AddTrack(c, "location_track", "Location saved successfully."));
+            On<LT_Location_BO, Result_BO>("Set_LT_Location_Tracking_Ins_Upd_Del", c => AddTracks(c));
+            On<LT_Location_BO, Result_BO>("Set_LT_Location_Tracking_Ins_Upd_Del_Backend", c => AddTracks(c));
             On<LT_Location_BO, Result_BO>("Set_LT_User_Attendance_Ins_Upd_Del", c => AddTrack(c, "attendance", "Attendance saved successfully."));
             On<LT_GPS_Info_BO, Result_BO>("Set_LT_Location_Service_OFF_Ins", c =>
             {
@@ -249,9 +249,22 @@ namespace ErpServer
             });
 
             // ---- holidays and weekends ----
-            On<LT_Holiday_BO, Result_BO>("Set_LT_Holiday_Info", c => Save(c, "holiday", "_code"));
+            // The app posts a holiday without its code: one holiday a company and date, posted again it is updated
+            // (op 3 deleted). The list gives the posted name as _desc and the date's weekday as _name.
+            On<LT_Holiday_BO, Result_BO>("Set_LT_Holiday_Info", c =>
+            {
+                if (Bo.Blank(c.Q("_code")))
+                    c.J["_code"] = Store.T("holiday").FirstOrDefault(r => Eq(r.S("_c_code"), c.Q("_c_code")) && Day(r.S("_date")) == Day(c.Q("_date"))).S("_code");
+                return Save(c, "holiday", "_code");
+            });
             On<LT_Holiday_BO, List<LT_Holiday_BO>>("Get_LT_Holiday_Info", c =>
-                Bo.ShapeAll<LT_Holiday_BO>(Where(c, Store.T("holiday"), "_c_code=_c_code", "_code=_code").OrderBy(r => Day(r.S("_date")))));
+                Bo.ShapeAll<LT_Holiday_BO>(Where(c, Store.T("holiday"), "_c_code=_c_code", "_code=_code").OrderBy(r => Day(r.S("_date"))).Select(r =>
+                {
+                    var x = (JsonObject)r.DeepClone();
+                    x["_desc"] = string.IsNullOrEmpty(r.S("_desc")) ? r.S("_name") : r.S("_desc");
+                    x["_name"] = ParseDate(r.S("_date"))?.DayOfWeek.ToString() ?? "";
+                    return x;
+                })));
             On<LT_Report_BO, Report_BO>("Get_Lt_Holiday_Report", c =>
                 Report(Title(c, "Holiday"), Where(c, Store.T("holiday"), "_cc=_c_code", "_from_date.._to_date=_date").OrderBy(r => Day(r.S("_date"))), "_code", "_date", "_name", "_desc"));
             On<LT_Weekend_BO, Result_BO>("Set_LT_Weekend_Info", c =>
@@ -336,6 +349,26 @@ namespace ErpServer
             Store.T(table).Add(row);
             Store.Save();
             return Ok(message);
+        }
+
+        /// <summary>The app posts its positions as XML rows in _full_address (GoogleMap_Utility.Get_Location_Object_For_WebService):
+        /// each row is kept as one location record.</summary>
+        private Result_BO AddTracks(Call c)
+        {
+            var rows = XmlRows(c.Q("_full_address")).Where(x => x.ContainsKey("la")).ToList();
+            var posted = c.J;
+            foreach (var x in rows)
+            {
+                c.J = (JsonObject)posted.DeepClone();
+                foreach (var (tag, field) in new[] { ("la", "_latitude"), ("ln", "_longitude"), ("cn", "_country"), ("dv", "_division"),
+                    ("ds", "_district"), ("th", "_thana"), ("ar", "_area"), ("sar", "_sub_area"), ("pc", "_postal_code"),
+                    ("bl", "_battery_per"), ("sp", "_speed"), ("ld", "_loc_datetime"), ("rm", "_remark") })
+                    c.J[field] = x.TryGetValue(tag, out var v) ? v : "";
+                c.J["_full_address"] = c.J.S("_remark");
+                AddTrack(c, "location_track", null);
+            }
+            c.J = posted;
+            return rows.Count > 0 ? Ok("Location saved successfully.") : AddTrack(c, "location_track", "Location saved successfully.");
         }
 
         private static LT_User_Location_Basic_BO LocationBasic(JsonObject r) => new LT_User_Location_Basic_BO
