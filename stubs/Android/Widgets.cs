@@ -111,6 +111,9 @@ namespace Android.Widget
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
+        /// <summary>A list row shows the button's text and [x] when it is checked.</summary>
+        public override string ShownText => Checked ? (base.ShownText + " [x]").Trim() : base.ShownText;
+
         public class CheckedChangeEventArgs : EventArgs
         {
             public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; }
