@@ -179,16 +179,20 @@ namespace ErpServer
             });
             On<Sales_BO, Report_BO>("Report_Get_Sales_Order_Info_Customer", c =>
             {
-                var lines = OrderRows(c).SelectMany(o => Lines(o, "_product_list").Select(l =>
+                var lines = SalesReportRows(c).SelectMany(o => Lines(o, "_product_list").Select(l =>
                 {
                     var x = (JsonObject)l.DeepClone();
                     foreach (var f in new[] { "_s_id", "_o_date", "_i_date", "_d_date", "_dealer_name", "_order_by_name", "_status_name", "_paymode_id" })
                         x[f] = o.S(f);
+                    // cost of the line at the product's cost rate, and the profit over it
+                    decimal cost = l.D("_qty") * (l.D("_cost_rate") != 0 ? l.D("_cost_rate") : Product(l.S("_pid")).D("_cost_rate"));
+                    x["_cost"] = Bo.Num(cost);
+                    x["_profit"] = Bo.Num(l.D("_amt") - cost);
                     return x;
                 }));
                 lines = Where(c, lines, "_type_id=_tid", "_prdid=_pid");
                 return Report(Title(c, "Sales order"), lines, "_s_id", "_o_date", "_i_date", "_d_date", "_dealer_name", "_order_by_name", "_status_name",
-                    "_pid", "_pnm", "_qty", "_rate", "_amt");
+                    "_pid", "_pnm", "_qty", "_rate", "_amt", "_cost", "_profit");
             });
 
             // ---- customer collections: op 1/2 keep, 3 delete, 4 verify, 5 decline ----
@@ -395,8 +399,8 @@ namespace ErpServer
         private List<JsonObject> CustomerLedger(Call c)
         {
             var lines = new List<JsonObject>();
-            var q = new JsonObject { ["_c_code"] = c.Q("_c_code"), ["_cid"] = c.Q("_cid"), ["_From_Date"] = c.Q("_fr_date"), ["_To_Date"] = c.Q("_to_date"), ["_entry_by"] = c.Q("_entry_by") };
-            foreach (var o in Where(q, Store.T("sales_order"), "_c_code=_c_code", "_cid=_cid", "_From_Date.._To_Date=_o_date", "_entry_by=_order_by_user_id")
+            var q = new JsonObject { ["_c_code"] = c.Q("_c_code"), ["_cid"] = c.Q("_cid"), ["_From_Date"] = c.Q("_fr_date"), ["_To_Date"] = c.Q("_to_date"), ["_entry_by"] = c.Q("_entry_by"), ["_loc_id"] = c.Q("_l_id") };
+            foreach (var o in Where(q, Store.T("sales_order"), "_c_code=_c_code", "_cid=_cid", "_From_Date.._To_Date=_o_date", "_entry_by=_order_by_user_id", "_loc_id=_loc_id")
                 .Where(o => o.S("_status_code") == "2" || o.S("_status_code") == "3"))
                 lines.Add(LedgerLine(o.S("_o_date"), o.S("_s_id"), o.S("_cid"), o.S("_dealer_name"), "Sales", LinesTotal(o, "_product_list"), 0));
             foreach (var r in CollectionRows(c).Where(r => r.S("_cs_id") != "3"))
@@ -413,6 +417,21 @@ namespace ErpServer
             if (op == "12") rows = rows.Where(r => r.S("_status_code") == "1");
             if (op == "13") rows = rows.Where(r => r.S("_status_code") == "2");
             return rows;
+        }
+
+        /// <summary>Orders of a sales report: op 4 (based on invoice date) or 5 (based on delivery date) takes the
+        /// orders invoiced or delivered within the dates, status 2 standing for a sale (invoiced, or delivered since);
+        /// any other op, the orders as OrderRows gives them.</summary>
+        private IEnumerable<JsonObject> SalesReportRows(Call c)
+        {
+            string op = c.Q("_op");
+            if (op != "4" && op != "5") return OrderRows(c);
+            string field = op == "4" ? "_i_date" : "_d_date";
+            var q = (JsonObject)c.J.DeepClone();
+            if (q.S("_status_code") == "2") q["_status_code"] = null;
+            return Where(q, Store.T("sales_order"), "_c_code=_c_code", "_From_Date.._To_Date=" + field, "_cid=_cid", "_entry_by=_order_by_user_id",
+                    "_loc_id=_loc_id", "_status_code=_status_code", "_paymode_id=_paymode_id", "_inv_type_id=_inv_type_id")
+                .Where(r => !Bo.Blank(r.S(field)) && r.S("_status_code") != "1" && r.S("_status_code") != "4");
         }
 
         /// <summary>Collections filtered as the collection screens post a Collection_BO (op 3: pending ones).</summary>

@@ -373,7 +373,7 @@ namespace ErpServer
                 _device_id = c.Q("_device_id"),
                 _token = c.Q("_token") ?? "",
                 _list_master = Masters(cc),
-                _list_product = Bo.ShapeAll<OR_Product_BO>(Store.T("product").Where(p => Eq(p.S("_cc"), cc))),
+                _list_product = Bo.ShapeAll<OR_Product_BO>(Store.T("product").Where(p => Eq(p.S("_cc"), cc)).Select(ProductView)),
             };
             var img = Bo.Shape<LT_User_BO>(u)._img_byte;
             if (img != null && img.Length > 0) a._user_image = img;

@@ -265,7 +265,7 @@ namespace ERP
         {
             try
             {
-                Sales_Order_View_BO data = order_list[e.Position];
+                Sales_Order_View_BO data = Find_From_List(sv_search_list.Query, order_list)[e.Position];
                 try
                 {
                     BO.Result_BO sbo = new Result_BO();
