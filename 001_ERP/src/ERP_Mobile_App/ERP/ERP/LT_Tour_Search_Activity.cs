@@ -211,7 +211,7 @@ namespace ERP
                         if (item != null)
                         {
                             text = text.ToLower();
-                            if ((item._loc + " " + item._ref).ToLower().Contains(text))
+                            if ((item._tloc + " " + item._ref).ToLower().Contains(text))
                             {
                                 _list_find.Add(item);
                             }
