@@ -87,8 +87,10 @@ namespace ErpServer
                 return Ok("Saved successfully.");
             });
             On<OR_Supplier_BO, List<OR_Supplier_BO>>("Get_Supplier_Opening", c => Bo.ShapeAll<OR_Supplier_BO>(Where(c, Store.T("supplier"), "_cc=_cc", "_sid=_sid").Select(SupplierView)));
-            On<LT_Report_BO, Report_BO>("Report_Get_Supplier_Information", c =>
-                Report(Title(c, "Supplier information"), Where(c, Store.T("supplier"), "_cc=_cc"), "_sid", "_snm", "_add", "_mob", "_email", "_pnm", "_agdt", "_st", "_amt"));
+            // _op1 2 (the supplier menu's opening report): each supplier's opening balance, else their information.
+            On<LT_Report_BO, Report_BO>("Report_Get_Supplier_Information", c => c.Q("_op1") == "2"
+                ? Report(Title(c, "Supplier opening"), Where(c, Store.T("supplier"), "_cc=_cc"), "_sid", "_snm", "_amt")
+                : Report(Title(c, "Supplier information"), Where(c, Store.T("supplier"), "_cc=_cc"), "_sid", "_snm", "_add", "_mob", "_email", "_pnm", "_agdt", "_st", "_amt"));
 
             // ---- supplier purchases ----
             On<Purchase_BO, Result_BO>("Set_Supplier_Purchase", c => Save(c, "purchase_order", "_ref", fill: (r, isNew) =>
@@ -120,7 +122,7 @@ namespace ErpServer
                     Dated("_date")(row, isNew);
                     row["_snm"] = SupplierName(row.S("_sid"));
                     row["_mod_nm"] = MasterName("23", row.S("_mod_id"));
-                    row["_unm"] = FullName(User(row.S("_entry_by")));
+                    row["_unm"] = FullName(User(Bo.Blank(row.S("_entry_by")) ? row.S("_uid") : row.S("_entry_by")));
                 });
                 if (r._Result && c.Q("_op") != "3")
                 {
@@ -134,7 +136,10 @@ namespace ErpServer
             On<Payment_BO, Report_BO>("Report_Get_Supplier_Payment", c =>
                 Report(Title(c, "Supplier payment"), PaymentRows(c), "_ref_no", "_date", "_sid", "_snm", "_mod_nm", "_amt", "_rmk"));
             On<Payment_BO, Report_BO>("Report_Get_Ledger_Supplier", c => Report(Title(c, "Supplier ledger"), SupplierLedger(c), "_date", "_ref", "_sid", "_snm", "_desc", "_debit", "_credit", "_balance"));
-            On<Payment_BO, Report_BO>("Report_Get_Supplier_Ledger", c => Report(Title(c, "Supplier ledger"), SupplierLedger(c), "_date", "_ref", "_sid", "_snm", "_desc", "_debit", "_credit", "_balance"));
+            // op 2 (the supplier menu's payment report): the payments within the dates, else the ledger.
+            On<Payment_BO, Report_BO>("Report_Get_Supplier_Ledger", c => c.Q("_op") == "2"
+                ? Report(Title(c, "Supplier payment"), PaymentRows(c), "_ref_no", "_date", "_sid", "_snm", "_mod_nm", "_amt", "_rmk")
+                : Report(Title(c, "Supplier ledger"), SupplierLedger(c), "_date", "_ref", "_sid", "_snm", "_desc", "_debit", "_credit", "_balance"));
 
             // ---- customer sales orders: op 1/2 keep, 3 delete, 4 invoice, 5 deliver, 6 cancel, 7 pending again ----
             On<Sales_BO, Result_BO>("Set_Sales_Order_Customer", c =>
@@ -296,8 +301,9 @@ namespace ErpServer
         private IEnumerable<JsonObject> ProductRows(Call c) =>
             Where(c, Store.T("product"), "_cc=_cc", "_pid=_pid", "_tid=_tid", "_st=_st").Select(ProductView);
 
+        /// <summary>A product's opening stock in a warehouse, or in all warehouses when none is named.</summary>
         private string Opening(string wh, string pid) =>
-            Store.T("stock_opening").FirstOrDefault(r => (Bo.Blank(wh) || Eq(r.S("_wh"), wh)) && Eq(r.S("_pid"), pid)).S("_qty") ?? "0";
+            Bo.Num(Store.T("stock_opening").Where(r => (Bo.Blank(wh) || Eq(r.S("_wh"), wh)) && Eq(r.S("_pid"), pid)).Sum(r => r.D("_qty")));
 
         /// <summary>The product lines of a record (OR_Product_BO), each with its amount (_amt: net amount, else qty x rate).</summary>
         private static List<JsonObject> Lines(JsonObject r, string field) =>

@@ -89,7 +89,7 @@ namespace ERP
                 Android.Widget.Button btn_increment = view.FindViewById<Android.Widget.Button>(Resource.Id.btn_plus);
                 Android.Widget.Button btn_decrement = view.FindViewById<Android.Widget.Button>(Resource.Id.btn_minus);
                 Android.Widget.EditText et_input = view.FindViewById<Android.Widget.EditText>(Resource.Id.et_input);
-                et_input.Text = e.View.FindViewById<Android.Widget.TextView>(Resource.Id.rli_tv_qty).Text;
+                et_input.Text = e.View.FindViewById<Android.Widget.TextView>(Resource.Id.tv_qty).Text;
                 builder.SetView(view);
                 Android.App.AlertDialog ad = builder.Create();
                 ad.Show();
@@ -103,10 +103,10 @@ namespace ERP
                 };
                 btn_ok.Click += (object a, EventArgs c) =>
                 {
-                    string _prdid = e.View.FindViewById<Android.Widget.TextView>(Resource.Id.rli_tv_pid).Text;
+                    string _prdid = e.View.FindViewById<Android.Widget.TextView>(Resource.Id.tv_prdid).Text;
                     _list_all.Where(x => x._pid == _prdid).FirstOrDefault()._qty = new MyCommon_BLL().Convert_Decimal_Value(et_input.Text);
                     ad.Dismiss();
-                    e.View.FindViewById<Android.Widget.TextView>(Resource.Id.rli_tv_qty).Text = et_input.Text;
+                    e.View.FindViewById<Android.Widget.TextView>(Resource.Id.tv_qty).Text = et_input.Text;
                 };
                 btn_cancel.Click += (object a, EventArgs c) =>
                 {

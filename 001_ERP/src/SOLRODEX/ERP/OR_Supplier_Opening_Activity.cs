@@ -149,7 +149,7 @@ namespace ERP
                 Button btn_plush = view.FindViewById<Button>(Resource.Id.btn_plush);
                 Button btn_minus = view.FindViewById<Button>(Resource.Id.btn_minus);
                 EditText et_input = view.FindViewById<EditText>(Resource.Id.et_input);
-                et_input.Text = e.View.FindViewById<TextView>(Resource.Id.tv_balance_amt).Text;
+                et_input.Text = e.View.FindViewById<TextView>(Resource.Id.tv_amount).Text;
 
                 alert.SetView(view);
                 AlertDialog ad = alert.Create();
@@ -167,10 +167,10 @@ namespace ERP
                 
                 btn_yes.Click += delegate
                 {
-                    string _sid = e.View.FindViewById<TextView>(Resource.Id.tv_id).Text;
+                    string _sid = e.View.FindViewById<TextView>(Resource.Id.tv_ref).Text;
                     _list_all.Where(x => x._sid == _sid).FirstOrDefault()._amt = new MyCommon_BLL().Convert_Decimal_Value(et_input.Text).ToString();
                     ad.Dismiss();
-                    e.View.FindViewById<TextView>(Resource.Id.tv_balance_amt).Text = et_input.Text;
+                    e.View.FindViewById<TextView>(Resource.Id.tv_amount).Text = et_input.Text;
                 };
                 btn_no.Click += delegate
 
