@@ -365,7 +365,7 @@ namespace ERP.Tests
             var p = s.Phone;
             p.StartActivity("OR_Collection_Report_Activity");
             Opened(p.Click("btn_ot_show"));
-            Assert.Contains("_ref_no=1001; _date=" + DateTime.Now.ToString("yyyy-MM-dd") + "; _cid=1001; _cnm=Bolt Shop; _cloc=North; _amt=100", Report(s));
+            Assert.Contains("_ref_no=1001; _date=" + DateTime.Now.ToString("yyyy-MM-dd") + "; _cid=1001; _cnm=Bolt Shop; _cloc=North; _cm_nm=Cash; _amt=100", Report(s));
             Assert.Contains("1 record(s)", Report(s));
             p.Pick("spinner_cr_location", 2);
             Opened(p.Click("btn_ot_show"));
