@@ -36,21 +36,32 @@ namespace AndroidStandIn
             System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", dataDir);
             Android.OS.Environment.ExternalStorageDirectory = new Java.IO.File(System.IO.Path.Combine(dataDir, "sdcard"));
             System.IO.Directory.CreateDirectory(Android.OS.Environment.ExternalStorageDirectory.Path);
+            // Every [BroadcastReceiver]: the actions of its intent filters; one without a filter gets only intents that name it.
             foreach (var type in Registered<BroadcastReceiverAttribute>())
-                foreach (IntentFilterAttribute f in type.GetCustomAttributes(typeof(IntentFilterAttribute), false))
-                    Receivers.Add(((BroadcastReceiver)Activator.CreateInstance(type), new IntentFilter(f.Actions)));
+                Receivers.Add(((BroadcastReceiver)Activator.CreateInstance(type), new IntentFilter(
+                    type.GetCustomAttributes(typeof(IntentFilterAttribute), false).Cast<IntentFilterAttribute>().SelectMany(f => f.Actions))));
         }
+
+        /// <summary>The device has started: BOOT_COMPLETED goes to the receivers whose filters name it.</summary>
+        public static void Boot() => SendBroadcast(new Intent(Intent.ActionBootCompleted));
 
         /// <summary>A new phone: nothing running, nothing shown.</summary>
         public static void Reset()
         {
             Ui.Invoke(() =>
             {
+                _life.Value = ++_lives;
                 Stack.Clear(); Dialogs.Clear(); Toasts.Clear(); Opened.Clear(); Crashes.Clear();
                 Services.Clear(); Receivers.Clear(); Moved = null; PhotoFile = null; _photoRequest = default;
                 lock (Android.Gms.Maps.GoogleMap.Maps) Android.Gms.Maps.GoogleMap.Maps.Clear();
             });
         }
+
+        // The phone before a reset is switched off. What still runs for it (a timer its services started, which
+        // carries the life it was started in) finds no network and no GPS, and starts nothing.
+        static readonly AsyncLocal<int> _life = new AsyncLocal<int>();
+        static int _lives;
+        public static bool Off => _life.Value != 0 && _life.Value != _lives;
 
         public static Activity Top => Stack.Count > 0 ? Stack[Stack.Count - 1] : null;
 
@@ -70,6 +81,7 @@ namespace AndroidStandIn
         // ---- activities ----
         public static void StartActivity(Intent intent, Activity caller, int requestCode)
         {
+            if (Off) return;
             Ui.Post(() => Launch(intent, caller, requestCode));
         }
 
@@ -167,7 +179,7 @@ namespace AndroidStandIn
         public static ComponentName StartService(Intent intent)
         {
             Type type = intent.ComponentType;
-            if (type == null) return null;
+            if (type == null || Off) return null;
             Ui.Post(() =>
             {
                 if (!Services.TryGetValue(type, out var service))
@@ -194,6 +206,7 @@ namespace AndroidStandIn
 
         public static void SendBroadcast(Intent intent)
         {
+            if (Off) return;
             Ui.Post(() =>
             {
                 foreach (var (receiver, filter) in Receivers.ToList())

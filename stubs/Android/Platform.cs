@@ -172,10 +172,10 @@ namespace Android.Net
         public bool IsConnectedOrConnecting => true;
     }
 
-    /// <summary>The device's network is up.</summary>
+    /// <summary>The device's network is up (down for a phone switched off by a reset).</summary>
     public class ConnectivityManager : Java.Lang.Object
     {
-        public NetworkInfo ActiveNetworkInfo => new NetworkInfo();
+        public NetworkInfo ActiveNetworkInfo => Device.Off ? null : new NetworkInfo();
     }
 }
 
@@ -307,7 +307,7 @@ namespace Android.Provider
             public const string LocationMode = "location_mode";
             public const string LocationProvidersAllowed = "location_providers_allowed";
             public const string AndroidId = "android_id";
-            public static int GetInt(ContentResolver cr, string name) => name == LocationMode ? 3 : 0;
+            public static int GetInt(ContentResolver cr, string name) => name == LocationMode && !Device.Off ? 3 : 0;
             public static string GetString(ContentResolver cr, string name) => name == LocationProvidersAllowed ? "gps,network" : "0000000000000000";
         }
     }

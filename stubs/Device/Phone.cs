@@ -1,7 +1,8 @@
 // The device host: plays the phone for the app on the Android stand-in. It installs the app on a data
 // folder, starts the web service stand-in (or points the app at --api), starts activities, acts as the
-// user (type, click, pick, check, date, time, search, back, gps, photo) and prints the screen once the
-// app has settled. The console program (Program.cs) and the tests drive it.
+// user (type, click, pick, check, date, time, search, back, gps, photo), boots the device and delivers
+// broadcasts, and prints the screen once the app has settled. The console program (Program.cs) and the
+// tests drive it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -75,6 +76,16 @@ namespace DeviceHost
         public string Gps(double lat, double lng) => Act(() => Device.Move(lat, lng));
         public string Photo(string file) => Act(() => Device.Photo(System.IO.Path.GetFullPath(file)));
 
+        /// <summary>The device's start: BOOT_COMPLETED to the receivers whose filters name it.</summary>
+        public string Boot() => Act(Device.Boot);
+
+        /// <summary>A broadcast: an intent naming that registered receiver (as the app's own intents do), else that action.</summary>
+        public string Broadcast(string receiverOrAction) => Act(() =>
+        {
+            var receiver = Device.Registered<BroadcastReceiverAttribute>().FirstOrDefault(t => t.Name == receiverOrAction);
+            Device.SendBroadcast(receiver != null ? new Intent(Application.Context, receiver) : new Intent(receiverOrAction));
+        });
+
         public string Pick(string id, int position, string child = null) => Act(() =>
         {
             var view = Find<View>(id);
@@ -134,6 +145,7 @@ namespace DeviceHost
                 case "gps": return Gps(double.Parse(args[0], CultureInfo.InvariantCulture), double.Parse(args[1], CultureInfo.InvariantCulture));
                 case "photo": return Photo(rest);
                 case "start": return StartActivity(args[0], args.Skip(1).ToArray());
+                case "broadcast": return Broadcast(args[0]);
                 case "wait": return Wait(rest);
                 default: throw new ArgumentException("unknown command: " + verb);
             }

@@ -1,5 +1,6 @@
-// The device host's console: options as shared/DESIGN.md gives them, then one command a line from
-// standard input, each followed by the screen print.
+// The device host's console: options as shared/DESIGN.md gives them; the device boots (BOOT_COMPLETED to
+// the app's receivers) and starts the activity; then one command a line from standard input, each
+// followed by the screen print.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -35,6 +36,7 @@ namespace DeviceHost
             }
             using var phone = Phone.Start(data, api);
             if (lat != null) AndroidStandIn.Device.Move(lat.Value, lng.Value);
+            phone.Boot();
             Console.Write(phone.StartActivity(start, extras.ToArray()));
             string line;
             while ((line = Console.ReadLine()) != null)
