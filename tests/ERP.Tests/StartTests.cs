@@ -242,7 +242,7 @@ namespace ERP.Tests
             s.Phone.Gps(23.7461, 90.3742);
             s.Phone.Click("faceboolimg");
             Assert.Contains("\"Location updated successfully.\"", s.Phone.Wait("Location updated successfully."));
-            Assert.Contains(s.Kept("location_track"), r => ((string)r["_full_address"]).Contains("<la>23.7461</la><ln>90.3742</ln>"));
+            Assert.Contains(s.Kept("location_track"), r => (string)r["_latitude"] == "23.7461" && (string)r["_longitude"] == "90.3742");
         }
 
         [Fact]
@@ -357,10 +357,9 @@ namespace ERP.Tests
         /// <summary>How many locations the stand-in keeps at "lat, lng" once it keeps at least one (within the time given).</summary>
         static int Posted(Session s, string lat, string lng, int seconds)
         {
-            string at = "<la>" + lat + "</la><ln>" + lng + "</ln>";
             var until = System.DateTime.UtcNow.AddSeconds(seconds);
             int n;
-            while ((n = s.Kept("location_track").Count(r => ((string)r["_full_address"] ?? "").Contains(at))) == 0 && System.DateTime.UtcNow < until)
+            while ((n = s.Kept("location_track").Count(r => (string)r["_latitude"] == lat && (string)r["_longitude"] == lng)) == 0 && System.DateTime.UtcNow < until)
                 System.Threading.Thread.Sleep(250);
             return n;
         }
