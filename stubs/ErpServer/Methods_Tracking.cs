@@ -108,7 +108,9 @@ namespace ErpServer
                 Store.Save();
                 return Ok(clear ? "Deleted successfully." : "Saved successfully.", row.S("_ref"));
             });
-            On<LT_Visit_BO, List<LT_Visit_BO>>("Get_Lt_Customer_Visit_Info", c => Bo.ShapeAll<LT_Visit_BO>(VisitRows(c)));
+            // Op 7 (the non-visit entry's edit list): only the non-visits, those whose visit type is not 1 (a physical visit).
+            On<LT_Visit_BO, List<LT_Visit_BO>>("Get_Lt_Customer_Visit_Info", c =>
+                Bo.ShapeAll<LT_Visit_BO>(VisitRows(c).Where(v => c.Q("_op") != "7" || !Eq(v.S("_vtc") ?? "1", "1"))));
             On<LT_Report_BO, Report_BO>("Get_Lt_Customer_Visit_Report", c =>
             {
                 var rows = Where(c, Store.T("visit").Select(VisitView), "_cc=_cc", "_sub_user_id=_uid", "_from_date.._to_date=_vdt",
