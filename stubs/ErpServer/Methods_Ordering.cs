@@ -520,18 +520,28 @@ namespace ErpServer
             };
         }
 
-        /// <summary>Per officer: sales, target, collection of the day's month; op 15: per product, quantity and amount sold.</summary>
+        /// <summary>
+        /// The rows behind a card of the ordering dashboards (_op): per officer the day's sales (1, 11 by amount),
+        /// collections (2, 12), orders, invoices, deliveries, cancels (3-6), collections, verified, declined (7-9);
+        /// the month's sales against the target (10), sales and collections by amount (13, 14), the collection
+        /// target (17), collections (18) and collections against the target (19); op 15 each product sold in the
+        /// month (type, name, unit, quantity, amount) and op 16 each customer (name, address, location, amount).
+        /// Rows with nothing to show are left out.
+        /// </summary>
         private List<OR_Dashboard_Detail_BO> OrDashboardDetail(Call c)
         {
-            string day = DashDay(c);
+            string day = DashDay(c), op = c.Q("_op");
             var d = ParseDate(day) ?? DateTime.Now;
             var users = DashUsers(c);
             bool InMonth(string s) { var x = ParseDate(s); return x != null && x.Value.Year == d.Year && x.Value.Month == d.Month; }
-            var sold = Store.T("sales_order").Where(r => (r.S("_status_code") == "2" || r.S("_status_code") == "3") && InMonth(r.S("_o_date"))
-                && users.Any(u => Eq(u.S("_id"), r.S("_order_by_user_id")))).ToList();
-            if (c.Q("_op") == "15")
+            bool Mine(JsonObject r, string f) => users.Any(u => Eq(u.S("_id"), r.S(f)));
+            var orders = Store.T("sales_order").Where(r => Mine(r, "_order_by_user_id")).ToList();
+            var colls = Store.T("collection").Where(r => Mine(r, "_entry_by")).ToList();
+            var sold = orders.Where(r => (r.S("_status_code") == "2" || r.S("_status_code") == "3") && InMonth(r.S("_o_date"))).ToList();
+            IEnumerable<OR_Dashboard_Detail_BO> rows;
+            if (op == "15")
             {
-                return sold.SelectMany(r => Lines(r, "_product_list")).GroupBy(l => l.S("_pid")).Select(g =>
+                rows = sold.SelectMany(r => Lines(r, "_product_list")).GroupBy(l => l.S("_pid")).Select(g =>
                 {
                     var p = ProductView(Product(g.Key) ?? new JsonObject());
                     return new OR_Dashboard_Detail_BO
@@ -539,20 +549,60 @@ namespace ErpServer
                         _id = p.S("_tnm") ?? "", _nm = p.S("_pnm") ?? g.First().S("_pnm") ?? "", _dg = p.S("_unm") ?? "",
                         _sal = Bo.Num(g.Sum(l => l.D("_qty"))), _col = Bo.Num(g.Sum(l => l.D("_amt"))),
                     };
-                }).ToList();
+                }).OrderByDescending(x => decimal.Parse(x._col, CultureInfo.InvariantCulture));
             }
-            return users.Select(u =>
+            else if (op == "16")
             {
-                string id = u.S("_id");
-                decimal sales = sold.Where(r => Eq(r.S("_order_by_user_id"), id)).Sum(r => LinesTotal(r, "_product_list"));
-                decimal target = Store.T("sales_target").FirstOrDefault(r => Eq(r.S("_user_id"), id) && Eq(r.S("_year"), d.Year.ToString())).D(Months[d.Month - 1]);
-                decimal coll = Store.T("collection").Where(r => Eq(r.S("_entry_by"), id) && r.S("_cs_id") != "3" && InMonth(r.S("_date"))).Sum(r => r.D("_amt"));
-                return new OR_Dashboard_Detail_BO
+                rows = sold.GroupBy(r => r.S("_cid") ?? "").Select(g =>
                 {
-                    _id = id, _nm = FullName(u), _dg = DesigName(u.S("_des")), _loc = LocName(u.S("_loc")), _mob = u.S("_mob") ?? "",
-                    _sal = Bo.Num(sales), _tar = Bo.Num(target), _col = Bo.Num(coll), _per = target == 0 ? "0" : Bo.Num(Math.Round(sales * 100 / target, 2)),
-                };
-            }).ToList();
+                    var cust = CustomerView(Store.T("customer").FirstOrDefault(x => Eq(x.S("_cid"), g.Key)) ?? new JsonObject());
+                    return new OR_Dashboard_Detail_BO
+                    {
+                        _id = cust.S("_cnm") ?? g.Key, _nm = cust.S("_cad") ?? "", _dg = cust.S("_lnm") ?? "",
+                        _sal = Bo.Num(g.Sum(r => LinesTotal(r, "_product_list"))),
+                    };
+                }).OrderByDescending(x => decimal.Parse(x._sal, CultureInfo.InvariantCulture));
+            }
+            else
+            {
+                rows = users.Select(u =>
+                {
+                    string id = u.S("_id");
+                    var own = orders.Where(r => Eq(r.S("_order_by_user_id"), id)).ToList();
+                    var dayOrders = own.Where(r => OnDay(r, "_o_date", day)).ToList();
+                    var ownColls = colls.Where(r => Eq(r.S("_entry_by"), id)).ToList();
+                    var dayColls = ownColls.Where(r => OnDay(r, "_date", day)).ToList();
+                    decimal Target(string table) => Store.T(table).FirstOrDefault(r => Eq(r.S("_user_id"), id) && Eq(r.S("_year"), d.Year.ToString())).D(Months[d.Month - 1]);
+                    decimal monSales = sold.Where(r => Eq(r.S("_order_by_user_id"), id)).Sum(r => LinesTotal(r, "_product_list"));
+                    decimal monColl = ownColls.Where(r => r.S("_cs_id") != "3" && InMonth(r.S("_date"))).Sum(r => r.D("_amt"));
+                    decimal value = 0, target = 0;
+                    switch (op)
+                    {
+                        case "1": case "11": value = dayOrders.Where(r => r.S("_status_code") != "4").Sum(r => LinesTotal(r, "_product_list")); break;
+                        case "2": case "12": value = dayColls.Where(r => r.S("_cs_id") != "3").Sum(r => r.D("_amt")); break;
+                        case "3": value = dayOrders.Count; break;
+                        case "4": value = own.Count(r => OnDay(r, "_i_date", day)); break;
+                        case "5": value = own.Count(r => OnDay(r, "_d_date", day)); break;
+                        case "6": value = dayOrders.Count(r => r.S("_status_code") == "4"); break;
+                        case "7": value = dayColls.Count; break;
+                        case "8": value = dayColls.Count(r => r.S("_cs_id") == "2"); break;
+                        case "9": value = dayColls.Count(r => r.S("_cs_id") == "3"); break;
+                        case "10": value = monSales; target = Target("sales_target"); break;
+                        case "13": value = monSales; break;
+                        case "14": case "18": value = monColl; break;
+                        case "17": value = Target("collection_target"); break;
+                        case "19": value = monColl; target = Target("collection_target"); break;
+                    }
+                    return (value, target, row: new OR_Dashboard_Detail_BO
+                    {
+                        _id = id, _nm = FullName(u), _dg = DesigName(u.S("_des")), _loc = LocName(u.S("_loc")), _mob = u.S("_mob") ?? "",
+                        _sal = Bo.Num(op == "19" ? monSales : value), _tar = Bo.Num(target), _col = Bo.Num(op == "19" ? value : monColl),
+                        _per = target == 0 ? "0" : Bo.Num(Math.Round(value * 100 / target, 2)),
+                    });
+                }).Where(x => x.value != 0 || x.target != 0)
+                  .OrderByDescending(x => op == "11" || op == "12" || op == "13" || op == "14" ? x.value : 0).Select(x => x.row);
+            }
+            return rows.ToList();
         }
     }
 }

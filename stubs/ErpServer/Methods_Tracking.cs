@@ -725,11 +725,12 @@ namespace ErpServer
             };
         }
 
-        /// <summary>The officers of the dashboard with their last place and time of the day.</summary>
+        /// <summary>The officers of the dashboard with their last place and time of the day; with _op1 (a
+        /// MyEnum.Dashboard name) only those the card counts.</summary>
         private List<JsonObject> DashboardDetail(Call c)
         {
             string day = DashDay(c);
-            return DashUsers(c).Select(u =>
+            return DashUsers(c).Where(u => InDashItem(c.Q("_op1"), u, day)).Select(u =>
             {
                 var last = Store.T("location_track").LastOrDefault(r => Eq(r.S("_user_id"), u.S("_id")) && OnDay(r, "_loc_datetime", day));
                 var x = new JsonObject
@@ -740,6 +741,37 @@ namespace ErpServer
                 };
                 return x;
             }).ToList();
+        }
+
+        /// <summary>Whether the officer is one that the tracking dashboard's card (item) counts on the day.</summary>
+        private bool InDashItem(string item, JsonObject u, string day)
+        {
+            string id = u.S("_id");
+            bool Has(string table, string userField, string dateField) =>
+                Store.T(table).Any(r => Eq(r.S(userField), id) && OnDay(r, dateField, day));
+            var att = Store.T("attendance").Where(r => Eq(r.S("_user_id"), id) && OnDay(r, "_loc_datetime", day)).ToList();
+            bool late = false;
+            if (att.Count > 0)
+            {
+                var start = Store.T("department").FirstOrDefault(d => Eq(d.S("_uni_id"), u.S("_dept"))).S("_from");
+                var inTime = ParseDate(att[0].S("_loc_datetime"));
+                late = TimeSpan.TryParse(start ?? "", CultureInfo.InvariantCulture, out var st) && inTime != null && inTime.Value.TimeOfDay > st;
+            }
+            switch (item ?? "")
+            {
+                case "in_done": return att.Count > 0;
+                case "in_pending": return att.Count == 0;
+                case "out_done": return att.Count > 1;
+                case "out_pending": return att.Count < 2;
+                case "delay_less": return att.Count > 0 && !late;
+                case "delay_over": return late;
+                case "not_found_today": return !Has("location_track", "_user_id", "_loc_datetime");
+                case "tour": return Has("tour", "_uid", "_tdt");
+                case "not_tour": return !Has("tour", "_uid", "_tdt");
+                case "visit_done": return Has("visit", "_uid", "_vdt");
+                case "visit_not_done": return !Has("visit", "_uid", "_vdt");
+                default: return true;
+            }
         }
     }
 }

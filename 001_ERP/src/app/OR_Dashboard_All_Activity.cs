@@ -372,7 +372,7 @@ namespace ERP
                     new MyMessageForm().Information_Message(this, "No cancel found.");
                     return;
                 }
-                _dash_bo_single._op1 = 6.ToString();
+                _dash_bo_single._op = 6.ToString();
                 _dash_bo_single._title = "On Date Invoice";
 
 
