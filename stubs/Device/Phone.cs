@@ -31,6 +31,9 @@ namespace DeviceHost
             DataDir = System.IO.Path.GetFullPath(dataDir);
             Device.Reset();
             Device.Install(typeof(ERP.MyStatic_Class).Assembly, DataDir);
+            // A new app process: the app's static fields start again from their initial values.
+            foreach (var type in Device.App.GetTypes().Where(t => t.TypeInitializer != null && !t.ContainsGenericParameters))
+                type.TypeInitializer.Invoke(null, null);
             if (api == null)
             {
                 _server = ErpServer.ErpService.Start(DataDir);
