@@ -17,7 +17,11 @@ namespace ErpServer
             // ---- locations, attendance, GPS off ----
             On<LT_Location_BO, Result_BO>("Set_LT_Location_Tracking_Ins_Upd_Del", c => AddTracks(c));
             On<LT_Location_BO, Result_BO>("Set_LT_Location_Tracking_Ins_Upd_Del_Backend", c => AddTracks(c));
-            On<LT_Location_BO, Result_BO>("Set_LT_User_Attendance_Ins_Upd_Del", c => AddTrack(c, "attendance", "Attendance saved successfully."));
+            On<LT_Location_BO, Result_BO>("Set_LT_User_Attendance_Ins_Upd_Del", c =>
+            {
+                c.J["_ref"] = Store.NextId("attendance");   // the lists give the in and out record's reference
+                return AddTrack(c, "attendance", "Attendance saved successfully.");
+            });
             On<LT_GPS_Info_BO, Result_BO>("Set_LT_Location_Service_OFF_Ins", c =>
             {
                 var row = (JsonObject)c.J.DeepClone();
@@ -117,7 +121,12 @@ namespace ErpServer
             });
 
             // ---- bills, tours, LT collections ----
-            On<LT_Bill_BO, Result_BO>("Set_LT_Bill_Ins_Upd_Del", c => Save(c, "bill", "_ref", fill: Dated("_bdt")));
+            On<LT_Bill_BO, Result_BO>("Set_LT_Bill_Ins_Upd_Del", c => Save(c, "bill", "_ref", fill: (r, isNew) =>
+            {
+                Dated("_bdt")(r, isNew);
+                // The bill's amount: the sum of its fares, day/night allowance, postage, print and other costs.
+                r["_bamt"] = Bo.Num(new[] { "_fare1", "_fare2", "_daynight", "_postage", "_print", "_others" }.Sum(f => r.D(f)));
+            }));
             On<LT_Bill_BO, List<LT_Bill_BO>>("Get_Lt_Bill_Info", c => Bo.ShapeAll<LT_Bill_BO>(ByUser(c, "bill", "_bdt")));
             On<LT_Report_BO, Report_BO>("Get_Lt_Bill_Report", c => Report(Title(c, "Bill"), ByUserReport(c, "bill", "_bdt"),
                 "_ref", "_bdt", "_uid", "_btpn", "_bdesc", "_bamt", "_distance_from", "_distance_to", "_distance", "_fare1", "_fare2"));
@@ -161,7 +170,7 @@ namespace ErpServer
                 var to = XmlColumn(r.S("_xml"), "uc");
                 if (to.Count > 0 || isNew) r["assigned"] = Array(to);
             }));
-            On<LT_Report_BO, List<LT_Task_BO>>("Get_Lt_Task_Assigned_Info", c => Bo.ShapeAll<LT_Task_BO>(AssignedRows(c)));
+            On<LT_Report_BO, List<LT_Task_BO>>("Get_Lt_Task_Assigned_Info", c => Bo.ShapeAll<LT_Task_BO>(DoneOrPending(c, AssignedRows(c), r => r.S("_fd") != "")));
             On<LT_Task_BO, Result_BO>("Set_LT_Task_Feedback_Ins_Upd_Del", c =>
             {
                 var task = Store.T("task").FirstOrDefault(t => Eq(t.S("_rfn"), c.Q("_rfn")));
@@ -204,8 +213,12 @@ namespace ErpServer
             });
             On<LT_Report_BO, Report_BO>("Get_Lt_Task_Report", c => Report(Title(c, "Task"), AssignedRows(c),
                 "_rfn", "_td", "_tm", "_sid", "_snm", "_fm", "_fd"));
-            On<LT_Task_BO, Result_BO>("Set_LT_Task_Own_Ins_Upd_Del", c => Save(c, "task_own", "_rfn", fill: Dated("_td")));
-            On<LT_Report_BO, List<LT_Task_BO>>("Get_Lt_Task_Own_Info", c => Bo.ShapeAll<LT_Task_BO>(OwnTaskRows(c)));
+            On<LT_Task_BO, Result_BO>("Set_LT_Task_Own_Ins_Upd_Del", c => Save(c, "task_own", "_rfn", fill: (r, isNew) =>
+            {
+                Dated("_td")(r, isNew);
+                if (c.Q("_op") == "4") r["_done"] = "1";   // approve: the own task is done
+            }));
+            On<LT_Report_BO, List<LT_Task_BO>>("Get_Lt_Task_Own_Info", c => Bo.ShapeAll<LT_Task_BO>(DoneOrPending(c, OwnTaskRows(c), r => r.S("_xml") == "1")));
             On<LT_Report_BO, Report_BO>("Get_Lt_Task_Own_Report", c => Report(Title(c, "Own task"), OwnTaskRows(c), "_rfn", "_td", "_id", "_snm", "_tm", "_fm"));
 
             // ---- notifications: sent to the officers in _xml ----
@@ -414,6 +427,7 @@ namespace ErpServer
                     ["_uid"] = g.Key.Item1, ["_dt"] = g.Key.Item2, ["_i"] = first.S("_loc_datetime") ?? "", ["_ia"] = first.S("_full_address") ?? "",
                     ["_in_rmk"] = first.S("_remark") ?? "", ["_o"] = last?.S("_loc_datetime") ?? "", ["_oa"] = last?.S("_full_address") ?? "",
                     ["_out_rmk"] = last?.S("_remark") ?? "",
+                    ["_ref_in"] = first.S("_ref") ?? "", ["_ref_out"] = last?.S("_ref") ?? "",
                 };
                 var d = ParseDate(g.Key.Item2);
                 x["_dnm"] = d?.DayOfWeek.ToString() ?? "";
@@ -559,9 +573,14 @@ namespace ErpServer
                     AddUser(x, t.S("_id"), name: "_snm", desig: "_sdg", dept: "_sde", loc: "_slo");
                     x["_sid"] = t.S("_id");
                     x["_tb"] = FullName(User(t.S("_id")));
-                    x["_xml"] = string.IsNullOrEmpty(t.S("_fm")) ? "Pending" : "Done";
+                    // As the own-task lists read it: 1 done (approved or with feedback), 0 pending.
+                    x["_xml"] = t.S("_done") == "1" || !string.IsNullOrEmpty(t.S("_fm")) ? "1" : "0";
                     return x;
                 });
+
+        /// <summary>The task dashboard's _op2: only the done (task_done) or the pending (task_pending) tasks.</summary>
+        private static IEnumerable<JsonObject> DoneOrPending(Call c, IEnumerable<JsonObject> rows, Func<JsonObject, bool> done) =>
+            c.Q("_op2") == "task_done" ? rows.Where(done) : c.Q("_op2") == "task_pending" ? rows.Where(r => !done(r)) : rows;
 
         // ---------------------------------------------------------------- leave
 

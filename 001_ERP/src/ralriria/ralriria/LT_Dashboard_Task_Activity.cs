@@ -170,12 +170,12 @@ namespace ERP
             dt1.Columns.Add(new DataColumn("uc"));
 
             int i = 0;
-            foreach (var x in MyStatic_Class._lt_user_basic_all)
+            foreach (var x in list_user_current)
             {              
                 if (x._ha)
                 {
                     dt1.Rows.Add(1);
-                    dt1.Rows[i]["uc"] = x._id;                    
+                    dt1.Rows[i]["uc"] = x._sid;                    
                     i++;
                 }
             }
