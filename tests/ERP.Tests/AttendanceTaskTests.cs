@@ -111,6 +111,204 @@ namespace ERP.Tests
             Assert.DoesNotContain("btn_send", screen);
         }
 
+        // ---- vehicle meter readings ----
+
+        static void Reading(LT_WebService_Access ws, string uid, string date, string type, string meter) =>
+            Assert.True(ws.Set_LT_Vehicle_Ins_Upd_Del(new LT_Vehicle_BO { _cc = "101", _uid = uid, _bdt = date, _bst = meter, _type = type, _op = "1" }).Result._Result);
+
+        static string SendReading(Session s, string meter)
+        {
+            s.Phone.Type("et_meter_number", meter);
+            s.Phone.Click("btn_vehicle_send");
+            string screen = s.Phone.Click("btn_yes");
+            s.Phone.Click("headerLayout");
+            return screen;
+        }
+
+        [Fact]
+        public void Vehicle_entry_keeps_the_start_and_end_readings_of_the_day()
+        {
+            using var s = SignedIn();
+            Assert.Contains("Tv_form_title TextView \"Start Meter Reading Send\"", s.Phone.StartActivity("LT_Vehicle_Entry_Activity", "option=1"));
+            Assert.Contains("Saved successfully.", SendReading(s, "12500"));
+            Assert.Contains("Tv_form_title TextView \"End Meter Reading Send\"", s.Phone.StartActivity("LT_Vehicle_Entry_Activity", "option=2"));
+            SendReading(s, "12580");
+
+            var kept = s.Kept("vehicle");
+            Assert.Equal(new[] { "12500", "12580" }, kept.Select(v => (string)v["_bst"]));
+            Assert.Equal(new[] { "1", "2" }, kept.Select(v => (string)v["_type"]));
+        }
+
+        [Fact]
+        public void Vehicle_entry_asks_for_the_meter_number()
+        {
+            using var s = SignedIn();
+            s.Phone.StartActivity("LT_Vehicle_Entry_Activity", "option=1");
+            Assert.Contains("Please enter meter number.", SendReading(s, ""));
+            Assert.Empty(s.Kept("vehicle"));
+        }
+
+        [Fact]
+        public void Vehicle_search_lists_end_readings_within_the_dates_and_a_pick_fills_the_entry()
+        {
+            using var s = SignedIn(ws =>
+            {
+                Reading(ws, "1001", Yesterday, "1", "12400");
+                Reading(ws, "1001", Yesterday, "2", "12480");
+                Reading(ws, "1001", Today, "1", "12500");
+                Reading(ws, "1001", Today, "2", "12580");
+            });
+            s.Phone.StartActivity("LT_Vehicle_Entry_Activity", "option=2");
+            string screen = s.Phone.Click("btn_vehicle_edit");
+            Assert.Contains("Tv_form_title TextView \"End Meter Reading\"", screen);
+            Assert.Contains("listview ListView (1 rows)", screen);
+            Assert.Contains("\"Meter Reading : 12580\"", screen);
+
+            s.Phone.Click("tv_fr_date");
+            s.Phone.Date(Yesterday);
+            screen = s.Phone.Click("btn_vehicle_edit");
+            Assert.Contains("listview ListView (2 rows)", screen);
+            Assert.Contains("\"Date : " + Yesterday + "\" \"Meter Reading : 12480\"", screen);
+
+            screen = s.Phone.Pick("listview", 0);
+            Assert.StartsWith("== LT_Vehicle_Entry_Activity", screen);
+            Assert.Contains("tv_ref_no TextView \"1002\"", screen);
+            Assert.Contains("et_meter_number EditText \"12480\"", screen);
+            Assert.Contains("btn_vehicle_delete", screen);
+        }
+
+        [Fact]
+        public void Vehicle_meter_view_lists_each_officers_day_and_searches_by_name()
+        {
+            using var s = SignedIn(ws =>
+            {
+                Reading(ws, "1001", Today, "1", "12500");
+                Reading(ws, "1001", Today, "2", "12580");
+                Reading(ws, Ben, Today, "1", "300");
+            });
+            string screen = s.Phone.StartActivity("LT_Vehicle_Meter_View_Activity");
+            Assert.Contains("tv_user_name TextView \"Total Record(s) : 2\"", screen);
+            Assert.Contains("\"Ada Admin\"", screen);
+            Assert.Contains("\"Distance : 80\" \"12500\" \"12580\"", screen);
+
+            screen = s.Phone.Search("sv_user", "ben");
+            Assert.Contains("Total Record(s) : 1", screen);
+            Assert.Contains("\"Ben Field\"", screen);
+            Assert.Contains("No Reading Found.", screen);
+            Assert.DoesNotContain("Ada Admin", screen);
+        }
+
+        // ---- attendance ----
+
+        static void Attend(LT_WebService_Access ws, string uid, string time, string address, string remark) =>
+            Assert.True(ws.Set_LT_User_Attendance_Ins_Upd_Del(new LT_Location_BO
+            {
+                _user_id = uid, _Proc_Option = 1, _latitude = "23.78", _longitude = "90.41", _full_address = address, _remark = remark,
+                _loc_datetime = Today + " " + time, _data_mode = "1",
+            }).Result._Result);
+
+        static void AttendDay(LT_WebService_Access ws)
+        {
+            Attend(ws, "1001", "09:05:00 AM", "1 Road", "On time");
+            Attend(ws, "1001", "05:35:00 PM", "2 Dock", "");
+            Attend(ws, Ben, "09:40:00 AM", "3 Lane", "");
+        }
+
+        [Fact]
+        public void Attendance_view_lists_each_officers_in_and_out_and_searches_by_name()
+        {
+            using var s = SignedIn(AttendDay);
+            string screen = s.Phone.StartActivity("LT_Attendance_View_Activity");
+            Assert.Contains("tv_user TextView \"Total Officers : 2\"", screen);
+            Assert.Contains("\"Ada Admin\"", screen);
+            Assert.Contains("\"Duration : 08:30\"", screen);
+            Assert.Contains("\"IN : " + Today + " 09:05:00 AM\" \"In Address : 1 Road\" \"OUT : " + Today + " 05:35:00 PM\" \"Out Address : 2 Dock\"", screen);
+
+            screen = s.Phone.Search("sv_users", "ben");
+            Assert.Contains("Total Officers : 1", screen);
+            Assert.Contains("\"Ben Field\"", screen);
+            Assert.Contains("\"No Out Attendance Found.\"", screen);
+            Assert.DoesNotContain("Ada Admin", screen);
+        }
+
+        [Fact]
+        public void Attendance_setup_keeps_the_photo_option_and_shows_it_again()
+        {
+            using var s = SignedIn();
+            Assert.Contains("radioNoNeed RadioButton \"No photo\" [x]", s.Phone.StartActivity("LT_Attendance_Setup_Activity"));
+            s.Phone.Check("radioNeed");
+            s.Phone.Click("btn_send");
+            Assert.Contains("Saved successfully.", s.Phone.Click("iaaPopUpRequestIDYesbtn"));
+            Assert.Equal("1", (string)Assert.Single(s.Kept("company_setup"), r => (string)r["_option"] == "3")["_value"]);
+
+            Assert.Contains("radioNeed RadioButton \"Need photo\" [x]", s.Phone.StartActivity("LT_Attendance_Setup_Activity"));
+        }
+
+        [Fact]
+        public void Attendance_report_lists_the_officers_opens_one_officers_day_and_fetches_the_report()
+        {
+            using var s = SignedIn(ws =>
+            {
+                AttendDay(ws);
+                foreach (var uid in new[] { "1001", Ben })
+                    ws.Set_LT_Location_Tracking_Ins_Upd_Del(new LT_Location_BO { _user_id = uid, _latitude = "23.78", _longitude = "90.41", _full_address = "1 Road", _loc_datetime = Today + " 10:00:00 AM" }).Wait();
+            });
+            string screen = s.Phone.StartActivity("LT_Attendance_Report_Activity", "option=attendance");
+            Assert.Contains("tv_header TextView \"ATTENDANCE REPORT\"", screen);
+            screen = s.Phone.Click("btn_get_location");
+            Assert.Contains("List of User, Total [2]", screen);
+
+            screen = s.Phone.Pick("lv_location_info", 0);
+            Assert.StartsWith("== LT_Attendance_UI_Activity", screen);
+            Assert.Contains("tv_name TextView \"Ada Admin\"", screen);
+            Assert.Contains("lv_curr_user ListView (1 rows)", screen);
+            Assert.Contains("2 Dock", screen);
+
+            s.Phone.Back();
+            string text = File.ReadAllText(Opened(s.Phone.Click("btn_attendance_report")));
+            Assert.StartsWith("Lt_User_Attendance_Details", text);
+            Assert.Contains("_nm=Ada Admin", text);
+            Assert.Contains("_nm=Ben Field", text);
+        }
+
+        [Fact]
+        public void Attendance_report_refuses_a_to_date_before_the_from_date()
+        {
+            using var s = SignedIn();
+            s.Phone.StartActivity("LT_Attendance_Report_Activity", "option=bill_report");
+            s.Phone.Click("tv_to_date");
+            s.Phone.Date(Yesterday);
+            string screen = s.Phone.Click("btn_attendance_report");
+            Assert.Contains("To date cannot less than From date. Please enter valid date.", screen);
+            Assert.DoesNotContain("opened:", screen);
+        }
+
+        // ---- leave approval ----
+
+        static void Leave(LT_WebService_Access ws, string uid, string date, string reason) =>
+            Assert.True(ws.Set_LT_Leave_Info(new Leave_BO
+            {
+                _cc = "101", _uid = uid, _reason = reason, _op = "1",
+                _xml_str = "<root><row><Applied_Date>" + date + "</Applied_Date></row></root>",
+            }).Result._Result);
+
+        [Fact]
+        public void Leave_pending_lists_the_applications_searches_them_and_approves_one()
+        {
+            using var s = SignedIn(ws => { Leave(ws, Ben, Today, "Family visit"); Leave(ws, "1001", Today, "Medical"); });
+            string screen = s.Phone.StartActivity("LT_Leave_Pending_Activity");
+            Assert.Contains("tv_total TextView \"Total Application : 2\"", screen);
+            Assert.Contains("\"Name : Ben Field\"", screen);
+            Assert.Contains("\"Reason : Family visit\" \"Leave Date : " + Today + "\" \"Total Days : 1\" \"Status : Pending\"", screen);
+
+            Assert.Contains("Total Application : 1", s.Phone.Search("sv_customer", "ben"));
+            s.Phone.Search("sv_customer", "");
+            screen = s.Phone.Pick("lv_visit", 0, "btn_approve");
+            Assert.Contains("Leave approved successfully.", screen);
+            Assert.Contains("lv_visit ListView (1 rows)", screen);
+            Assert.Equal(new[] { "Approved", "Pending" }, s.Kept("leave").Select(l => (string)l["_status"]));
+        }
+
         static string Png()
         {
             string file = Path.Combine(Path.GetTempPath(), "erp-tests", "bill.png");
