@@ -129,7 +129,9 @@ namespace ERP.Tests
         public void Vehicle_entry_keeps_the_start_and_end_readings_of_the_day()
         {
             using var s = SignedIn();
-            Assert.Contains("Tv_form_title TextView \"Start Meter Reading Send\"", s.Phone.StartActivity("LT_Vehicle_Entry_Activity", "option=1"));
+            string screen = s.Phone.StartActivity("LT_Vehicle_Entry_Activity", "option=1");
+            Assert.Contains("Tv_form_title TextView \"Start Meter Reading Send\"", screen);
+            Assert.DoesNotContain("btn_take_Photo", screen);   // the company wants no meter photo
             Assert.Contains("Saved successfully.", SendReading(s, "12500"));
             Assert.Contains("Tv_form_title TextView \"End Meter Reading Send\"", s.Phone.StartActivity("LT_Vehicle_Entry_Activity", "option=2"));
             SendReading(s, "12580");
@@ -140,12 +142,18 @@ namespace ERP.Tests
         }
 
         [Fact]
-        public void Vehicle_entry_asks_for_the_meter_number()
+        public void Vehicle_entry_asks_for_the_meter_number_then_for_the_photo_the_company_wants()
         {
-            using var s = SignedIn();
+            using var s = SignedIn(ws => ws.Set_Company_Setup(new Company_Setup_BO { _c_code = "101", _user_id = "1001", _option = "5", _value = "1" }).Wait());
             s.Phone.StartActivity("LT_Vehicle_Entry_Activity", "option=1");
             Assert.Contains("Please enter meter number.", SendReading(s, ""));
+            Assert.Contains("No picture found. Please add vehicle meter picture.", SendReading(s, "12500"));
             Assert.Empty(s.Kept("vehicle"));
+
+            s.Phone.Photo(Png());
+            s.Phone.Click("btn_take_Photo");
+            Assert.Contains("Saved successfully.", SendReading(s, "12500"));
+            Assert.NotEmpty(Assert.Single(s.Kept("vehicle"))["_img_byte"].AsArray());
         }
 
         [Fact]
@@ -307,6 +315,194 @@ namespace ERP.Tests
             Assert.Contains("Leave approved successfully.", screen);
             Assert.Contains("lv_visit ListView (1 rows)", screen);
             Assert.Equal(new[] { "Approved", "Pending" }, s.Kept("leave").Select(l => (string)l["_status"]));
+        }
+
+        // ---- tasks ----
+
+        static string Task(LT_WebService_Access ws, string date, string text, string to = Ben)
+        {
+            var r = ws.Set_LT_Task_Assign_Ins_Upd_Del(new LT_Task_BO
+            { _cc = "101", _id = "1001", _td = date, _tm = text, _rfn = "", _op = "1", _xml = "<root><row><uc>" + to + "</uc></row></root>" }).Result;
+            Assert.True(r._Result);
+            return r._Ref_No;
+        }
+
+        static void OwnTask(LT_WebService_Access ws, string uid, string text, string op = "1", string rfn = "") =>
+            Assert.True(ws.Set_LT_Task_Own_Ins_Upd_Del(new LT_Task_BO { _cc = "101", _id = uid, _td = Today, _tm = text, _rfn = rfn, _op = op }).Result._Result);
+
+        /// <summary>New task on the assign screen: its text, the officer of row N of the user list, then send and yes.</summary>
+        static string AssignTask(Session s, string text, int officer)
+        {
+            s.Phone.Click("btn_new");
+            s.Phone.Type("et_task", text);
+            s.Phone.Click("btn_add");
+            s.Phone.Pick("lv_user", officer, "list_item_checkbox_one");
+            s.Phone.Back();
+            s.Phone.Click("btn_send");
+            string screen = s.Phone.Click("btn_yes");
+            s.Phone.Click("RL_first_focus");
+            return screen;
+        }
+
+        [Fact]
+        public void Task_assign_sends_tasks_to_the_chosen_officers()
+        {
+            using var s = SignedIn();
+            s.Phone.StartActivity("LT_Task_Assign_Activity");
+            Assert.Contains("Record send Successfully.", AssignTask(s, "Visit the depot", 1));
+            AssignTask(s, "Count the stock", 0);
+
+            var kept = s.Kept("task");
+            Assert.Equal(new[] { "Visit the depot", "Count the stock" }, kept.Select(t => (string)t["_tm"]));
+            Assert.Equal(new[] { Ben, "1001" }, kept.Select(t => (string)t["assigned"][0]));
+        }
+
+        [Fact]
+        public void Task_assign_asks_for_a_task_then_for_an_officer()
+        {
+            using var s = SignedIn();
+            s.Phone.StartActivity("LT_Task_Assign_Activity");
+            s.Phone.Click("btn_new");
+            s.Phone.Click("btn_send");
+            Assert.Contains("Please enter task for the officer. Length minimum 4 character.", s.Phone.Click("btn_yes"));
+            s.Phone.Click("RL_first_focus");
+            s.Phone.Type("et_task", "Visit the depot");
+            s.Phone.Click("btn_send");
+            Assert.Contains("Please assign offier for this task.", s.Phone.Click("btn_yes"));
+            Assert.Empty(s.Kept("task"));
+        }
+
+        [Fact]
+        public void Task_assign_edit_reloads_a_task_from_its_search_and_deletes_it()
+        {
+            using var s = SignedIn(ws => { Task(ws, Today, "Visit the depot"); Task(ws, Today, "Count the stock"); });
+            s.Phone.StartActivity("LT_Task_Assign_Activity");
+            string screen = s.Phone.Click("btn_edit");
+            Assert.Contains("lv_info ListView (2 rows)", screen);
+            Assert.Contains("\"Date : " + Today + "\" \"Total Officer(s) : 1\" \"Task : Count the stock\" \"1002\"", screen);
+
+            screen = s.Phone.Pick("lv_info", 1);
+            Assert.Contains("et_task EditText \"Count the stock\"", screen);
+            Assert.Contains("tv_total TextView \"List of Officer, Total [1]\"", screen);
+            Assert.Contains("0: \"1002\" \"Ben Field\"", screen);
+
+            s.Phone.Click("btn_delete");
+            Assert.Contains("Record deleted Successfully.", s.Phone.Click("btn_yes"));
+            Assert.Equal("Visit the depot", (string)Assert.Single(s.Kept("task"))["_tm"]);
+        }
+
+        [Fact]
+        public void Task_assign_search_lists_given_tasks_within_the_dates_and_opens_their_status()
+        {
+            using var s = SignedIn(ws => { Task(ws, Yesterday, "Visit the depot"); Task(ws, Today, "Count the stock"); });
+            string screen = s.Phone.StartActivity("LT_Task_Assign_Search_Activity", "option=2");
+            Assert.Contains("lv_info ListView (1 rows)", screen);
+            Assert.Contains("Task : Count the stock", screen);
+
+            s.Phone.Click("tv_task_fr_date");
+            s.Phone.Date(Yesterday);
+            Assert.Contains("lv_info ListView (2 rows)", s.Phone.Click("btn_edit"));
+
+            screen = s.Phone.Pick("lv_info", 0);
+            Assert.StartsWith("== LT_Task_Status_Activity", screen);
+            Assert.Contains("md_et_task EditText \"Visit the depot\"", screen);
+            Assert.Contains("\"Ben Field\"", screen);
+            Assert.Contains("Feedback Status : Pending", screen);
+        }
+
+        [Fact]
+        public void Task_status_lists_each_officers_feedback_and_a_row_offers_to_call_the_officer()
+        {
+            string rfn = null;
+            using var s = SignedIn(ws =>
+            {
+                rfn = Task(ws, Today, "Visit the depot");
+                Assert.True(ws.Set_LT_Task_Feedback_Ins_Upd_Del(new LT_Task_BO { _cc = "101", _id = Ben, _rfn = rfn, _fm = "Depot visited", _op = "2" }).Result._Result);
+            });
+            string screen = s.Phone.StartActivity("LT_Task_Status_Activity", "ref_no=" + rfn, "task=Visit", "date=" + Today);
+            Assert.Contains("lv_user ListView (1 rows)", screen);
+            Assert.Contains("\"Ben Field\"", screen);
+            Assert.Contains("\"5550199\" \"Feedback : Depot visited\"", screen);
+
+            Assert.Contains("Do you want to call this number 5550199 ?", s.Phone.Pick("lv_user", 0));
+            Assert.Contains("opened: android.intent.action.CALL tel:5550199", s.Phone.Click("btn_yes"));
+        }
+
+        [Fact]
+        public void Task_feedback_search_lists_the_officers_tasks_within_the_dates_and_opens_one_for_feedback()
+        {
+            using var s = SignedIn(ws => { Task(ws, Yesterday, "Visit the depot"); Task(ws, Today, "Count the stock"); Task(ws, Today, "Admin only", "1001"); }, "ben");
+            string screen = s.Phone.StartActivity("LT_Task_Feedback_Search_Activity", "option=1");
+            Assert.Contains("lv_current_user_info ListView (1 rows)", screen);
+            Assert.Contains("Count the stock", screen);
+            Assert.DoesNotContain("Admin only", screen);
+
+            s.Phone.Click("tv_fr_date");
+            s.Phone.Date(Yesterday);
+            Assert.Contains("lv_current_user_info ListView (2 rows)", s.Phone.Click("btn_edit"));
+
+            screen = s.Phone.Pick("lv_current_user_info", 0);
+            Assert.StartsWith("== LT_Task_Feedback_Activity", screen);
+            Assert.Contains("et_task EditText \"Visit the depot\"", screen);
+        }
+
+        [Fact]
+        public void Task_feedback_keeps_the_officers_feedback_once_it_is_typed()
+        {
+            string rfn = null;
+            using var s = SignedIn(ws => rfn = Task(ws, Today, "Visit the depot"), "ben");
+            s.Phone.StartActivity("LT_Task_Feedback_Activity", "LT_Task_BO=" + JsonConvert.SerializeObject(new LT_Task_BO { _rfn = rfn, _td = Today, _tm = "Visit the depot", _fm = "" }));
+            s.Phone.Click("btn_share");
+            Assert.Contains("Please enter feedback of task. Length minimum 2 character.", s.Phone.Click("btn_yes"));
+            Assert.Empty(s.Kept("task_feedback"));
+
+            s.Phone.Click("et_task");
+            s.Phone.Type("et_feedback", "Depot visited");
+            s.Phone.Click("btn_share");
+            Assert.Contains("Record Send Successfully.", s.Phone.Click("btn_yes"));
+            var kept = Assert.Single(s.Kept("task_feedback"));
+            Assert.Equal(("Depot visited", Ben), ((string)kept["_fm"], (string)kept["_sid"]));
+        }
+
+        [Fact]
+        public void Own_task_keeps_two_tasks_and_approving_one_marks_it_done()
+        {
+            using var s = SignedIn();
+            s.Phone.StartActivity("LT_Task_Own_Activity");
+            foreach (var text in new[] { "Call the bank", "File the report" })
+            {
+                s.Phone.Type("md_et_task", text);
+                s.Phone.Click("btn_send");
+                Assert.Contains("Record Send Successfully.", s.Phone.Click("btn_yes"));
+                s.Phone.Click("left_drawer");
+            }
+            string screen = s.Phone.Click("btn_edit");
+            Assert.Contains("\"Status : Pending\" \"Task : Call the bank\"", screen);
+            Assert.Contains("md_et_task EditText \"File the report\"", s.Phone.Pick("lv_info", 1));
+            s.Phone.Click("btn_approve");
+            s.Phone.Click("left_drawer");
+
+            screen = s.Phone.Click("btn_edit");
+            Assert.Contains("\"Status : Done\" \"Task : File the report\"", screen);
+            Assert.Equal(new[] { null, "1" }, s.Kept("task_own").Select(t => (string)t["_done"]));
+        }
+
+        [Fact]
+        public void Dashboard_task_lists_an_officers_pending_tasks_and_sends_the_checked_one_to_the_officer()
+        {
+            using var s = SignedIn(ws => { OwnTask(ws, Ben, "Call the bank"); OwnTask(ws, Ben, "File the report"); OwnTask(ws, Ben, "File the report", "4", "1002"); });
+            var report = new LT_Report_BO { _cc = "101", _user_id = "1001", _sub_user_id = Ben, _option = 7, _op1 = "task_single_own", _op2 = "task_pending" };
+            string screen = s.Phone.StartActivity("LT_Dashboard_Task_Activity", "LT_Report_BO=" + JsonConvert.SerializeObject(report));
+            Assert.Contains("tv_total_task TextView \"Total Task : 1\"", screen);
+            Assert.Contains("\"Ben Field\"", screen);
+            Assert.Contains("\"Task : Call the bank\"", screen);
+
+            s.Phone.Pick("lv_search_results", 0, "lvdt_cb");
+            s.Phone.Type("et_action_reason", "Please call today");
+            s.Phone.Click("btn_sent");
+            Assert.Contains("Record send Successfully.", s.Phone.Click("btn_yes_custom_dialog_alert_yesno"));
+            var kept = Assert.Single(s.Kept("task"));
+            Assert.Equal(("Please call today", Ben), ((string)kept["_tm"], (string)kept["assigned"][0]));
         }
 
         static string Png()
