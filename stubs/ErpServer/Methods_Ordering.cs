@@ -299,6 +299,9 @@ namespace ErpServer
             var x = (JsonObject)p.DeepClone();
             var type = Store.T("product_type").FirstOrDefault(t => Eq(t.S("_Code"), p.S("_tid")));
             if (type != null) x["_tnm"] = type.S("_Name");
+            // the product setup posts the unit and discount type by code (_uid, _discount_id); the lists show their names
+            if (Bo.Blank(p.S("_unm")) && !Bo.Blank(p.S("_uid"))) x["_unm"] = MasterName("22", p.S("_uid"));
+            if (Bo.Blank(p.S("_discount_nm")) && !Bo.Blank(p.S("_discount_id"))) x["_discount_nm"] = MasterName("31", p.S("_discount_id"));
             return x;
         }
 
