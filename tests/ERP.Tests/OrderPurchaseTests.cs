@@ -125,12 +125,15 @@ namespace ERP.Tests
         // ---------------------------------------------------------------- sales orders
 
         /// <summary>Picks a customer and a product with its quantity on the order screen, then sends the order.</summary>
-        static string Order(Session s, int customer, int product, string qty)
+        static string Order(Session s, int? customer, int product, string qty)
         {
             var p = s.Phone;
-            p.Click("btn_add");
-            p.Click("btn_search_server");
-            p.Pick("lv_customer", customer);
+            if (customer != null)
+            {
+                p.Click("btn_add");
+                p.Click("btn_search_server");
+                p.Pick("lv_customer", customer.Value);
+            }
             p.Click("button_add_product");
             p.Pick("lv_product", product);
             p.Type("et_sales_qty", qty);
@@ -147,11 +150,12 @@ namespace ERP.Tests
         {
             using var s = Seeded();
             var p = s.Phone;
-            p.StartActivity("OR_SalesOrder_Activity", "option=new_order");
+            // as the customer list opens it for a customer
+            string screen = p.StartActivity("OR_SalesOrder_Activity", "option=2", "LT_Customer_BO={\"_cid\":\"1001\",\"_cnm\":\"Bolt Shop\"}");
+            Assert.Contains("lv_customer ListView (1 rows)\n  0: \"Customer ID : 1001\" \"SN-1\" \"Customer : Bolt Shop\"", screen);
             p.Click("btn_send");
             Assert.Contains("toast: Information: No product found. please add product first.", p.Click("btn_message_yes"));
-            string screen = Order(s, 0, 0, "2");
-            Assert.Contains("lv_customer ListView (1 rows)\n  0: \"Customer ID : 1001\" \"SN-1\" \"Customer : Bolt Shop\"", screen);
+            screen = Order(s, null, 0, "2");
             Assert.Contains("\"Name : Floor Tile\"", screen);
             Assert.Contains("\"Sales Qty : 2\" \"Bonus Qty : 0\" \"Total Qty : 2\" \"26.25\"", screen);
             Assert.Contains("tv_grand_total TextView \"Amount : 26.25\"", screen);
@@ -249,12 +253,15 @@ namespace ERP.Tests
 
         // ---------------------------------------------------------------- collections
 
-        static string Collect(Session s, int customer, string amount)
+        static string Collect(Session s, int? customer, string amount)
         {
             var p = s.Phone;
-            p.Click("btn_add");
-            p.Click("btn_search_server");
-            p.Pick("lv_customer", customer);
+            if (customer != null)
+            {
+                p.Click("btn_add");
+                p.Click("btn_search_server");
+                p.Pick("lv_customer", customer.Value);
+            }
             p.Type("et_amount", amount);
             p.Click("btn_send");
             string screen = p.Click("btn_yes");
@@ -276,7 +283,11 @@ namespace ERP.Tests
             string screen = Collect(s, 0, "150");
             Assert.Contains("Saved successfully.", screen);
             Assert.Contains("opened: android.intent.action.SENDTO smsto:", screen);
-            Collect(s, 1, "80");
+            // as the customer list opens it for a customer
+            screen = p.StartActivity("OR_CollectionEntry_Activity", "option=3", "LT_Customer_BO={\"_cid\":\"1002\",\"_cnm\":\"Cobalt Store\"}");
+            Assert.Contains("\"Customer ID : 1002\"", screen);
+            p.Pick("sp_pay_mode", 1);
+            Collect(s, null, "80");
             Assert.Equal(new[] { "1001:Bolt Shop:150:Cash", "1002:Cobalt Store:80:Cash" },
                 s.Kept("collection").Select(r => r["_ref_no"] + ":" + r["_cnm"] + ":" + r["_amt"] + ":" + r["_cm_nm"]));
         }
