@@ -110,9 +110,9 @@ namespace ERP
                 _targetActivity.PutExtra("_u_dept_n", tv_dept.Text);
                 _targetActivity.PutExtra("_u_loc_n", tv_loc.Text);
 
-                _targetActivity.PutExtra("option", "1");
-                _targetActivity.PutExtra("_loc_uc", obj_list._uni_id);
-                _targetActivity.PutExtra("_loc_n", obj_list._name);
+                _targetActivity.PutExtra("option", "2");
+                _targetActivity.PutExtra("_code", obj_list._uni_id);
+                _targetActivity.PutExtra("_name_permission", obj_list._name);
                 _targetActivity.PutExtra("_dept_uc", obj_list._dept_uni_code);
                 _targetActivity.PutExtra("_dept_n", obj_list._dept_name);
                 StartActivity(_targetActivity);
