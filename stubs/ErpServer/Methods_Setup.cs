@@ -17,8 +17,10 @@ namespace ErpServer
             On<LT_Company_BO, Result_BO>("Set_LT_Company_Assign_Ins_Upd_Del", SetCompany);
             On<LT_Company_BO, LT_Company_BO>("Get_LT_Company_Select", c =>
                 Bo.Shape<LT_Company_BO>(Store.T("company").FirstOrDefault(r => Eq(r.S("_c_code"), c.Q("_c_code")))));
+            // Option 5: companies whose licence a super admin extended; 6: those never extended (on trial); 7: all.
             On<LT_Company_BO, List<LT_Company_BO>>("Get_LT_Company_Info_Select", c =>
-                Bo.ShapeAll<LT_Company_BO>(Where(c, Store.T("company"), "_c_code=_c_code")));
+                Bo.ShapeAll<LT_Company_BO>(Where(c, Store.T("company"), "_c_code=_c_code").Where(r =>
+                    c.Q("_option") == "5" ? r.S("_extended") == "1" : c.Q("_option") == "6" ? r.S("_extended") != "1" : true)));
             // Kept as posted (by a super admin's screen); the stand-in itself grants nothing.
             On<LT_Company_BO, Result_BO>("Set_Company_Extension", c =>
             {
@@ -26,6 +28,7 @@ namespace ErpServer
                 if (row == null) return Fail("Company not found.");
                 foreach (var f in new[] { "_expiry_date", "_no_of_officer", "_module_id" })
                     if (c.Q(f) != null) row[f] = c.Q(f);
+                row["_extended"] = "1";
                 Store.Save();
                 return Ok("Updated successfully.", row.S("_c_code"));
             });
@@ -139,7 +142,11 @@ namespace ErpServer
             On<Master_BO, List<Master_BO>>("Get_Lt_Customer_Type_Info", c => Bo.ShapeAll<Master_BO>(Where(c, Store.T("customer_type"), "_c_code=_c_code")));
 
             // ---- users (officers) ----
-            On<LT_User_BO, Result_BO>("Set_Lt_User_Ins_Upd_Del", c => Save(c, "user", "_id", check: (r, isNew) =>
+            // Op 6 (the officer setup's delete) removes the officer; op 5 (the officer's own profile) and op 7
+            // (clear the home GPS) change only their own fields.
+            On<LT_User_BO, Result_BO>("Set_Lt_User_Ins_Upd_Del", c => c.Q("_op") == "6" || c.Q("_op") == "5" || c.Q("_op") == "7"
+                ? SetUserPart(c)
+                : Save(c, "user", "_id", check: (r, isNew) =>
             {
                 string name = r.S("_nm");
                 if (isNew && string.IsNullOrWhiteSpace(name)) return "Username cannot be blank.";
@@ -194,8 +201,9 @@ namespace ErpServer
                 string subject = c.Q("_user_id"), code = c.Q("_code");
                 string kind = Eq(subject, c.Q("_c_code")) ? "admin" : "user";
                 HashSet<string> scope = null;
+                // The officers of the department (op 1) or location (op 2) whose permission was shown.
                 if (!Bo.Blank(code))
-                    scope = new HashSet<string>(Users(c.Q("_c_code")).Where(u => Eq(u.S("_dept"), code) || Eq(u.S("_loc"), code)).Select(u => u.S("_id")));
+                    scope = new HashSet<string>(Users(c.Q("_c_code")).Where(u => Eq(u.S(c.Q("_op") == "2" ? "_loc" : "_dept"), code)).Select(u => u.S("_id")));
                 return SetPermission(c, kind, subject, XmlColumn(c.Q("_xml_str"), "uc"), scope);
             });
             On<LT_User_Location_BO, List<LT_User_Location_BO>>("Get_Lt_Department_Permission", c =>
@@ -225,8 +233,8 @@ namespace ErpServer
                 string kind = Eq(subject, c.Q("_cc")) ? "admin" : "user";
                 var granted = Permission(kind, subject);
                 var rows = Users(c.Q("_cc"));
-                if (c.Q("_op") == "1") rows = Where(c, rows, "_dept=_dept");
-                else if (c.Q("_op") == "2") rows = Where(c, rows, "_loc=_loc");
+                if (c.Q("_op") == "1" && !Bo.Blank(c.Q("_dept"))) rows = rows.Where(u => Eq(u.S("_dept"), c.Q("_dept")));
+                else if (c.Q("_op") == "2" && !Bo.Blank(c.Q("_loc"))) rows = rows.Where(u => Eq(u.S("_loc"), c.Q("_loc")));
                 return rows.Select(UserView).Select(u => { var b = UserBasic(u); b._ha = granted.Contains(b._id); return b; }).ToList();
             });
             foreach (var kind in new[] { "Invoice", "Delivery", "Collection" })
@@ -423,6 +431,25 @@ namespace ErpServer
 
         // ---------------------------------------------------------------- users as the app reads them
 
+        /// <summary>Set_Lt_User_Ins_Upd_Del's op 6 (delete the officer), 5 (own profile fields), 7 (clear the home GPS).</summary>
+        private Result_BO SetUserPart(Call c)
+        {
+            var u = Store.T("user").FirstOrDefault(x => Eq(x.S("_id"), c.Q("_id")) && Eq(x.S("_cc"), c.Q("_cc")));
+            if (u == null) return Fail("User not found.");
+            if (c.Q("_op") == "6")
+            {
+                Store.T("user").Remove(u);
+                Store.Save();
+                return Ok("Deleted successfully.", u.S("_id"));
+            }
+            var fields = c.Q("_op") == "7" ? new[] { "_off_lat", "_off_lng" }
+                : new[] { "_fn", "_em", "_mob", "_off_lat", "_off_lng", "_pre_add", "_img_byte" };
+            foreach (var f in fields)
+                if (c.J[f] != null) u[f] = c.J[f].DeepClone();
+            Store.Save();
+            return Ok("Updated successfully.", u.S("_id"));
+        }
+
         /// <summary>A user record with its names: _dtn department, _dgn designation, _ln location, _lc location code.</summary>
         private JsonObject UserView(JsonObject u)
         {
@@ -438,6 +465,7 @@ namespace ErpServer
         {
             var b = Bo.Shape<LT_User_Basic_BO>(view);
             b._nm = FullName(view);
+            b._lc = view.S("_mob") ?? "";   // the number the officers' phone book shows and dials
             b._ha = false;
             return b;
         }
