@@ -580,9 +580,10 @@ namespace ErpServer
                     return x;
                 });
 
-        /// <summary>The task dashboard's _op2: only the done (task_done) or the pending (task_pending) tasks.</summary>
+        /// <summary>The task dashboards' _option: 6 only the done tasks, 7 only the pending ones (the single dashboard's
+        /// _op2 task_done / task_pending says the same; the all-officers detail sends task_done for both).</summary>
         private static IEnumerable<JsonObject> DoneOrPending(Call c, IEnumerable<JsonObject> rows, Func<JsonObject, bool> done) =>
-            c.Q("_op2") == "task_done" ? rows.Where(done) : c.Q("_op2") == "task_pending" ? rows.Where(r => !done(r)) : rows;
+            c.Q("_option") == "6" ? rows.Where(done) : c.Q("_option") == "7" ? rows.Where(r => !done(r)) : rows;
 
         // ---------------------------------------------------------------- leave
 

@@ -30,7 +30,7 @@ namespace ERP.Tests
             ws.Set_LT_Customer_Visit_Ins_Upd_Del(new LT_Visit_BO { _cc = cc, _uid = "1002", _op = "1", _ref = "", _cid = "1001", _desc = "Talk", _amt = "150" }).Wait();
             ws.Set_LT_Travelling_Ins_Upd_Del(new LT_Travelling_BO { _uid = "1002", _add = "Uttara", _pur = "Meet", _tns = "Bus", _amt = "25", _op = "1" }).Wait();
             ws.Set_LT_Task_Own_Ins_Upd_Del(new LT_Task_BO { _id = "1002", _cc = cc, _tm = "Call shop", _op = "1" }).Wait();
-            ws.Set_LT_Bill_Ins_Upd_Del(new LT_Bill_BO { _cc = cc, _uid = "1003", _op = "1", _bdesc = "Taxi", _bamt = "40" }).Wait();
+            ws.Set_LT_Bill_Ins_Upd_Del(new LT_Bill_BO { _cc = cc, _uid = "1003", _op = "1", _bdesc = "Taxi", _fare1 = "40" }).Wait();
             ws.Set_Product_Type(new Master_BO { _Name = "Tiles", _Status_Desc = "A", _c_code = cc, _op = 1 });
             ws.Set_Product(new OR_Product_BO { _cc = cc, _pnm = "Floor Tile", _tid = "1001", _unm = "Box", _rate = 12.5m, _cost_rate = 10, _st = "A", _op = 1 });
             ws.Set_LT_Customer_Ins_Upd_Del(new LT_Customer_BO { _cc = cc, _cnm = "Bolt Shop", _cad = "2 Lane", _st = "A", _op = "1" }).Wait();
