@@ -15,24 +15,16 @@ namespace Android.App
         public string Label { get; set; }
         public bool MainLauncher { get; set; }
         public string Theme { get; set; }
-        public string Icon { get; set; }
-        public bool NoHistory { get; set; }
         public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
-        public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ServiceAttribute : Attribute
-    {
-        public bool Enabled { get; set; }
-        public bool Exported { get; set; }
-    }
+    public sealed class ServiceAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class BroadcastReceiverAttribute : Attribute
     {
         public bool Enabled { get; set; }
-        public bool Exported { get; set; }
         public string Label { get; set; }
     }
 
@@ -131,8 +123,6 @@ namespace Android.App
         public virtual void OnDestroy() { }
         public abstract IBinder OnBind(Intent intent);
         public void StartForeground(int id, Notification notification) { }
-        public void StopForeground(bool removeNotification) { }
-        public void StopSelf() => Device.StopService(new Intent(this, GetType()));
     }
 
     public enum StartCommandResult { NotSticky = 2, Sticky = 1, RedeliverIntent = 3 }
@@ -189,7 +179,6 @@ namespace Android.App
             return this;
         }
         public int Commit() { foreach (var op in _ops) op(); return 0; }
-        public int CommitAllowingStateLoss() => Commit();
     }
 
     /// <summary>The view a layout's &lt;fragment&gt; element becomes; it holds the fragment its class names.</summary>

@@ -19,9 +19,6 @@ namespace Android.Content
         public const string ConnectivityService = "connectivity";
         public const string ActivityService = "activity";
         public const string PowerService = "power";
-        public const string AlarmService = "alarm";
-        public const string WindowService = "window";
-        public const string TelephonyService = "phone";
 
         public virtual object GetSystemService(string name)
         {
@@ -60,16 +57,12 @@ namespace Android.Content
             return null;
         }
 
-        public void UnregisterReceiver(BroadcastReceiver receiver) => Device.Receivers.RemoveAll(r => r.Receiver == receiver);
 
-        public ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => new SharedPreferences(name);
     }
 
     public class ContextWrapper : Context { }
 
     public class ActivityNotFoundException : Exception { }
-
-    public enum FileCreationMode { Private = 0 }
 
     [Flags]
     public enum ActivityFlags
@@ -123,8 +116,6 @@ namespace Android.Content
         public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
-        public Intent AddCategory(string category) => this;
-        public Intent SetClass(Context context, Type type) { ComponentType = type; return this; }
 
         public Intent PutExtra(string name, string value) { _extras.Values[name] = value; return this; }
         public Intent PutExtra(string name, int value) { _extras.Values[name] = value; return this; }
@@ -132,15 +123,10 @@ namespace Android.Content
         public Intent PutExtra(string name, long value) { _extras.Values[name] = value; return this; }
         public Intent PutExtra(string name, double value) { _extras.Values[name] = value; return this; }
         public Intent PutExtra(string name, Java.Lang.Object value) { _extras.Values[name] = value; return this; }
-        public Intent PutExtras(Bundle extras) { foreach (var kv in extras.Values) _extras.Values[kv.Key] = kv.Value; return this; }
 
         public string GetStringExtra(string name) => _extras.Values.TryGetValue(name, out var v) ? v?.ToString() : null;
         public int GetIntExtra(string name, int defaultValue) => _extras.Values.TryGetValue(name, out var v) && v is int i ? i : defaultValue;
-        public bool GetBooleanExtra(string name, bool defaultValue) => _extras.Values.TryGetValue(name, out var v) && v is bool b ? b : defaultValue;
-        public long GetLongExtra(string name, long defaultValue) => _extras.Values.TryGetValue(name, out var v) && v is long l ? l : defaultValue;
-        public double GetDoubleExtra(string name, double defaultValue) => _extras.Values.TryGetValue(name, out var v) && v is double d ? d : defaultValue;
         public Java.Lang.Object GetParcelableExtra(string name) => _extras.Values.TryGetValue(name, out var v) ? v as Java.Lang.Object : null;
-        public bool HasExtra(string name) => _extras.Values.ContainsKey(name);
 
         public static Intent CreateChooser(Intent target, string title) =>
             new Intent(ActionChooser) { Type = target.Type, Data = target.Data }.PutExtra(ExtraIntent, target);
@@ -152,7 +138,6 @@ namespace Android.Content
         public IntentFilter() { }
         public IntentFilter(string action) { Actions.Add(action); }
         public IntentFilter(IEnumerable<string> actions) { Actions.AddRange(actions); }
-        public void AddAction(string action) => Actions.Add(action);
     }
 
     public abstract class BroadcastReceiver : Java.Lang.Object
@@ -160,67 +145,8 @@ namespace Android.Content
         public abstract void OnReceive(Context context, Intent intent);
     }
 
-    public interface IDialogInterface
-    {
-        void Dismiss();
-        void Cancel();
-    }
-
-    public class DialogClickEventArgs : EventArgs
-    {
-        public DialogClickEventArgs(int which) { Which = which; }
-        public int Which { get; }
-    }
-
-    public interface ISharedPreferences
-    {
-        string GetString(string key, string defValue);
-        int GetInt(string key, int defValue);
-        bool GetBoolean(string key, bool defValue);
-        ISharedPreferencesEditor Edit();
-    }
-
-    public interface ISharedPreferencesEditor
-    {
-        ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor Clear();
-        bool Commit();
-        void Apply();
-    }
-
-    /// <summary>Preferences kept in a JSON file of the data folder.</summary>
-    class SharedPreferences : ISharedPreferences, ISharedPreferencesEditor
-    {
-        readonly string _file;
-        readonly Dictionary<string, object> _values;
-
-        public SharedPreferences(string name)
-        {
-            _file = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "shared_prefs_" + name + ".json");
-            _values = System.IO.File.Exists(_file)
-                ? System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, System.Text.Json.JsonElement>>(System.IO.File.ReadAllText(_file))
-                    .ToDictionary(kv => kv.Key, kv => kv.Value.ValueKind == System.Text.Json.JsonValueKind.Number ? (object)kv.Value.GetInt32()
-                        : kv.Value.ValueKind == System.Text.Json.JsonValueKind.String ? kv.Value.GetString() : (object)kv.Value.GetBoolean())
-                : new Dictionary<string, object>();
-        }
-
-        public string GetString(string key, string defValue) => _values.TryGetValue(key, out var v) && v is string s ? s : defValue;
-        public int GetInt(string key, int defValue) => _values.TryGetValue(key, out var v) && v is int i ? i : defValue;
-        public bool GetBoolean(string key, bool defValue) => _values.TryGetValue(key, out var v) && v is bool b ? b : defValue;
-        public ISharedPreferencesEditor Edit() => this;
-        public ISharedPreferencesEditor PutString(string key, string value) { _values[key] = value; return this; }
-        public ISharedPreferencesEditor PutInt(string key, int value) { _values[key] = value; return this; }
-        public ISharedPreferencesEditor PutBoolean(string key, bool value) { _values[key] = value; return this; }
-        public ISharedPreferencesEditor Clear() { _values.Clear(); return this; }
-        public bool Commit() { System.IO.File.WriteAllText(_file, System.Text.Json.JsonSerializer.Serialize(_values)); return true; }
-        public void Apply() => Commit();
-    }
-
     public class ContentResolver : Java.Lang.Object
     {
-        public System.IO.Stream OpenInputStream(Android.Net.Uri uri) => System.IO.File.OpenRead(uri.Path);
     }
 }
 
@@ -229,14 +155,11 @@ namespace Android.Content.PM
     [Flags]
     public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400, KeyboardHidden = 0x20, Keyboard = 0x10 }
 
-    public enum ScreenOrientation { Unspecified = -1, Portrait = 1, Landscape = 0 }
-
     public enum Permission { Granted = 0, Denied = -1 }
 
     public class PackageInfo : Java.Lang.Object
     {
         public string VersionName = "1.01";
-        public int VersionCode = 1;
     }
 
     public class PackageManager : Java.Lang.Object

@@ -24,7 +24,6 @@ namespace AndroidStandIn
         public static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter)> Receivers = new List<(BroadcastReceiver, IntentFilter)>();
         public static Assembly App;
         public static double Latitude = 23.8103, Longitude = 90.4125;
-        public static event Action<double, double> Moved;
         public static string PhotoFile;
         static (Activity Caller, int Code, Intent Intent) _photoRequest;
 
@@ -52,7 +51,7 @@ namespace AndroidStandIn
             {
                 _life.Value = ++_lives;
                 Stack.Clear(); Dialogs.Clear(); Toasts.Clear(); Opened.Clear(); Crashes.Clear();
-                Services.Clear(); Receivers.Clear(); Moved = null; PhotoFile = null; _photoRequest = default;
+                Services.Clear(); Receivers.Clear(); PhotoFile = null; _photoRequest = default;
                 lock (Android.Gms.Maps.GoogleMap.Maps) Android.Gms.Maps.GoogleMap.Maps.Clear();
             });
         }
@@ -75,7 +74,6 @@ namespace AndroidStandIn
         {
             Latitude = lat;
             Longitude = lng;
-            Moved?.Invoke(lat, lng);
         }
 
         // ---- activities ----
@@ -226,7 +224,6 @@ namespace AndroidStandIn
     public class UiThread : SynchronizationContext
     {
         readonly Queue<Action> _queue = new Queue<Action>();
-        readonly List<(DateTime Due, Action Action)> _delayed = new List<(DateTime, Action)>();
         Thread _thread;
         bool _busy;
 
@@ -250,16 +247,12 @@ namespace AndroidStandIn
                 Action next = null;
                 lock (_queue)
                 {
-                    while (next == null)
+                    while (_queue.Count == 0)
                     {
-                        var now = DateTime.UtcNow;
-                        int due = _delayed.FindIndex(d => d.Due <= now);
-                        if (due >= 0) { next = _delayed[due].Action; _delayed.RemoveAt(due); break; }
-                        if (_queue.Count > 0) { next = _queue.Dequeue(); break; }
                         _busy = false;
-                        int wait = _delayed.Count == 0 ? Timeout.Infinite : Math.Max(1, (int)(_delayed.Min(d => d.Due) - now).TotalMilliseconds);
-                        Monitor.Wait(_queue, wait);
+                        Monitor.Wait(_queue);
                     }
+                    next = _queue.Dequeue();
                     _busy = true;
                 }
                 try { next(); }
@@ -271,17 +264,6 @@ namespace AndroidStandIn
         {
             EnsureStarted();
             lock (_queue) { _queue.Enqueue(action); Monitor.PulseAll(_queue); }
-        }
-
-        public void PostDelayed(Action action, long millis)
-        {
-            EnsureStarted();
-            lock (_queue) { _delayed.Add((DateTime.UtcNow.AddMilliseconds(millis), action)); Monitor.PulseAll(_queue); }
-        }
-
-        public void RemoveDelayed(Action action)
-        {
-            lock (_queue) _delayed.RemoveAll(d => d.Action == action);
         }
 
         /// <summary>Runs the function on the UI thread and waits for its result.</summary>
@@ -301,14 +283,10 @@ namespace AndroidStandIn
 
         public void Invoke(Action action) => Invoke(() => { action(); return 0; });
 
-        /// <summary>No message waiting or running, and none due within the given time.</summary>
-        public bool IsIdle(int withinMillis)
+        /// <summary>No message waiting or running.</summary>
+        public bool IsIdle
         {
-            lock (_queue)
-            {
-                var soon = DateTime.UtcNow.AddMilliseconds(withinMillis);
-                return !_busy && _queue.Count == 0 && !_delayed.Any(d => d.Due <= soon);
-            }
+            get { lock (_queue) return !_busy && _queue.Count == 0; }
         }
 
         public override void Post(SendOrPostCallback d, object state) => Post(() => d(state));

@@ -9,7 +9,7 @@ using AndroidStandIn;
 
 namespace Android.App
 {
-    public class Dialog : Java.Lang.Object, IDialogInterface
+    public class Dialog : Java.Lang.Object
     {
         public Dialog(Context context) { Context = context; }
         public Context Context { get; }
@@ -21,13 +21,9 @@ namespace Android.App
         public event EventHandler DismissEvent;
         public event EventHandler CancelEvent;
 
-        /// <summary>The buttons of the dialog itself, by the names the device host clicks: positive, negative, neutral.</summary>
-        public readonly Dictionary<string, (string Text, Action Click)> Buttons = new Dictionary<string, (string, Action)>();
-
         public void SetTitle(string title) => Title = title;
         public virtual void SetMessage(string message) => Message = message;
         public void SetCancelable(bool cancelable) => Cancelable = cancelable;
-        public void SetCanceledOnTouchOutside(bool cancel) { }
         public void SetContentView(int layoutResID) => View = new LayoutInflater(Context).Inflate(layoutResID, null);
         public void SetContentView(View view) => View = view;
         public void SetView(View view) => View = view;
@@ -67,15 +63,6 @@ namespace Android.App
             public Builder SetMessage(string message) { _dialog.SetMessage(message); return this; }
             public Builder SetView(View view) { _dialog.SetView(view); return this; }
             public Builder SetCancelable(bool cancelable) { _dialog.SetCancelable(cancelable); return this; }
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button("positive", text, handler, -1);
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button("negative", text, handler, -2);
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button("neutral", text, handler, -3);
-
-            Builder Button(string name, string text, EventHandler<DialogClickEventArgs> handler, int which)
-            {
-                _dialog.Buttons[name] = (text, () => { handler?.Invoke(_dialog, new DialogClickEventArgs(which)); _dialog.Dismiss(); });
-                return this;
-            }
 
             public AlertDialog Create() => _dialog;
             public AlertDialog Show() { _dialog.Show(); return _dialog; }

@@ -7,7 +7,6 @@ namespace Java.Lang
     public class Object : IDisposable
     {
         public Object() { }
-        public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { }
         public IntPtr Handle => IntPtr.Zero;
         public virtual void Dispose() { }
         public T JavaCast<T>() where T : class => this as T;
@@ -20,18 +19,7 @@ namespace Java.Lang
         public static explicit operator int(Object value) => value is Integer i ? i.Value : int.Parse(value.ToString());
     }
 
-    public interface IRunnable { void Run(); }
-
-    public class Runnable : Object, IRunnable
-    {
-        readonly Action _action;
-        public Runnable(Action action) { _action = action; }
-        public void Run() => _action();
-    }
-
-    public interface ICharSequence { }
-
-    public sealed class String : Object, ICharSequence
+    public sealed class String : Object
     {
         readonly string _value;
         public String(string value) { _value = value; }
@@ -93,7 +81,6 @@ namespace Java.IO
         public string Name => System.IO.Path.GetFileName(Path);
         public bool Exists() => System.IO.File.Exists(Path) || System.IO.Directory.Exists(Path);
         public bool Mkdirs() { System.IO.Directory.CreateDirectory(Path); return true; }
-        public bool Mkdir() => Mkdirs();
         public bool Delete() { if (System.IO.File.Exists(Path)) System.IO.File.Delete(Path); return true; }
         public bool SetReadable(bool readable) => true;
         public long Length() => System.IO.File.Exists(Path) ? new System.IO.FileInfo(Path).Length : 0;

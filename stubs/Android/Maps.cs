@@ -59,7 +59,6 @@ namespace Android.Gms.Maps
         public int MapType { get; set; }
         public Model.LatLng CameraTarget { get; private set; }
         public float CameraZoom { get; private set; }
-        public bool MyLocationEnabled { get; set; }
         public UiSettings UiSettings { get; } = new UiSettings();
 
         public event EventHandler<MarkerClickEventArgs> MarkerClick;
@@ -101,19 +100,10 @@ namespace Android.Gms.Maps
         public void MoveCamera(CameraUpdate update) { CameraTarget = update.Target; CameraZoom = update.Zoom; }
         public void AnimateCamera(CameraUpdate update) => MoveCamera(update);
 
-        public bool ClickMarker(Model.Marker marker)
-        {
-            if (MarkerClick == null) return false;
-            MarkerClick(this, new MarkerClickEventArgs(true, marker));
-            return true;
-        }
     }
 
     public class UiSettings : Java.Lang.Object
     {
-        public bool ZoomControlsEnabled { get; set; }
-        public bool CompassEnabled { get; set; }
-        public bool MyLocationButtonEnabled { get; set; }
     }
 
     public class CameraUpdate : Java.Lang.Object
@@ -126,7 +116,6 @@ namespace Android.Gms.Maps
     public static class CameraUpdateFactory
     {
         public static CameraUpdate NewLatLngZoom(Model.LatLng latLng, float zoom) => new CameraUpdate(latLng, zoom);
-        public static CameraUpdate NewLatLng(Model.LatLng latLng) => new CameraUpdate(latLng, 0);
     }
 }
 
@@ -155,7 +144,6 @@ namespace Android.Gms.Maps.Model
         public string Snippet { get; private set; }
         public MarkerOptions SetPosition(LatLng position) { Position = position; return this; }
         public MarkerOptions SetTitle(string title) { Title = title; return this; }
-        public MarkerOptions SetSnippet(string snippet) { Snippet = snippet; return this; }
         public MarkerOptions SetIcon(BitmapDescriptor icon) => this;
     }
 
@@ -165,7 +153,6 @@ namespace Android.Gms.Maps.Model
         public LatLng Position { get; set; }
         public string Title { get; set; }
         public string Snippet { get; set; }
-        public void ShowInfoWindow() { }
         public void Remove() { }
     }
 

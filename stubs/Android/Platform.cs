@@ -32,11 +32,6 @@ namespace Android.Graphics
         public static Color DarkRed => new Color(139, 0, 0);
         public static Color OrangeRed => new Color(255, 69, 0);
         public static Color Blue => new Color(0, 0, 255);
-        public static Color Green => new Color(0, 128, 0);
-        public static Color White => new Color(255, 255, 255);
-        public static Color Black => new Color(0, 0, 0);
-        public static Color Gray => new Color(128, 128, 128);
-        public static Color Transparent => new Color(0, 0, 0, 0);
         public override string ToString() => "#" + ToArgb().ToString("X8");
     }
 
@@ -47,7 +42,6 @@ namespace Android.Graphics
         internal Bitmap(byte[] bytes, int width, int height) { Bytes = bytes; Width = width; Height = height; }
         public int Width { get; }
         public int Height { get; }
-        public int ByteCount => Bytes.Length;
 
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {
@@ -58,7 +52,6 @@ namespace Android.Graphics
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap(src.Bytes, dstWidth, dstHeight);
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(new byte[0], width, height);
         public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter) => new Bitmap(source.Bytes, width, height);
-        public void Recycle() { }
         public override string ToString() => "bitmap " + Bytes.Length + " bytes";
 
         public sealed class CompressFormat
@@ -68,7 +61,6 @@ namespace Android.Graphics
 
         public sealed class Config
         {
-            public static readonly Config Argb8888 = new Config();
         }
     }
 
@@ -142,15 +134,10 @@ namespace Android.Util
 
     public class DisplayMetrics : Java.Lang.Object
     {
-        public int WidthPixels = 1080;
         public int HeightPixels = 2340;
         public float Density = 2.75f;
     }
 
-    public static class TypedValue
-    {
-        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics) => unit == ComplexUnitType.Px ? value : value * metrics.Density;
-    }
 }
 
 namespace Android.Net
@@ -162,14 +149,12 @@ namespace Android.Net
         public static Uri Parse(string uriString) => new Uri(uriString);
         public static Uri FromFile(Java.IO.File file) => new Uri("file://" + file.AbsolutePath);
         public string Path => _uri.StartsWith("file://") ? _uri.Substring(7) : _uri.StartsWith("/") ? _uri : null;
-        public string Scheme => _uri.Contains(":") ? _uri.Substring(0, _uri.IndexOf(':')) : null;
         public override string ToString() => _uri;
     }
 
     public class NetworkInfo : Java.Lang.Object
     {
         public bool IsConnected => true;
-        public bool IsConnectedOrConnecting => true;
     }
 
     /// <summary>The device's network is up (down for a phone switched off by a reset).</summary>
@@ -193,30 +178,11 @@ namespace Android.Locations
         internal static Location Here() => new Location(LocationManager.GpsProvider) { Latitude = Device.Latitude, Longitude = Device.Longitude, Time = Java.Lang.JavaSystem.CurrentTimeMillis() };
     }
 
-    public interface ILocationListener
-    {
-        void OnLocationChanged(Location location);
-        void OnProviderDisabled(string provider);
-        void OnProviderEnabled(string provider);
-        void OnStatusChanged(string provider, Availability status, Android.OS.Bundle extras);
-    }
-
-    public enum Availability { OutOfService = 0, TemporarilyUnavailable = 1, Available = 2 }
-
     /// <summary>Gives the device host's position, and tells listeners when the host moves the device.</summary>
     public class LocationManager : Java.Lang.Object
     {
         public const string GpsProvider = "gps";
-        public const string NetworkProvider = "network";
-        public bool IsProviderEnabled(string provider) => true;
-        public Location GetLastKnownLocation(string provider) => Location.Here();
 
-        public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
-        {
-            Device.Moved += (lat, lng) => Device.Ui.Post(() => listener.OnLocationChanged(Location.Here()));
-        }
-
-        public void RemoveUpdates(ILocationListener listener) { }
     }
 
     public class Address : Java.Lang.Object
@@ -228,7 +194,6 @@ namespace Android.Locations
         public string CountryName { get; set; }
         public string SubLocality { get; set; }
         public string FeatureName { get; set; }
-        public string Thoroughfare { get; set; }
         public string SubThoroughfare { get; set; }
         public string SubAdminArea { get; set; }
         public string AdminArea { get; set; }
@@ -306,7 +271,6 @@ namespace Android.Provider
         {
             public const string LocationMode = "location_mode";
             public const string LocationProvidersAllowed = "location_providers_allowed";
-            public const string AndroidId = "android_id";
             public static int GetInt(ContentResolver cr, string name) => name == LocationMode && !Device.Off ? 3 : 0;
             public static string GetString(ContentResolver cr, string name) => name == LocationProvidersAllowed ? "gps,network" : "0000000000000000";
         }

@@ -174,7 +174,6 @@ namespace Plugin.Media.Abstractions
         public MediaFile(string path) { Path = path; }
         public string Path { get; }
         public string AlbumPath => Path;
-        public System.IO.Stream GetStream() => System.IO.File.OpenRead(Path);
         public void Dispose() { }
     }
 
@@ -231,7 +230,6 @@ namespace Plugin.InAppBilling
     public class InAppBillingPurchase
     {
         public string Id { get; set; }
-        public string ProductId { get; set; }
         public string PurchaseToken { get; set; }
         public PurchaseState State { get; set; }
     }
@@ -304,8 +302,6 @@ namespace FFImageLoading
     {
         public static ImageService Instance { get; } = new ImageService();
         public TaskParameter LoadUrl(string url) => new TaskParameter("url " + url);
-        public TaskParameter LoadFile(string path) => new TaskParameter("file " + path);
-        public TaskParameter LoadCompiledResource(string name) => new TaskParameter("drawable " + name);
         public Task InvalidateCacheAsync(Cache.CacheType cacheType) => Task.CompletedTask;
     }
 

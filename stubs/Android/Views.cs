@@ -33,7 +33,6 @@ namespace Android.Views
         public int Id { get; set; } = -1;
         public ViewStates Visibility { get; set; } = ViewStates.Visible;
         public virtual bool Enabled { get; set; } = true;
-        public bool Clickable { get; set; } = true;
         public bool Focusable { get; set; } = true;
         public bool NestedScrollingEnabled { get; set; }
         public float Rotation { get; set; }
@@ -44,13 +43,6 @@ namespace Android.Views
         public Java.Lang.Object Tag { get => _tag; set => _tag = value; }
 
         public event EventHandler Click;
-        public event EventHandler<LongClickEventArgs> LongClick;
-
-        public class LongClickEventArgs : EventArgs
-        {
-            public LongClickEventArgs(bool handled) { Handled = handled; }
-            public bool Handled { get; set; }
-        }
 
         /// <summary>A touch on the view: what it does when clicked.</summary>
         public virtual bool PerformClick()
@@ -60,27 +52,14 @@ namespace Android.Views
             return true;
         }
 
-        public bool PerformLongClick()
-        {
-            if (!Enabled || LongClick == null) return false;
-            LongClick(this, new LongClickEventArgs(true));
-            return true;
-        }
-
-        public bool HasClick => Click != null;
 
         public void SetTag(int key, Java.Lang.Object tag) => _tags[key] = tag;
         public Java.Lang.Object GetTag(int key) => _tags.TryGetValue(key, out var t) ? t : null;
         public void SetBackgroundColor(Color color) => BackgroundColor = color;
         public void SetBackgroundResource(int resid) => Background = new Drawable("drawable " + AppResources.Name(resid));
-        public void SetBackgroundDrawable(Drawable drawable) => Background = drawable;
         public bool RequestFocus() => Focusable;
-        public Android.OS.IBinder WindowToken => null;
         public void StartAnimation(Android.Views.Animations.Animation animation) { }
-        public void ClearAnimation() { }
         public void DestroyDrawingCache() { }
-        public void Invalidate() { }
-        public void SetPadding(int left, int top, int right, int bottom) { }
         public ViewGroup.LayoutParams LayoutParameters { get; set; } = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
         public int MeasuredHeight { get; private set; }
         public void Measure(int widthMeasureSpec, int heightMeasureSpec) => MeasuredHeight = 0;
@@ -115,8 +94,6 @@ namespace Android.Views
         readonly List<View> _children = new List<View>();
         public ViewGroup(Context context) : base(context) { }
 
-        public int ChildCount => _children.Count;
-        public View GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;
         public IReadOnlyList<View> Children => _children;
 
         public virtual void AddView(View child)
@@ -124,11 +101,6 @@ namespace Android.Views
             (child.Parent as ViewGroup)?._children.Remove(child);
             _children.Add(child);
             child.Parent = this;
-        }
-
-        public void RemoveView(View child)
-        {
-            if (_children.Remove(child)) child.Parent = null;
         }
 
         public void RemoveAllViews()
@@ -297,11 +269,8 @@ namespace Android.Views
     {
         readonly Activity _activity;
         internal Window(Activity activity) { _activity = activity; }
-        public void SetSoftInputMode(SoftInput mode) { }
         public void AddFlags(WindowManagerFlags flags) { }
-        public void ClearFlags(WindowManagerFlags flags) { }
         public void SetStatusBarColor(Color color) { }
-        public View DecorView => _activity.ContentView;
     }
 
     [Flags]
@@ -328,8 +297,6 @@ namespace Android.Views.InputMethods
 {
     public class InputMethodManager : Java.Lang.Object
     {
-        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
     }
 
     [Flags]

@@ -61,7 +61,6 @@ namespace Android.Widget
 
         public string Hint { get; set; }
         public InputTypes InputType { get; set; }
-        public GravityFlags Gravity { get; set; }
         public Color TextColor { get; private set; }
         public float TextSize { get; set; }
         public Typeface Typeface { get; private set; }
@@ -70,11 +69,8 @@ namespace Android.Widget
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
 
-        public void SetText(string text, BufferType type) => Text = text;
-        public void Append(string text) => Text += text;
         public void SetTextColor(Color color) => TextColor = color;
         public void SetTextSize(Android.Util.ComplexUnitType unit, float size) => TextSize = size;
-        public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = tf;
         public override string ShownText => _text;
 
         public enum BufferType { Normal, Spannable, Editable }
@@ -148,7 +144,6 @@ namespace Android.Widget
         public void SetImageResource(int resId) => Image = "drawable " + AppResources.Name(resId);
         public void SetImageURI(Android.Net.Uri uri) => Image = uri?.ToString();
         public void SetImageDrawable(Drawable drawable) { Drawable = drawable; Image = drawable?.ToString(); }
-        public void SetScaleType(ScaleType scaleType) { }
 
         public enum ScaleType { FitXy, CenterCrop, FitCenter }
     }
@@ -201,8 +196,6 @@ namespace Android.Widget
         public int Year { get; private set; }
         public int Month { get; private set; }
         public int DayOfMonth { get; private set; }
-        public long MinDate { get; set; }
-        public long MaxDate { get; set; }
         public DateTime DateTime => new DateTime(Year, Month + 1, DayOfMonth);
         public void UpdateDate(int year, int month, int dayOfMonth) { Year = year; Month = month; DayOfMonth = dayOfMonth; }
     }
@@ -273,7 +266,6 @@ namespace Android.Widget
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => GetView(position, convertView, parent);
         public void NotifyDataSetChanged() => Changed?.Invoke();
-        public void NotifyDataSetInvalidated() => Changed?.Invoke();
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -302,7 +294,6 @@ namespace Android.Widget
         public override int Count => Objects.Count;
         public override Java.Lang.Object GetItem(int position) => Objects[position] as Java.Lang.Object ?? (Objects[position]?.ToString());
         public override long GetItemId(int position) => position;
-        public void SetDropDownViewResource(int resource) { }
         public void Add(Java.Lang.Object item) { Objects.Add(item); NotifyDataSetChanged(); }
         public void Clear() { Objects.Clear(); NotifyDataSetChanged(); }
 
@@ -371,7 +362,6 @@ namespace Android.Widget
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
         public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 
-        public Java.Lang.Object GetItemAtPosition(int position) => _adapter?.GetItem(position);
 
         public override void RequestLayout()
         {
@@ -398,13 +388,6 @@ namespace Android.Widget
         {
             if (ItemClick == null) return false;
             ItemClick(this, new ItemClickEventArgs(this, view, position, id));
-            return true;
-        }
-
-        public bool PerformItemLongClick(View view, int position, long id)
-        {
-            if (ItemLongClick == null) return false;
-            ItemLongClick(this, new ItemLongClickEventArgs(true, this, view, position, id));
             return true;
         }
 
@@ -485,8 +468,6 @@ namespace Android.Widget
         }
 
         public int SelectedItemPosition => _selected;
-        public Java.Lang.Object SelectedItem => _selected >= 0 ? Adapter?.GetItem(_selected) : null;
-        public long SelectedItemId => _selected;
 
         public void SetSelection(int position) => SetSelection(position, false);
         public void SetSelection(int position, bool animate)

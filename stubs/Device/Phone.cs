@@ -180,7 +180,6 @@ namespace DeviceHost
             var dialog = OpenDialog;
             if (dialog != null)
             {
-                if (dialog.Buttons.TryGetValue(id, out var button)) { button.Click(); return; }
                 var inDialog = dialog.View?.FindViewById(AppResources.IdOf(id));
                 if (inDialog != null) { inDialog.PerformClick(); return; }
                 if (dialog.Cancelable) dialog.Cancel();
@@ -205,7 +204,7 @@ namespace DeviceHost
             var stableSince = DateTime.UtcNow;
             while (true)
             {
-                bool idle = Device.Ui.IsIdle(300) && (_server == null || _server.ActiveRequests == 0);
+                bool idle = Device.Ui.IsIdle && (_server == null || _server.ActiveRequests == 0);
                 string now = idle ? Device.Ui.Invoke(() => Print(false)) : null;
                 if (now == null || now != last) { last = now; stableSince = DateTime.UtcNow; }
                 else if ((DateTime.UtcNow - stableSince).TotalMilliseconds >= 300 || DateTime.UtcNow > until) break;
@@ -229,7 +228,6 @@ namespace DeviceHost
                 if (dialog.Message != null) s.AppendLine("message: " + dialog.Message);
                 if (dialog is DatePickerDialog dp) s.AppendLine("date: " + dp.DatePicker.DateTime.ToString("yyyy-MM-dd"));
                 if (dialog.View != null) PrintView(s, dialog.View, "  ");
-                foreach (var b in dialog.Buttons) s.AppendLine("  " + b.Key + " \"" + b.Value.Text + "\"");
             }
             lock (GoogleMap.Maps)
                 foreach (var (owner, map) in GoogleMap.Maps.Where(m => m.Owner == top))
