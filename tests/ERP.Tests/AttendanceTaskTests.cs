@@ -27,9 +27,6 @@ namespace ERP.Tests
         static string Json(object o) => "LT_User_BO=" + JsonConvert.SerializeObject(o);
 
         /// <summary>The file the screen asked another app to open.</summary>
-        static string Opened(string screen) =>
-            new Uri(screen.Split('\n').Single(l => l.StartsWith("opened: ")).Split(' ').Single(w => w.StartsWith("file://"))).LocalPath;
-
         // ---- bills ----
 
         static string SendBill(Session s, string desc, string fareId, string fare)
@@ -273,7 +270,7 @@ namespace ERP.Tests
             Assert.Contains("2 Dock", screen);
 
             s.Phone.Back();
-            string text = File.ReadAllText(Opened(s.Phone.Click("btn_attendance_report")));
+            string text = Session.Opened(s.Phone.Click("btn_attendance_report"));
             Assert.StartsWith("Lt_User_Attendance_Details", text);
             Assert.Contains("_nm=Ada Admin", text);
             Assert.Contains("_nm=Ben Field", text);

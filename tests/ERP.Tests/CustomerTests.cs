@@ -178,9 +178,7 @@ namespace ERP.Tests
             s.Phone.Pick("sp_cust_loc", 2);
             string screen = s.Phone.Click("btn_att_report");
 
-            string file = Opened(screen);
-            Assert.EndsWith(".PDF", file);
-            string report = System.IO.File.ReadAllText(file);
+            string report = Session.Opened(screen);
             Assert.Contains("_cnm=Nut Mart", report);
             Assert.DoesNotContain("Bolt Store", report);
         }
@@ -275,9 +273,6 @@ namespace ERP.Tests
         private static string Customer(Session s, string name) =>
             s.Kept("customer").Single(r => (string)r["_cnm"] == name).ToJsonString();
 
-        private static string Opened(string screen) =>
-            new System.Uri(screen.Split('\n').Single(l => l.StartsWith("opened: ")).Split(' ')[2]).LocalPath;
-
         /// <summary>A company with two customer types, two sales locations and two customers (and a visit to each), its admin signed in.</summary>
         private static void Seed(Session s, bool visits = false)
         {
@@ -288,12 +283,12 @@ namespace ERP.Tests
                 ws.Set_Lt_Customer_Type_Info(new BO.Master_BO { _Name = name, _Status_Desc = "A", _c_code = cc, _entry_by = uid, _op = 1 });
             foreach (var name in new[] { "North", "South" })
                 ws.Set_Sales_Location(new BO.Master_BO { _Name = name, _Status_Desc = "A", _c_code = cc, _entry_by = uid, _op = 1 });
-            string[] type = Codes(s, "customer_type", "_Code"), loc = Codes(s, "sales_location", "_Code");
+            string[] type = s.Codes("customer_type", "_Code"), loc = s.Codes("sales_location", "_Code");
             ws.Set_LT_Customer_Ins_Upd_Del(new BO.LT_Customer_BO { _cc = cc, _uid = uid, _op = "1", _cnm = "Bolt Store", _cad = "1 Bolt Rd", _pnm = "Pat",
                 _lat = "23.8103", _lng = "90.4125", _lid = loc[0], _oid = uid, _st = "A", _ctype = type[0] }).Wait();
             ws.Set_LT_Customer_Ins_Upd_Del(new BO.LT_Customer_BO { _cc = cc, _uid = uid, _op = "1", _cnm = "Nut Mart", _cad = "2 Nut Ln", _pnm = "Sam",
                 _lat = "23.75", _lng = "90.39", _lid = loc[1], _oid = uid, _st = "A", _ctype = type[1] }).Wait();
-            string[] cid = Codes(s, "customer", "_cid");
+            string[] cid = s.Codes("customer", "_cid");
             if (visits)
                 foreach (var (c, desc, fed) in new[] { (cid[0], "Order talk", "Wants stock"), (cid[1], "Payment", "Paid half") })
                     ws.Set_LT_Customer_Visit_Ins_Upd_Del(new BO.LT_Visit_BO { _cc = cc, _uid = uid, _op = "1", _ref = "", _cid = c, _desc = desc, _fed = fed,
@@ -301,6 +296,5 @@ namespace ERP.Tests
             s.SignInAs(Session.Admin, Session.Password);
         }
 
-        private static string[] Codes(Session s, string table, string key) => s.Kept(table).Select(r => (string)r[key]).ToArray();
     }
 }

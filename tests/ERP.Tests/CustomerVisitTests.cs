@@ -227,7 +227,7 @@ namespace ERP.Tests
             using var s = Seeded();
             s.Phone.StartActivity("LT_Customer_Visit_Report_Activity", "option=visit_report");
             s.Phone.Pick("LT_att_spin_cust_desig", 2);
-            string report = System.IO.File.ReadAllText(Opened(s.Phone.Click("LT_att_btn_rpt")));
+            string report = Session.Opened(s.Phone.Click("LT_att_btn_rpt"));
 
             Assert.StartsWith("Lt_Customer_Visit_Details\n", report);
             Assert.Contains("_cnm=Nut Mart; _cad=2 Nut Ln; _desc=Payment", report);
@@ -293,7 +293,7 @@ namespace ERP.Tests
             s.Phone.StartActivity("LT_Location_History_Activity", "option=1");
             s.Phone.Pick("spinner_user", 2);
             s.Phone.Pick("spinner_rpt_type", 1);
-            string report = System.IO.File.ReadAllText(Opened(s.Phone.Click("btn_get_report")));
+            string report = Session.Opened(s.Phone.Click("btn_get_report"));
 
             Assert.StartsWith("Lt_User_Location_Detail_Wise\n", report);
             Assert.Contains("_user_id=1002; _loc_datetime=" + Today + " 10:00:00; _latitude=23.7; _longitude=90.35; _full_address=Road 23.7", report);
@@ -386,9 +386,6 @@ namespace ERP.Tests
 
         static string Customer(Session s, string name) => s.Kept("customer").Single(r => (string)r["_cnm"] == name).ToJsonString();
 
-        static string Opened(string screen) =>
-            new System.Uri(screen.Split('\n').Single(l => l.StartsWith("opened: ")).Split(' ')[2]).LocalPath;
-
         /// <summary>A company needing customer photos and visits within 1 km; two customer types and sales locations; two customers
         /// (Bolt Store, North, Retail; Nut Mart, South, Wholesale) with a visit each; a second officer; positions of both today.
         /// Its admin signed in.</summary>
@@ -402,17 +399,17 @@ namespace ERP.Tests
                 ws.Set_Lt_Customer_Type_Info(new BO.Master_BO { _Name = name, _Status_Desc = "A", _c_code = cc, _entry_by = uid, _op = 1 });
             foreach (var name in new[] { "North", "South" })
                 ws.Set_Sales_Location(new BO.Master_BO { _Name = name, _Status_Desc = "A", _c_code = cc, _entry_by = uid, _op = 1 });
-            string[] type = Codes(s, "customer_type", "_Code"), loc = Codes(s, "sales_location", "_Code");
+            string[] type = s.Codes("customer_type", "_Code"), loc = s.Codes("sales_location", "_Code");
             ws.Set_LT_Customer_Ins_Upd_Del(new BO.LT_Customer_BO { _cc = cc, _uid = uid, _op = "1", _cnm = "Bolt Store", _cad = "1 Bolt Rd", _pnm = "Pat",
                 _lat = "23.8103", _lng = "90.4125", _lid = loc[0], _oid = uid, _st = "A", _ctype = type[0] }).Wait();
             ws.Set_LT_Customer_Ins_Upd_Del(new BO.LT_Customer_BO { _cc = cc, _uid = uid, _op = "1", _cnm = "Nut Mart", _cad = "2 Nut Ln", _pnm = "Sam",
                 _lat = "23.75", _lng = "90.39", _lid = loc[1], _oid = uid, _st = "A", _ctype = type[1] }).Wait();
-            string[] cid = Codes(s, "customer", "_cid");
+            string[] cid = s.Codes("customer", "_cid");
             foreach (var (c, desc, lat, lng) in new[] { (cid[0], "Order talk", "23.8103", "90.4125"), (cid[1], "Payment", "23.75", "90.39") })
                 ws.Set_LT_Customer_Visit_Ins_Upd_Del(new BO.LT_Visit_BO { _cc = cc, _uid = uid, _op = "1", _ref = "", _cid = c, _desc = desc, _fed = "Fine",
                     _fol = "0", _add = "At the shop", _lat = lat, _lng = lng }).Wait();
             ws.Set_Lt_User_Ins_Upd_Del(new BO.LT_User_BO { _cc = cc, _nm = "bob", _fn = "Bob Field", _pwd = "pw", _op = 1 });
-            string bob = Codes(s, "user", "_id")[1];
+            string bob = s.Codes("user", "_id")[1];
             foreach (var (who, lat, lng, time) in new[] { (uid, "23.75", "90.39", "09:00:00"), (uid, "23.81", "90.41", "09:30:00"), (bob, "23.7", "90.35", "10:00:00") })
                 ws.Set_LT_Location_Tracking_Ins_Upd_Del(new BO.LT_Location_BO { _user_id = who, _Proc_Option = 1, _latitude = lat, _longitude = lng,
                     _full_address = "Road " + lat, _battery_per = "80", _loc_datetime = Today + " " + time }).Wait();
@@ -422,6 +419,5 @@ namespace ERP.Tests
             return s;
         }
 
-        static string[] Codes(Session s, string table, string key) => s.Kept(table).Select(r => (string)r[key]).ToArray();
     }
 }

@@ -164,8 +164,7 @@ namespace ERP.Tests
             string screen = s.Phone.StartActivity("LT_User_Report_Activity", "option=1");
             Assert.Contains("spinner_rpt_type Spinner \"Officer Information\"", screen);
             screen = s.Phone.Click("btn_attendance_report");
-            string file = Opened(screen);
-            Assert.Contains("_fn=Ada Admin", File.ReadAllText(file));
+            Assert.Contains("_fn=Ada Admin", Session.Opened(screen));
 
             var ws = new LT_WebService_Access();
             string dept = ws.Set_Lt_Department_Ins_Upd_Del(new BO.LT_Department_BO { _c_code = "101", _name = "Sales", _op = 1 })._Ref_No;
@@ -173,18 +172,12 @@ namespace ERP.Tests
             screen = s.Phone.StartActivity("LT_User_Report_Activity", "option=2");
             Assert.Contains("lbl_pagetitle TextView \"PERMISSION REPORT\"", screen);
             Assert.Contains("spinner_rpt_type Spinner \"Officer Permission\"", screen);
-            string text = File.ReadAllText(Opened(s.Phone.Click("btn_attendance_report")));
+            string text = Session.Opened(s.Phone.Click("btn_attendance_report"));
             Assert.StartsWith("Lt_User_Permission_Info", text);
             Assert.Contains("_fn=Ada Admin; departments=Sales", text);
         }
 
         /// <summary>The file the screen asked another app to open.</summary>
-        static string Opened(string screen)
-        {
-            var line = screen.Split('\n').Single(l => l.StartsWith("opened: "));
-            return new Uri(line.Split(' ').Single(w => w.StartsWith("file://"))).LocalPath;
-        }
-
         [Fact]
         public void Weekend_setup_keeps_the_checked_days()
         {

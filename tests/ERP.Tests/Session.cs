@@ -45,6 +45,13 @@ namespace ERP.Tests
             return Phone.Wait("== LT_MainMenu_Tracker_Activity");
         }
 
+        /// <summary>The text of the file the screen's last `opened:` line names (a report the app handed to a viewer).</summary>
+        public static string Opened(string screen) =>
+            File.ReadAllText(new Uri(screen.Split('\n').Last(l => l.StartsWith("opened: ")).Split(' ').First(w => w.StartsWith("file://"))).LocalPath);
+
+        /// <summary>The keys of the records kept in a table, in the order they were kept.</summary>
+        public string[] Codes(string table, string key) => Kept(table).Select(r => (string)r[key]).ToArray();
+
         /// <summary>The records the web service stand-in keeps in a table, as it last wrote them.</summary>
         public List<System.Text.Json.Nodes.JsonObject> Kept(string table)
         {

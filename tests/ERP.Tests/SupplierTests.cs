@@ -22,12 +22,6 @@ namespace ERP.Tests
         }
 
         /// <summary>The text of the report file the screen asked to open.</summary>
-        static string Opened(string screen)
-        {
-            string line = screen.Split('\n').Last(l => l.StartsWith("opened: "));
-            return File.ReadAllText(new Uri(line.Split(' ')[2]).LocalPath);
-        }
-
         static string SaveSupplier(Session s, string name, string mobile)
         {
             s.Phone.Type("et_supplier_name", name);
@@ -247,7 +241,7 @@ namespace ERP.Tests
             string screen = s.Phone.StartActivity("OR_Stock_Opening_Report_Activity");
             Assert.Contains("c_Spinner_rpt_type Spinner \"Opening Stock\"", screen);
             s.Phone.Pick("c_Spinner_warehouse", 2);
-            string report = Opened(s.Phone.Click("c_btn_show"));
+            string report = Session.Opened(s.Phone.Click("c_btn_show"));
             Assert.StartsWith("Rpt_Opening_Stock", report);
             Assert.Contains("_wh_nm=North Depot; _pid=1002; _pnm=Sugar 1kg; _qty=7", report);
             Assert.DoesNotContain("Main Store", report);
@@ -266,10 +260,10 @@ namespace ERP.Tests
             });
             string screen = s.Phone.StartActivity("OR_Stock_Report_Activity");
             Assert.Contains("spinner_rpt_type Spinner \"Stock Details\"", screen);
-            string report = Opened(s.Phone.Click("buttonShow"));
+            string report = Session.Opened(s.Phone.Click("buttonShow"));
             Assert.Contains("_pid=1001; _pnm=Rice 5kg; _opening=45; _purchase=3; _sales=0; _balance=48", report);
             s.Phone.Pick("spinnerWarehouse", 2);
-            report = Opened(s.Phone.Click("buttonShow"));
+            report = Session.Opened(s.Phone.Click("buttonShow"));
             Assert.Contains("_pid=1001; _pnm=Rice 5kg; _opening=5; _purchase=0; _sales=0; _balance=5", report);
         }
 
@@ -286,9 +280,9 @@ namespace ERP.Tests
                 });
             string screen = s.Phone.StartActivity("OR_Supplier_Purchase_Report_Activity", "option=1");
             Assert.Contains("spinner_rpt_type Spinner \"Purchase Details\"", screen);
-            Assert.Contains("2 record(s)", Opened(s.Phone.Click("buttonShow")));
+            Assert.Contains("2 record(s)", Session.Opened(s.Phone.Click("buttonShow")));
             s.Phone.Pick("spinnerSupplier", 2);
-            string report = Opened(s.Phone.Click("buttonShow"));
+            string report = Session.Opened(s.Phone.Click("buttonShow"));
             Assert.StartsWith("Rpt_Supplier_Purchase_Details", report);
             Assert.Contains("_snm=Beta Goods; _wh_nm=Main Store; _pid=1002; _pnm=Sugar 1kg; _qty=4; _rate=10; _amt=40", report);
             Assert.Contains("1 record(s)", report);
@@ -300,10 +294,10 @@ namespace ERP.Tests
             using var s = Stocked();
             string screen = s.Phone.StartActivity("OR_Supplier_Report_Activity", "option=1");
             Assert.Contains("\"Supplier Report\"", screen);
-            string report = Opened(s.Phone.Click("btn_au_au_rpt"));
+            string report = Session.Opened(s.Phone.Click("btn_au_au_rpt"));
             Assert.Contains("_sid=1002; _snm=Beta Goods; _add=9 Dock; _mob=5552", report);
             s.Phone.StartActivity("OR_Supplier_Report_Activity", "option=2");
-            Assert.Contains("_sid=1001; _snm=Alpha Supplies; _amt=0", Opened(s.Phone.Click("btn_au_au_rpt")));
+            Assert.Contains("_sid=1001; _snm=Alpha Supplies; _amt=0", Session.Opened(s.Phone.Click("btn_au_au_rpt")));
         }
 
         [Fact]
@@ -316,12 +310,12 @@ namespace ERP.Tests
             string screen = s.Phone.StartActivity("OR_Supplier_Ledger_Activity", "option=1");
             Assert.Contains("tv_store_name TextView \"Payment Report\"", screen);
             s.Phone.Pick("spinner_supplier", 1);
-            string report = Opened(s.Phone.Click("btn_show"));
+            string report = Session.Opened(s.Phone.Click("btn_show"));
             Assert.Contains("_ref_no=1001; _date=" + DateTime.Now.ToString("yyyy-MM-dd") + "; _sid=1001; _snm=Alpha Supplies; _mod_nm=Bank Transfer; _amt=500", report);
             Assert.Contains("1 record(s)", report);
 
             s.Phone.StartActivity("OR_Supplier_Ledger_Activity", "option=2");
-            report = Opened(s.Phone.Click("btn_show"));
+            report = Session.Opened(s.Phone.Click("btn_show"));
             Assert.StartsWith("Supplier ledger", report);
             Assert.Contains("_snm=Beta Goods; _desc=Payment; _debit=0; _credit=300; _balance=-800", report);
         }
