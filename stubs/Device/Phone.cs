@@ -50,7 +50,12 @@ namespace DeviceHost
         /// <summary>Installs the app on the data folder and starts the web service stand-in, unless api names a running one.</summary>
         public static Phone Start(string dataDir, string api = null) => new Phone(dataDir, api);
 
-        public void Dispose() => _server?.Dispose();
+        /// <summary>Lets the app finish what it was doing (its calls to the service stand-in), then stops the stand-in.</summary>
+        public void Dispose()
+        {
+            Settle();
+            _server?.Dispose();
+        }
 
         // ---- what the user does ----
 
