@@ -114,7 +114,7 @@ namespace ERP.Tests
         {
             using var s = new Session();
             Seed(s);
-            string screen = s.Phone.StartActivity("LT_Customer_Detail_Activity", "LT_Customer_BO=" + Customer(s, "Nut Mart"), "option=1");
+            string screen = s.Phone.StartActivity("LT_Customer_Detail_Activity", "LT_Customer_BO=" + s.Customer("Nut Mart"), "option=1");
 
             Assert.Contains("tv_customer_name TextView \"Name : Nut Mart\"", screen);
             Assert.Contains("tv_person_name TextView \"Contact Person : Sam\"", screen);
@@ -129,7 +129,7 @@ namespace ERP.Tests
         {
             using var s = new Session();
             Seed(s);
-            string screen = s.Phone.StartActivity("LT_Customer_Location_OnMap_Activity", "LT_Customer_BO=" + Customer(s, "Bolt Store"), "option=2");
+            string screen = s.Phone.StartActivity("LT_Customer_Location_OnMap_Activity", "LT_Customer_BO=" + s.Customer("Bolt Store"), "option=2");
 
             Assert.Contains("marker: Bolt Store (23.8103, 90.4125)", screen);
         }
@@ -270,25 +270,12 @@ namespace ERP.Tests
             s.Kept("company_setup").Single(r => (string)r["_option"] == option);
 
         /// <summary>A kept customer as the customer list passes it on: the record serialized.</summary>
-        private static string Customer(Session s, string name) =>
-            s.Kept("customer").Single(r => (string)r["_cnm"] == name).ToJsonString();
 
         /// <summary>A company with two customer types, two sales locations and two customers (and a visit to each), its admin signed in.</summary>
         private static void Seed(Session s, bool visits = false)
         {
-            var company = s.Register();
-            string cc = company._General_No, uid = company._Ref_No;
+            var (cc, uid, cid) = s.RegisterWithCustomers();
             var ws = new LT_WebService_Access();
-            foreach (var name in new[] { "Retail", "Wholesale" })
-                ws.Set_Lt_Customer_Type_Info(new BO.Master_BO { _Name = name, _Status_Desc = "A", _c_code = cc, _entry_by = uid, _op = 1 });
-            foreach (var name in new[] { "North", "South" })
-                ws.Set_Sales_Location(new BO.Master_BO { _Name = name, _Status_Desc = "A", _c_code = cc, _entry_by = uid, _op = 1 });
-            string[] type = s.Codes("customer_type", "_Code"), loc = s.Codes("sales_location", "_Code");
-            ws.Set_LT_Customer_Ins_Upd_Del(new BO.LT_Customer_BO { _cc = cc, _uid = uid, _op = "1", _cnm = "Bolt Store", _cad = "1 Bolt Rd", _pnm = "Pat",
-                _lat = "23.8103", _lng = "90.4125", _lid = loc[0], _oid = uid, _st = "A", _ctype = type[0] }).Wait();
-            ws.Set_LT_Customer_Ins_Upd_Del(new BO.LT_Customer_BO { _cc = cc, _uid = uid, _op = "1", _cnm = "Nut Mart", _cad = "2 Nut Ln", _pnm = "Sam",
-                _lat = "23.75", _lng = "90.39", _lid = loc[1], _oid = uid, _st = "A", _ctype = type[1] }).Wait();
-            string[] cid = s.Codes("customer", "_cid");
             if (visits)
                 foreach (var (c, desc, fed) in new[] { (cid[0], "Order talk", "Wants stock"), (cid[1], "Payment", "Paid half") })
                     ws.Set_LT_Customer_Visit_Ins_Upd_Del(new BO.LT_Visit_BO { _cc = cc, _uid = uid, _op = "1", _ref = "", _cid = c, _desc = desc, _fed = fed,

@@ -129,7 +129,7 @@ namespace ERP.Tests
         {
             using var s = Seeded();
             s.Phone.Gps(23.7501, 90.3901);
-            s.Phone.StartActivity("LT_Customer_Visit_Activity", "LT_Customer_BO=" + Customer(s, "Nut Mart"), "option=2");
+            s.Phone.StartActivity("LT_Customer_Visit_Activity", "LT_Customer_BO=" + s.Customer("Nut Mart"), "option=2");
             Assert.Contains("Saved successfully.", SendVisit(s, "Payment talk"));
             s.Phone.Click("AddCallPlan_main");
 
@@ -150,7 +150,7 @@ namespace ERP.Tests
         public void Visit_entry_asks_for_the_position_and_refuses_a_visit_far_from_the_customer()
         {
             using var s = Seeded();
-            s.Phone.StartActivity("LT_Customer_Visit_Activity", "LT_Customer_BO=" + Customer(s, "Nut Mart"), "option=2");
+            s.Phone.StartActivity("LT_Customer_Visit_Activity", "LT_Customer_BO=" + s.Customer("Nut Mart"), "option=2");
             s.Phone.Click("btn_send");
             Assert.Contains("Please add GPS location by clicking GPS button.", s.Phone.Click("Yes"));
             s.Phone.Click("AddCallPlan_main");
@@ -384,7 +384,6 @@ namespace ERP.Tests
             return s.Phone.Click("btn_Yes");
         }
 
-        static string Customer(Session s, string name) => s.Kept("customer").Single(r => (string)r["_cnm"] == name).ToJsonString();
 
         /// <summary>A company needing customer photos and visits within 1 km; two customer types and sales locations; two customers
         /// (Bolt Store, North, Retail; Nut Mart, South, Wholesale) with a visit each; a second officer; positions of both today.
@@ -392,19 +391,8 @@ namespace ERP.Tests
         static Session Seeded()
         {
             var s = new Session();
-            var company = s.Register();
-            string cc = company._General_No, uid = company._Ref_No;
+            var (cc, uid, cid) = s.RegisterWithCustomers();
             var ws = new LT_WebService_Access();
-            foreach (var name in new[] { "Retail", "Wholesale" })
-                ws.Set_Lt_Customer_Type_Info(new BO.Master_BO { _Name = name, _Status_Desc = "A", _c_code = cc, _entry_by = uid, _op = 1 });
-            foreach (var name in new[] { "North", "South" })
-                ws.Set_Sales_Location(new BO.Master_BO { _Name = name, _Status_Desc = "A", _c_code = cc, _entry_by = uid, _op = 1 });
-            string[] type = s.Codes("customer_type", "_Code"), loc = s.Codes("sales_location", "_Code");
-            ws.Set_LT_Customer_Ins_Upd_Del(new BO.LT_Customer_BO { _cc = cc, _uid = uid, _op = "1", _cnm = "Bolt Store", _cad = "1 Bolt Rd", _pnm = "Pat",
-                _lat = "23.8103", _lng = "90.4125", _lid = loc[0], _oid = uid, _st = "A", _ctype = type[0] }).Wait();
-            ws.Set_LT_Customer_Ins_Upd_Del(new BO.LT_Customer_BO { _cc = cc, _uid = uid, _op = "1", _cnm = "Nut Mart", _cad = "2 Nut Ln", _pnm = "Sam",
-                _lat = "23.75", _lng = "90.39", _lid = loc[1], _oid = uid, _st = "A", _ctype = type[1] }).Wait();
-            string[] cid = s.Codes("customer", "_cid");
             foreach (var (c, desc, lat, lng) in new[] { (cid[0], "Order talk", "23.8103", "90.4125"), (cid[1], "Payment", "23.75", "90.39") })
                 ws.Set_LT_Customer_Visit_Ins_Upd_Del(new BO.LT_Visit_BO { _cc = cc, _uid = uid, _op = "1", _ref = "", _cid = c, _desc = desc, _fed = "Fine",
                     _fol = "0", _add = "At the shop", _lat = lat, _lng = lng }).Wait();

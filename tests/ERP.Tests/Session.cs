@@ -49,6 +49,29 @@ namespace ERP.Tests
         public static string Opened(string screen) =>
             File.ReadAllText(new Uri(screen.Split('\n').Last(l => l.StartsWith("opened: ")).Split(' ').First(w => w.StartsWith("file://"))).LocalPath);
 
+        /// <summary>Registers a company and posts, through the app's client, two customer types (Retail, Wholesale), two sales
+        /// locations (North, South) and two customers: Bolt Store (North, Retail) and Nut Mart (South, Wholesale).</summary>
+        public (string Cc, string Uid, string[] Cid) RegisterWithCustomers()
+        {
+            var company = Register();
+            string cc = company._General_No, uid = company._Ref_No;
+            var ws = new LT_WebService_Access();
+            foreach (var name in new[] { "Retail", "Wholesale" })
+                ws.Set_Lt_Customer_Type_Info(new BO.Master_BO { _Name = name, _Status_Desc = "A", _c_code = cc, _entry_by = uid, _op = 1 });
+            foreach (var name in new[] { "North", "South" })
+                ws.Set_Sales_Location(new BO.Master_BO { _Name = name, _Status_Desc = "A", _c_code = cc, _entry_by = uid, _op = 1 });
+            string[] type = Codes("customer_type", "_Code"), loc = Codes("sales_location", "_Code");
+            ws.Set_LT_Customer_Ins_Upd_Del(new BO.LT_Customer_BO { _cc = cc, _uid = uid, _op = "1", _cnm = "Bolt Store", _cad = "1 Bolt Rd", _pnm = "Pat",
+                _lat = "23.8103", _lng = "90.4125", _lid = loc[0], _oid = uid, _st = "A", _ctype = type[0] }).Wait();
+            ws.Set_LT_Customer_Ins_Upd_Del(new BO.LT_Customer_BO { _cc = cc, _uid = uid, _op = "1", _cnm = "Nut Mart", _cad = "2 Nut Ln", _pnm = "Sam",
+                _lat = "23.75", _lng = "90.39", _lid = loc[1], _oid = uid, _st = "A", _ctype = type[1] }).Wait();
+            string[] cid = Codes("customer", "_cid");
+            return (cc, uid, cid);
+        }
+
+        /// <summary>A kept customer as JSON, as the screens pass it in the LT_Customer_BO extra.</summary>
+        public string Customer(string name) => Kept("customer").Single(r => (string)r["_cnm"] == name).ToJsonString();
+
         /// <summary>The keys of the records kept in a table, in the order they were kept.</summary>
         public string[] Codes(string table, string key) => Kept(table).Select(r => (string)r[key]).ToArray();
 
