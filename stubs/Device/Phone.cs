@@ -32,8 +32,9 @@ namespace DeviceHost
             Device.Reset();
             Device.Install(typeof(ERP.MyStatic_Class).Assembly, DataDir);
             // A new app process: the app's static fields start again from their initial values.
+            // (Invoking TypeInitializer only makes sure it has run once, so its code is called directly.)
             foreach (var type in Device.App.GetTypes().Where(t => t.TypeInitializer != null && !t.ContainsGenericParameters))
-                type.TypeInitializer.Invoke(null, null);
+                unsafe { ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())(); }
             if (api == null)
             {
                 _server = ErpServer.ErpService.Start(DataDir);
