@@ -270,6 +270,7 @@ namespace ErpServer
                 if (string.IsNullOrEmpty(company.S("_reg_date"))) company["_reg_date"] = Today;
                 if (string.IsNullOrEmpty(company.S("_first_date"))) company["_first_date"] = Today;
                 company.Remove("_user_pwd");
+                company.Remove("_module_id");
                 companies.Add(company);
 
                 // The company's admin: the posted user name and password.
@@ -368,8 +369,10 @@ namespace ErpServer
                 _cc = cc,
                 _pwd = u.S("_pwd"),
                 _isadmin = admin,
-                _has_access_mm = admin,
-                _is_sup_admin = "0",
+                // The ordering module is the company's, as a super admin's extension kept it ("1" Tracking + Ordering).
+                _has_access_mm = Store.T("company").Any(x => Eq(x.S("_c_code"), cc) && x.S("_module_id") == "1") ? "1" : "0",
+                // No screen of the app makes a super admin (the product's own staff): only a kept user record says so.
+                _is_sup_admin = u.S("_is_sup_admin") == "1" ? "1" : "0",
                 _login_date = Today,
                 _st = dept.S("_from") ?? "",
                 _et = dept.S("_to") ?? "",

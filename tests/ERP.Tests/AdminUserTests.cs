@@ -37,10 +37,7 @@ namespace ERP.Tests
         [Fact]
         public void Company_info_lists_the_companies_a_search_narrows_and_a_row_opens_the_main_menu()
         {
-            using var s = new Session();
-            s.Register("Beta Foods", "betaboss");
-            s.SignIn();
-            s.Phone.StartActivity("LT_Company_Info_Activity");
+            using var s = SuperAdmin();
             s.Phone.Check("radioButton1");
             string screen = s.Phone.Click("buttonEdit");
             Assert.Contains("textViewList TextView \"List of Company : 2\"", screen);
@@ -52,13 +49,21 @@ namespace ERP.Tests
             Assert.StartsWith("== LT_MainMenu_Tracker_Activity", s.Phone.Pick("listView5", 0));
         }
 
-        [Fact]
-        public void Company_extension_asks_for_a_date_then_keeps_the_new_expiry_and_the_company_counts_as_licensed()
+        /// <summary>The product's own staff: Beta Foods registers, then Acme Traders, whose admin the test's own setup marks as
+        /// the super admin, who signs in at the launcher and lands on the company list.</summary>
+        static Session SuperAdmin()
         {
-            using var s = new Session();
+            var s = new Session();
             s.Register("Beta Foods", "betaboss");
-            s.SignIn();
-            s.Phone.StartActivity("LT_Company_Info_Activity");
+            s.MarkSuperAdmin(s.Register()._Ref_No);
+            Assert.StartsWith("== LT_Company_Info_Activity", s.SignInAs(Session.Admin, Session.Password, "LT_Company_Info_Activity"));
+            return s;
+        }
+
+        [Fact]
+        public void Company_extension_asks_for_a_date_then_keeps_the_new_expiry_and_the_ordering_module_its_admin_reaches()
+        {
+            using var s = SuperAdmin();
             s.Phone.Click("buttonEdit");
             string screen = s.Phone.Pick("listView5", 0, "img_extend");
             Assert.Contains("tv_c_code TextView \"Code : 101\"", screen);
@@ -81,6 +86,9 @@ namespace ERP.Tests
             screen = s.Phone.Click("buttonEdit");
             Assert.Contains("listView5 ListView (1 rows)", screen);
             Assert.Contains("\"Beta Foods\" \"1 Road\" \"Person : Ada Admin\" \"Mobile : 5550100\" \"Total Officer : 12\"", screen);
+
+            s.SignInAs("betaboss", Session.Password);
+            Assert.Contains("module_ordering", s.Phone.Click("cv_menu_ordering"));
         }
 
         [Fact]

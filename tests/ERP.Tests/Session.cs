@@ -11,7 +11,7 @@ namespace ERP.Tests
     {
         public const string Admin = "admin", Password = "pass123";
 
-        public Phone Phone { get; }
+        public Phone Phone { get; private set; }
         public string Dir { get; }
 
         public Session()
@@ -28,21 +28,40 @@ namespace ERP.Tests
                 _email = "ada@example.com", _mobile = "5550100", _business = "Trade", _country_code = "74", _option = "1",
             }).Result;
 
-        /// <summary>Registers a company and signs its admin in on the launcher: the screen is the main menu.</summary>
-        public string SignIn()
+        /// <summary>Registers a company (extended with the ordering module when asked) and signs its admin in on the
+        /// launcher: the screen is the main menu.</summary>
+        public string SignIn(bool ordering = false)
         {
-            Register();
+            string cc = Register()._General_No;
+            if (ordering) ExtendWithOrdering(cc);
             return SignInAs(Admin, Password);
         }
 
-        public string SignInAs(string user, string password)
+        public string SignInAs(string user, string password, string screen = "LT_MainMenu_Tracker_Activity")
         {
             Phone.StartActivity(null);
             Phone.Click("btnOk");
             Phone.Type("et_username", user);
             Phone.Type("et_password", password);
             Phone.Click("btn_next");
-            return Phone.Wait("== LT_MainMenu_Tracker_Activity");
+            return Phone.Wait("== " + screen);
+        }
+
+        /// <summary>Extends a company's licence with module "1" (Tracking + Ordering), as the super admin's extension screen sends it.</summary>
+        public static void ExtendWithOrdering(string cc) =>
+            Xunit.Assert.True(new LT_WebService_Access().Set_Company_Extension(new BO.LT_Company_BO { _c_code = cc, _option = "2",
+                _expiry_date = DateTime.Today.AddMonths(1).ToString("yyyy-MM-dd"), _no_of_officer = "10", _module_id = "1" }).Result._Result);
+
+        /// <summary>The test's own setup: marks a kept user as the product's super admin (no screen of the app makes one),
+        /// in the stand-in's file, on a phone started again on the same data folder.</summary>
+        public void MarkSuperAdmin(string uid)
+        {
+            Phone.Dispose();
+            string file = Path.Combine(Dir, "erp-server.json");
+            var root = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
+            root["tables"]["user"].AsArray().Single(u => (string)u["_id"] == uid)["_is_sup_admin"] = "1";
+            File.WriteAllText(file, root.ToJsonString());
+            Phone = Phone.Start(Dir);
         }
 
         /// <summary>The text of the file the screen's last `opened:` line names (a report the app handed to a viewer).</summary>

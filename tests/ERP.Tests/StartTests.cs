@@ -54,9 +54,19 @@ namespace ERP.Tests
         }
 
         [Fact]
-        public void Main_menu_opens_each_ordering_item()
+        public void A_new_companys_admin_is_asked_to_purchase_the_ordering_module()
         {
             using var s = Admin();
+            string screen = s.Phone.Click("cv_menu_ordering");
+            Assert.Contains("\"You have no access to this moduel. Please purchase first.\"", screen);
+            Assert.DoesNotContain("module_ordering", screen);
+        }
+
+        [Fact]
+        public void Main_menu_opens_each_ordering_item()
+        {
+            using var s = new Session();
+            s.SignIn(ordering: true);
             Opens(s, "LT_MainMenu_Tracker_Activity", "cv_menu_ordering>cv_dashboard_ordering=OR_Dashboard_Single_Activity",
                 "cv_menu_ordering>cv_ordering=OR_SubMenu_Ordering_Activity", "cv_menu_ordering>cv_collection=OR_SubMenu_Collection_Activity",
                 "cv_menu_ordering>cv_sales_report=OR_Sales_Report_Activity", "cv_menu_ordering>cv_ledger=OR_Customer_Ledger_Activity",
@@ -415,7 +425,7 @@ namespace ERP.Tests
         public void With_a_second_officer_the_menus_open_the_team_screens()
         {
             using var s = new Session();
-            s.Register();
+            Session.ExtendWithOrdering(s.Register()._General_No);
             AddOfficer(s);
             s.SignInAs(Session.Admin, Session.Password);
             Opens(s, "LT_MainMenu_Tracker_Activity", "cv_dashboard_tracking=LT_Dashboard_Main_Activity",
