@@ -140,7 +140,7 @@ namespace ErpServer
             if (found != null)
             {
                 var merged = (JsonObject)found.DeepClone();
-                Merge(merged, c.J);
+                Merge(merged, c.J, KeptOnEdit.GetValueOrDefault(table));
                 string err = check?.Invoke(merged, false);
                 if (err != null) return Fail(err);
                 fill?.Invoke(merged, false);
@@ -159,11 +159,24 @@ namespace ErpServer
             return Ok("Saved successfully.", row.S(key));
         }
 
-        /// <summary>Posted members that are not null replace the kept ones.</summary>
-        internal static void Merge(JsonObject into, JsonObject posted)
+        /// <summary>Fields an edit keeps when it posts them blank: the screens that edit these records do not set them (the
+        /// officer who took an order and its status until a status step sets it, a collection's status, a travel's address, a
+        /// leave's entry date and status, a support message's date).</summary>
+        private static readonly Dictionary<string, string[]> KeptOnEdit = new Dictionary<string, string[]>
+        {
+            ["sales_order"] = new[] { "_order_by_user_id", "_order_by_name", "_status_code" },
+            ["collection"] = new[] { "_cs_id" },
+            ["travelling"] = new[] { "_add" },
+            ["leave"] = new[] { "_entry_date", "_status" },
+            ["support"] = new[] { "_sd" },
+        };
+
+        /// <summary>Posted members that are not null replace the kept ones; those in keep only when they are not blank.</summary>
+        internal static void Merge(JsonObject into, JsonObject posted, string[] keep = null)
         {
             foreach (var kv in posted)
-                if (kv.Value != null) into[kv.Key] = kv.Value.DeepClone();
+                if (kv.Value != null && !(keep != null && keep.Contains(kv.Key) && string.IsNullOrWhiteSpace(posted.S(kv.Key))))
+                    into[kv.Key] = kv.Value.DeepClone();
         }
 
         internal static Result_BO Ok(string message, string reference = null) =>

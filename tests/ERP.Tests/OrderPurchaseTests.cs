@@ -207,7 +207,10 @@ namespace ERP.Tests
             p.Type("et_ord_remark", "Deliver Monday");
             p.Click("btn_send");
             Assert.Contains("Updated successfully.", p.Click("btn_message_yes"));
-            Assert.Equal("Deliver Monday", s.Kept("sales_order")[0]["_rmk_order"].ToString());
+            var order = s.Kept("sales_order")[0];
+            // the edit keeps the officer who took the order and its status
+            Assert.Equal(("Deliver Monday", _uid, "Ada Admin", "Pending"),
+                ((string)order["_rmk_order"], (string)order["_order_by_user_id"], (string)order["_order_by_name"], (string)order["_status_name"]));
             Assert.Equal(2, s.Kept("sales_order").Count);
         }
 
@@ -226,7 +229,8 @@ namespace ERP.Tests
             screen = p.Click("btn_message_yes");
             Assert.StartsWith("== OR_SalesOrder_To_Invoice_Activity", screen);
             Assert.Contains("Total : 0", screen);
-            Assert.Equal("Invoice Done", s.Kept("sales_order")[0]["_status_name"].ToString());
+            var order = s.Kept("sales_order")[0];
+            Assert.Equal(("Invoice Done", _uid), ((string)order["_status_name"], (string)order["_order_by_user_id"]));
         }
 
         [Fact]
@@ -293,11 +297,17 @@ namespace ERP.Tests
         }
 
         [Fact]
-        public void Collection_search_lists_searches_and_the_entry_deletes_the_picked_one()
+        public void Collection_search_lists_searches_and_the_entry_edits_and_deletes_the_picked_one()
         {
             using var s = Seeded(orders: true);
             var p = s.Phone;
             p.StartActivity("OR_CollectionEntry_Activity");
+            p.Click("btn_edit");
+            p.Pick("listview_collection_entry", 0);
+            Assert.Contains("Updated successfully.", Collect(s, null, "120"));
+            // the edit keeps the collection's status
+            var kept = s.Kept("collection")[0];
+            Assert.Equal(("120", "1", "Pending"), (kept["_amt"].ToString(), (string)kept["_cs_id"], (string)kept["_cs_nm"]));
             string screen = p.Click("btn_edit");
             Assert.StartsWith("== OR_Collection_Search_Activity", screen);
             Assert.Contains("0: \"Ref. No. : 1001\" \"Date : " + Today + "\" \"Location : North\" \"Customer : Bolt Shop\" \"Mode : Cash\"", screen);

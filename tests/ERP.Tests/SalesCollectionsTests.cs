@@ -9,7 +9,7 @@ namespace ERP.Tests
     {
         string _cc, _uid;
 
-        /// <summary>A company with two locations, a product type, two products, two customers, an invoiced
+        /// <summary>A company with two locations, a warehouse, a product type, two products, two customers, an invoiced
         /// and a pending order, a verified and a pending collection; its admin signed in.</summary>
         Session Seeded()
         {
@@ -20,6 +20,7 @@ namespace ERP.Tests
             var ws = new LT_WebService_Access();
             foreach (var loc in new[] { "North", "South" })
                 ws.Set_Sales_Location(new Master_BO { _Name = loc, _Status_Desc = "A", _c_code = _cc, _op = 1 });
+            ws.Set_Warehouse(new Master_BO { _Name = "Main Store", _Status_Desc = "A", _c_code = _cc, _op = 1 });
             ws.Set_Product_Type(new Master_BO { _Name = "Tiles", _Status_Desc = "A", _c_code = _cc, _op = 1 });
             ws.Set_Product(new OR_Product_BO { _cc = _cc, _pnm = "Floor Tile", _tid = "1001", _unm = "Box", _rate = 12.5m, _cost_rate = 10, _vat = 5, _st = "A", _op = 1 });
             ws.Set_Product(new OR_Product_BO { _cc = _cc, _pnm = "Wall Tile", _tid = "1001", _unm = "Box", _rate = 8, _cost_rate = 5, _st = "A", _op = 1 });
@@ -37,7 +38,7 @@ namespace ERP.Tests
         void Order(LT_WebService_Access ws, string cid, string pid, decimal qty, int op) =>
             ws.Set_Sales_Order_Customer(new Sales_BO
             {
-                _c_code = _cc, _User_Id = _uid, _entry_by = _uid, _cid = cid, _op = op,
+                _c_code = _cc, _User_Id = _uid, _entry_by = _uid, _cid = cid, _wh_id = "1001", _op = op,
                 _product_list = { new OR_Product_BO { _pid = pid, _tid = "1001", _qty = qty, _rate = pid == "1001" ? 12.5m : 8 } },
             });
 
@@ -246,9 +247,14 @@ namespace ERP.Tests
         {
             using var s = Seeded();
             Target(false);
+            // the pending order invoiced through the to-invoice screen counts for the officer who took it
+            s.Phone.StartActivity("OR_SalesOrder_To_Invoice_Activity");
+            s.Phone.Pick("lv_sales_order", 0);
+            s.Phone.Click("btn_approve");
+            s.Phone.Click("btn_message_yes");
             s.Phone.StartActivity("OR_SalesTarget_VS_Sales_Report_Activity");
             Opened(s.Phone.Click("btnshow"));
-            Assert.Contains("_name=Ada Admin; _target=100; _actual=25; _percent=25", Report(s));
+            Assert.Contains("_name=Ada Admin; _target=100; _actual=49; _percent=49", Report(s));
         }
 
         [Fact]

@@ -80,7 +80,7 @@ namespace ERP.Tests
 
             var kept = s.Kept("travelling");
             Assert.Equal(2, kept.Count);
-            Assert.Contains("Latitude : 23.81, Longitude : 90.41", (string)kept[0]["_add"]);
+            Assert.All(kept, r => Assert.Contains("Latitude : 23.81, Longitude : 90.41", (string)r["_add"]));
             Assert.Equal("95", (string)kept[1]["_amt"]);
         }
 
