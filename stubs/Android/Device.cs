@@ -88,9 +88,11 @@ namespace AndroidStandIn
             Type type = intent.ComponentType;
             if (type == null)
             {
-                if (intent.Action == Android.Provider.MediaStore.ActionImageCapture || intent.Action == Intent.ActionPick || intent.Action == Intent.ActionGetContent)
+                // A chooser of a camera or gallery intent is answered as the intent it wraps.
+                var asked = intent.Action == Intent.ActionChooser ? intent.GetParcelableExtra(Intent.ExtraIntent) as Intent ?? intent : intent;
+                if (asked.Action == Android.Provider.MediaStore.ActionImageCapture || asked.Action == Intent.ActionPick || asked.Action == Intent.ActionGetContent)
                 {
-                    _photoRequest = (caller, requestCode, intent);
+                    _photoRequest = (caller, requestCode, asked);
                     if (PhotoFile != null) AnswerPhoto();
                     return;
                 }

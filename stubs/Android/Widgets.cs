@@ -142,7 +142,7 @@ namespace Android.Widget
 
         public void SetImageBitmap(Bitmap bm) => SetImageDrawable(bm == null ? null : new BitmapDrawable(bm));
         public void SetImageResource(int resId) => Image = "drawable " + AppResources.Name(resId);
-        public void SetImageURI(Android.Net.Uri uri) => Image = uri?.ToString();
+        public void SetImageURI(Android.Net.Uri uri) { if (BitmapFactory.DecodeFile(uri?.Path ?? "") is Bitmap bm) SetImageBitmap(bm); else Image = uri?.ToString(); }
         public void SetImageDrawable(Drawable drawable) { Drawable = drawable; Image = drawable?.ToString(); }
 
         public enum ScaleType { FitXy, CenterCrop, FitCenter }

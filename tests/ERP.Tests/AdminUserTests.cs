@@ -158,6 +158,20 @@ namespace ERP.Tests
         }
 
         [Fact]
+        public void Officer_setup_keeps_an_officer_with_the_photo_picked_from_the_gallery()
+        {
+            using var s = Org();
+            s.Phone.StartActivity("LT_User_Setup_Activity");
+            string photo = Path.Combine(s.Dir, "fay.jpg");
+            File.WriteAllBytes(photo, new byte[] { 5, 6, 7 });
+            s.Phone.Click("btn_gallery");
+            Assert.Contains("imageView1 ImageViewAsync image: bitmap 3 bytes", s.Phone.Photo(photo));
+            Assert.Contains("\"Saved successfully.\"", Officer(s, "fayfox", "Fay Fox", "5550155", 0));
+            var fay = s.Kept("user").Single(u => (string)u["_nm"] == "fayfox");
+            Assert.Equal(new[] { 5, 6, 7 }, fay["_img_byte"].AsArray().Select(b => (int)b));
+        }
+
+        [Fact]
         public void Officer_setup_edits_an_officer_picked_from_the_search_and_deletes_another()
         {
             using var s = Org();
