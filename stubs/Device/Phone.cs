@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Android.App;
 using Android.Content;
@@ -158,7 +159,7 @@ namespace DeviceHost
                 case "back": return Back();
                 case "gps": return Gps(double.Parse(args[0], CultureInfo.InvariantCulture), double.Parse(args[1], CultureInfo.InvariantCulture));
                 case "photo": return Photo(rest);
-                case "start": return StartActivity(args[0], args.Skip(1).ToArray());
+                case "start": { var a = Regex.Split(rest, @" +(?=\w+=)"); return StartActivity(a[0], a.Skip(1).ToArray()); }   // a value runs to the next " key="
                 case "broadcast": return Broadcast(args[0]);
                 case "wait": return Wait(rest);
                 default: throw new ArgumentException("unknown command: " + verb);
