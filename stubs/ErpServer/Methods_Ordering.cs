@@ -489,6 +489,12 @@ namespace ErpServer
             return result;
         }
 
+        /// <summary>Whether an order reached a step on the day: invoiced (step "2": status 2, or 3 delivered since) on its
+        /// invoice date, delivered (step "3": status 3) on its delivery date. The order screen posts both dates with a new
+        /// order, so a date alone does not say the step happened; the status does.</summary>
+        private static bool StepOnDay(JsonObject r, string step, string day) =>
+            (r.S("_status_code") == step || r.S("_status_code") == "3") && OnDay(r, step == "2" ? "_i_date" : "_d_date", day);
+
         private OR_Dashboard_All_BO OrDashboardAll(Call c)
         {
             string day = DashDay(c);
@@ -509,8 +515,8 @@ namespace ErpServer
                 _od_sales = Bo.Num(todayOrders.Where(r => r.S("_status_code") != "4").Sum(r => LinesTotal(r, "_product_list"))),
                 _od_coll = Bo.Num(todayColls.Where(r => r.S("_cs_id") != "3").Sum(r => r.D("_amt"))),
                 _od_order = todayOrders.Count.ToString(),
-                _od_invoice = orders.Count(r => OnDay(r, "_i_date", day)).ToString(),
-                _od_deliver = orders.Count(r => OnDay(r, "_d_date", day)).ToString(),
+                _od_invoice = orders.Count(r => StepOnDay(r, "2", day)).ToString(),
+                _od_deliver = orders.Count(r => StepOnDay(r, "3", day)).ToString(),
                 _od_cancel = todayOrders.Count(r => r.S("_status_code") == "4").ToString(),
                 _od_coll_qty = todayColls.Count.ToString(),
                 _od_coll_verify_qty = todayColls.Count(r => r.S("_cs_id") == "2").ToString(),
@@ -584,8 +590,8 @@ namespace ErpServer
                         case "1": case "11": value = dayOrders.Where(r => r.S("_status_code") != "4").Sum(r => LinesTotal(r, "_product_list")); break;
                         case "2": case "12": value = dayColls.Where(r => r.S("_cs_id") != "3").Sum(r => r.D("_amt")); break;
                         case "3": value = dayOrders.Count; break;
-                        case "4": value = own.Count(r => OnDay(r, "_i_date", day)); break;
-                        case "5": value = own.Count(r => OnDay(r, "_d_date", day)); break;
+                        case "4": value = own.Count(r => StepOnDay(r, "2", day)); break;
+                        case "5": value = own.Count(r => StepOnDay(r, "3", day)); break;
                         case "6": value = dayOrders.Count(r => r.S("_status_code") == "4"); break;
                         case "7": value = dayColls.Count; break;
                         case "8": value = dayColls.Count(r => r.S("_cs_id") == "2"); break;
