@@ -103,6 +103,22 @@ namespace ERP
                 tv_date.Click += (object a, EventArgs c) => { ShowDatePickerDialog(tv_date, 1); };
                 btn_search.Click += Search_Button_Click;
                 btn_report.Click += Report_Button_Click;
+                cv_od_sales.Click += cv_od_sales_Click;
+                cv_od_collection.Click += cv_od_collection_Click;
+                cv_on_order.Click += cv_on_order_Click;
+                cv_on_invoice.Click += cv_on_invoice_Click;
+                cv_on_delivery.Click += cv_on_delivery_Click;
+                cv_od_invoice.Click += cv_od_invoice_Click;
+                cv_od_deliver.Click += cv_od_deliver_Click;
+                cv_od_cancel.Click += cv_od_cancel_Click;
+                cv_od_collection_qty.Click += cv_od_collection_qty_Click;
+                cv_od_coll_verify_qty.Click += cv_od_coll_verify_qty_Click;
+                cv_mon_sales_target.Click += cv_mon_sales_target_Click;
+                cv_mon_sales.Click += cv_mon_sales_Click;
+                cv_mon_target_vs_sales.Click += cv_mon_target_vs_sales_Click;
+                cv_mon_coll_target.Click += cv_mon_coll_target_Click;
+                cv_mon_coll.Click += cv_mon_coll_Click;
+                cv_mon_target_vs_coll.Click += cv_mon_target_vs_coll_Click;
             }
             catch (Exception) { }
         }
@@ -592,7 +608,7 @@ namespace ERP
                                     tv_on_decline.Text = _dbo._od_coll_decline;
 
                                     tv_mon_sales_target.Text = new MyCommon_BLL().Convert_Decimal_Value(_dbo._mon_starget).ToString("N2");
-                                    tv_mon_sales.Text = new MyCommon_BLL().Convert_Decimal_Value(_dbo._od_sales).ToString("N2");
+                                    tv_mon_sales.Text = new MyCommon_BLL().Convert_Decimal_Value(_dbo._mon_sales).ToString("N2");
                                     tv_mon_target_vs_sales.Text = new MyCommon_BLL().Convert_Decimal_Value(_dbo._mon_target_vs_sales).ToString("N2");
                                     tv_mon_coll_target.Text = new MyCommon_BLL().Convert_Decimal_Value(_dbo._mon_ctarget).ToString("N2");
                                     tv_mon_coll.Text = new MyCommon_BLL().Convert_Decimal_Value(_dbo._mon_coll).ToString("N2");
