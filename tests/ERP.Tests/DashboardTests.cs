@@ -11,7 +11,7 @@ namespace ERP.Tests
         static string Today => DateTime.Now.ToString("yyyy-MM-dd");
         static string Yesterday => DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
 
-        /// <summary>Officers Bob (1002) and Cat (1003) of Sales beside the admin (1001), each with today's position;
+        /// <summary>A warehouse; officers Bob (1002) and Cat (1003) of Sales beside the admin (1001), each with today's position;
         /// Bob: attendance in, a visit collecting 150, travelling 25, a pending own task, an invoiced order of 25 and a
         /// cancelled one; Cat: attendance in and out, a bill of 40, a pending order of 50, a collection of 70.</summary>
         static Session Seeded()
@@ -31,6 +31,7 @@ namespace ERP.Tests
             ws.Set_LT_Travelling_Ins_Upd_Del(new LT_Travelling_BO { _uid = "1002", _add = "Uttara", _pur = "Meet", _tns = "Bus", _amt = "25", _op = "1" }).Wait();
             ws.Set_LT_Task_Own_Ins_Upd_Del(new LT_Task_BO { _id = "1002", _cc = cc, _tm = "Call shop", _op = "1" }).Wait();
             ws.Set_LT_Bill_Ins_Upd_Del(new LT_Bill_BO { _cc = cc, _uid = "1003", _op = "1", _bdesc = "Taxi", _fare1 = "40" }).Wait();
+            ws.Set_Warehouse(new Master_BO { _Name = "Main Store", _Status_Desc = "A", _c_code = cc, _op = 1 });
             ws.Set_Product_Type(new Master_BO { _Name = "Tiles", _Status_Desc = "A", _c_code = cc, _op = 1 });
             ws.Set_Product(new OR_Product_BO { _cc = cc, _pnm = "Floor Tile", _tid = "1001", _unm = "Box", _rate = 12.5m, _cost_rate = 10, _st = "A", _op = 1 });
             ws.Set_LT_Customer_Ins_Upd_Del(new LT_Customer_BO { _cc = cc, _cnm = "Bolt Shop", _cad = "2 Lane", _st = "A", _op = "1" }).Wait();
@@ -240,6 +241,31 @@ namespace ERP.Tests
             p.Back();
             Assert.Contains("_uid=1002; _nm=Bob Field", Report(s, p.Click("ordb_report")));
             Assert.Contains("No delivery found.", p.Click("cv_od_deliver"));
+        }
+
+        [Fact]
+        public void Ordering_dashboards_count_an_order_invoiced_on_the_to_invoice_screen_and_the_single_ones_invoice_card_lists_it()
+        {
+            using var s = Seeded();
+            var p = s.Phone;
+            p.StartActivity("OR_SalesOrder_Activity", "option=new_order");
+            s.Order(0, 0, "2");
+            s.Order(0, 0, "3");
+            p.StartActivity("OR_SalesOrder_To_Invoice_Activity");
+            p.Pick("lv_sales_order", 1); // the admin's first (Cat's pending order stands before it)
+            p.Click("btn_approve");
+            Assert.Contains("Total : 2", p.Click("btn_message_yes"));
+
+            string screen = p.StartActivity("OR_Dashboard_Single_Activity", "OR_Dashboard_All_BO=" + Filter(suid: "1001"));
+            foreach (var (tv, v) in new[] { ("tv_on_sales", "62.50"), ("tv_od_order", "2"), ("tv_od_inv", "1"), ("tv_on_deliver", "0"), ("tv_mon_sales", "25.00") })
+                Assert.Contains(tv + " TextView \"" + v + "\"", screen);
+            screen = p.Click("cv_od_invoice");
+            Assert.Contains("tv_page_title TextView \"On Date Invoice\"", screen);
+            Assert.Contains("listview_user_list ListView (1 rows)\n  0: \"Ada Admin | 1001\" \"5550100\" \"Total Invoice: 1\"", screen.Replace("\r", ""));
+
+            screen = p.StartActivity("OR_Dashboard_All_Activity", "OR_Dashboard_All_BO=" + Filter());
+            Assert.Contains("tv_od_inv TextView \"2\"", screen);
+            Assert.Contains("tv_on_deliver TextView \"0\"", screen);
         }
 
         [Fact]

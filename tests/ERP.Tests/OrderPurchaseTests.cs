@@ -124,27 +124,6 @@ namespace ERP.Tests
 
         // ---------------------------------------------------------------- sales orders
 
-        /// <summary>Picks a customer and a product with its quantity on the order screen, then sends the order.</summary>
-        static string Order(Session s, int? customer, int product, string qty)
-        {
-            var p = s.Phone;
-            if (customer != null)
-            {
-                p.Click("btn_add");
-                p.Click("btn_search_server");
-                p.Pick("lv_customer", customer.Value);
-            }
-            p.Click("button_add_product");
-            p.Pick("lv_product", product);
-            p.Type("et_sales_qty", qty);
-            p.Click("btn_order");
-            string screen = p.Back();
-            p.Click("btn_send");
-            screen += p.Click("btn_message_yes");
-            p.Click("tv_title");
-            return screen;
-        }
-
         [Fact]
         public void Sales_order_takes_two_orders_of_picked_customers_and_products()
         {
@@ -155,12 +134,12 @@ namespace ERP.Tests
             Assert.Contains("lv_customer ListView (1 rows)\n  0: \"Customer ID : 1001\" \"SN-1\" \"Customer : Bolt Shop\"", screen);
             p.Click("btn_send");
             Assert.Contains("toast: Information: No product found. please add product first.", p.Click("btn_message_yes"));
-            screen = Order(s, null, 0, "2");
+            screen = s.Order(null, 0, "2");
             Assert.Contains("\"Name : Floor Tile\"", screen);
             Assert.Contains("\"Sales Qty : 2\" \"Bonus Qty : 0\" \"Total Qty : 2\" \"26.25\"", screen);
             Assert.Contains("tv_grand_total TextView \"Amount : 26.25\"", screen);
             Assert.Contains("Saved successfully.", screen);
-            Order(s, 1, 1, "3");
+            s.Order(1, 1, "3");
             var kept = s.Kept("sales_order");
             Assert.Equal(new[] { "1001:Bolt Shop:26.25:Pending", "1002:Cobalt Store:24:Pending" },
                 kept.Select(r => r["_s_id"] + ":" + r["_dealer_name"] + ":" + r["_amount"] + ":" + r["_status_name"]));

@@ -72,6 +72,27 @@ namespace ERP.Tests
         /// <summary>A kept customer as JSON, as the screens pass it in the LT_Customer_BO extra.</summary>
         public string Customer(string name) => Kept("customer").Single(r => (string)r["_cnm"] == name).ToJsonString();
 
+        /// <summary>On the order screen: picks a customer (unless null keeps the one shown) and a product with its quantity,
+        /// then sends the order; the screens after the product and after the send.</summary>
+        public string Order(int? customer, int product, string qty)
+        {
+            if (customer != null)
+            {
+                Phone.Click("btn_add");
+                Phone.Click("btn_search_server");
+                Phone.Pick("lv_customer", customer.Value);
+            }
+            Phone.Click("button_add_product");
+            Phone.Pick("lv_product", product);
+            Phone.Type("et_sales_qty", qty);
+            Phone.Click("btn_order");
+            string screen = Phone.Back();
+            Phone.Click("btn_send");
+            screen += Phone.Click("btn_message_yes");
+            Phone.Click("tv_title");
+            return screen;
+        }
+
         /// <summary>The keys of the records kept in a table, in the order they were kept.</summary>
         public string[] Codes(string table, string key) => Kept(table).Select(r => (string)r[key]).ToArray();
 
