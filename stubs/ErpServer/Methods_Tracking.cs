@@ -468,11 +468,16 @@ namespace ErpServer
             return rows.Select(CustomerView);
         }
 
-        /// <summary>A visit with its customer's and officer's names.</summary>
+        /// <summary>A visit with its customer's and officer's names; _lat/_lng the customer's kept position, _vlat/_vlng the
+        /// visit's own (the position Visit Entry posted as _lat/_lng).</summary>
         private JsonObject VisitView(JsonObject v)
         {
             var x = (JsonObject)v.DeepClone();
             var cust = Store.T("customer").FirstOrDefault(r => Eq(r.S("_cid"), v.S("_cid")));
+            x["_vlat"] = v.S("_lat") ?? "";
+            x["_vlng"] = v.S("_lng") ?? "";
+            x["_lat"] = cust.S("_lat") ?? "";
+            x["_lng"] = cust.S("_lng") ?? "";
             if (cust != null)
             {
                 var cv = CustomerView(cust);

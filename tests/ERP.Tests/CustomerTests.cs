@@ -1,5 +1,4 @@
 using System.Linq;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace ERP.Tests
@@ -228,20 +227,6 @@ namespace ERP.Tests
             Assert.Contains("\"Supervisor Feedback : Good job\" \"Feedback By : Ada Admin\"", s.Phone.Click("btnRefresh"));
         }
 
-        [Fact]
-        public void Visit_location_map_marks_customer_and_visit_with_a_line_between()
-        {
-            using var s = new Session();
-            s.SignIn();
-            string user = JsonConvert.SerializeObject(new BO.LT_User_BO { _nm = "Bolt Store", _id = "1001" });
-            string screen = s.Phone.StartActivity("LT_Customer_Visit_Location_View_Activity",
-                "LT_User_BO=" + user, "clat=23.8103", "clng=90.4125", "vlat=23.811", "vlng=90.413");
-
-            Assert.Contains("marker: Bolt Store (23.8103, 90.4125)", screen);
-            Assert.Contains("marker:  (23.811, 90.413)", screen);
-            Assert.Contains("polyline: (23.8103, 90.4125) (23.811, 90.413)", screen);
-        }
-
         // ---- helpers ----
 
         /// <summary>Types the text (when given), clicks the button and answers the confirmation.</summary>
@@ -279,7 +264,7 @@ namespace ERP.Tests
             if (visits)
                 foreach (var (c, desc, fed) in new[] { (cid[0], "Order talk", "Wants stock"), (cid[1], "Payment", "Paid half") })
                     ws.Set_LT_Customer_Visit_Ins_Upd_Del(new BO.LT_Visit_BO { _cc = cc, _uid = uid, _op = "1", _ref = "", _cid = c, _desc = desc, _fed = fed,
-                        _lat = "23.75", _lng = "90.39", _vlat = "23.751", _vlng = "90.391" }).Wait();
+                        _lat = "23.75", _lng = "90.39" }).Wait();
             s.SignInAs(Session.Admin, Session.Password);
         }
 

@@ -147,6 +147,21 @@ namespace ERP.Tests
         }
 
         [Fact]
+        public void Visit_location_map_marks_customer_and_visit_with_a_line_between()
+        {
+            using var s = Seeded();
+            s.Phone.Gps(23.811, 90.413);
+            s.Phone.StartActivity("LT_Customer_Visit_Activity", "LT_Customer_BO=" + s.Customer("Bolt Store"), "option=2");
+            SendVisit(s, "Stock check");
+            s.Phone.StartActivity("LT_Customer_Visit_OnDate_View_Activity");
+            string screen = s.Phone.Pick("collection_listview", 2, "img_map");
+
+            Assert.Contains("marker: Bolt Store (23.8103, 90.4125)", screen);
+            Assert.Contains("marker:  (23.811, 90.413)", screen);
+            Assert.Contains("polyline: (23.8103, 90.4125) (23.811, 90.413)", screen);
+        }
+
+        [Fact]
         public void Visit_entry_asks_for_the_position_and_refuses_a_visit_far_from_the_customer()
         {
             using var s = Seeded();
