@@ -220,7 +220,7 @@ namespace ErpServer
                 Dated("_td")(r, isNew);
                 if (c.Q("_op") == "4") r["_done"] = "1";   // approve: the own task is done
             }));
-            On<LT_Report_BO, List<LT_Task_BO>>("Get_Lt_Task_Own_Info", c => Bo.ShapeAll<LT_Task_BO>(DoneOrPending(c, OwnTaskRows(c), r => r.S("_xml") == "1")));
+            On<LT_Report_BO, List<LT_Task_BO>>("Get_Lt_Task_Own_Info", c => Bo.ShapeAll<LT_Task_BO>(DoneOrPending(c, OwnTaskRows(c), OwnDone)));
             On<LT_Report_BO, Report_BO>("Get_Lt_Task_Own_Report", c => Report(Title(c, "Own task"), OwnTaskRows(c), "_rfn", "_td", "_id", "_snm", "_tm", "_fm"));
 
             // ---- notifications: sent to the officers in _xml ----
@@ -248,7 +248,7 @@ namespace ErpServer
             {
                 string uid = c.Q("_uid");
                 var rows = Where(c, Store.T("notification"), "_cc=_cc")
-                    .Where(r => Bo.Blank(uid) || Eq(r.S("_uid"), uid) || Strings(r, "to").Any(x => Eq(x, uid)))
+                    .Where(r => Bo.Blank(uid) || Strings(r, "to").Any(x => Eq(x, uid)))
                     .Reverse();
                 return Bo.ShapeAll<LT_Notification_BO>(rows);
             });
@@ -580,10 +580,12 @@ namespace ErpServer
                     AddUser(x, t.S("_id"), name: "_snm", desig: "_sdg", dept: "_sde", loc: "_slo");
                     x["_sid"] = t.S("_id");
                     x["_tb"] = FullName(User(t.S("_id")));
-                    // As the own-task lists read it: 1 done (approved or with feedback), 0 pending.
-                    x["_xml"] = t.S("_done") == "1" || !string.IsNullOrEmpty(t.S("_fm")) ? "1" : "0";
+                    x["_xml"] = OwnDone(t) ? "1" : "0";   // as the own-task lists read it: 1 done, 0 pending
                     return x;
                 });
+
+        /// <summary>An own task is done when approved or with feedback (its lists and the dashboards' counters).</summary>
+        private static bool OwnDone(JsonObject t) => t.S("_done") == "1" || !string.IsNullOrEmpty(t.S("_fm"));
 
         /// <summary>The task dashboards' _option: 6 only the done tasks, 7 only the pending ones (the single dashboard's
         /// _op2 task_done / task_pending says the same; the all-officers detail sends task_done for both).</summary>
@@ -695,8 +697,8 @@ namespace ErpServer
                 _no_of_bill = bills.Count.ToString(), _bill_amt = Bo.Num(bills.Sum(b => b.D("_bamt"))),
                 _no_of_tra = travel.Count.ToString(), _tra_amt = Bo.Num(travel.Sum(t => t.D("_amt"))),
                 _tour = Store.T("tour").Count(r => Eq(r.S("_uid"), uid) && OnDay(r, "_tdt", day)).ToString(),
-                _mytask_done = own.Count(t => !string.IsNullOrEmpty(t.S("_fm"))).ToString(),
-                _mytask_pending = own.Count(t => string.IsNullOrEmpty(t.S("_fm"))).ToString(),
+                _mytask_done = own.Count(OwnDone).ToString(),
+                _mytask_pending = own.Count(t => !OwnDone(t)).ToString(),
                 _asstask_done = assigned.Count(t => Feedback(t.S("_rfn"), uid) != null).ToString(),
                 _asstask_pending = assigned.Count(t => Feedback(t.S("_rfn"), uid) == null).ToString(),
             };
@@ -745,8 +747,8 @@ namespace ErpServer
                 _no_of_bill = bills.Count.ToString(), _bill_amt = Bo.Num(bills.Sum(b => b.D("_bamt"))),
                 _no_of_tra = travel.Count.ToString(), _tra_amt = Bo.Num(travel.Sum(t => t.D("_amt"))),
                 _tour = tourEmp.ToString(), _not_tour = (users.Count - tourEmp).ToString(),
-                _mytask_done = own.Count(t => !string.IsNullOrEmpty(t.S("_fm"))).ToString(),
-                _mytask_pending = own.Count(t => string.IsNullOrEmpty(t.S("_fm"))).ToString(),
+                _mytask_done = own.Count(OwnDone).ToString(),
+                _mytask_pending = own.Count(t => !OwnDone(t)).ToString(),
                 _asstask_done = assigned.Count(x => x).ToString(),
                 _asstask_pending = assigned.Count(x => !x).ToString(),
             };

@@ -482,6 +482,13 @@ namespace ERP.Tests
             screen = s.Phone.Click("btn_edit");
             Assert.Contains("\"Status : Done\" \"Task : File the report\"", screen);
             Assert.Equal(new[] { null, "1" }, s.Kept("task_own").Select(t => (string)t["_done"]));
+
+            s.Phone.StartActivity("LT_MainMenu_Tracker_Activity");
+            screen = s.Phone.Click("module_self");
+            Assert.Contains("tv_mytask_done TextView \"1\"", screen);
+            Assert.Contains("tv_mytask_pending TextView \"1\"", screen);
+            s.Phone.Back();
+            Assert.Contains("tv_lt_dashboard_all_my_task_done TextView \"1\"", s.Phone.Click("module_team"));
         }
 
         [Fact]

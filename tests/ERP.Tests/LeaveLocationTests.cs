@@ -201,7 +201,8 @@ namespace ERP.Tests
         {
             using var s = SignedIn();
             var ws = new LT_WebService_Access();
-            foreach (var (from, to, message) in new[] { ("1001", "1001", "Visit the depot"), ("2001", "1001", "Send the report"), ("2001", "2002", "Not for admin") })
+            foreach (var (from, to, message) in new[] { ("1001", "1001", "Visit the depot"), ("2001", "1001", "Send the report"),
+                ("2001", "2002", "Not for admin"), ("1001", "2002", "Sent by admin") })
                 Assert.True((await ws.Set_Lt_Notification_Info(new BO.LT_Notification_BO
                 {
                     _uid = from, _cc = "101", _mes = message, _fr = "4", _op = "1", _xml = "<root><row><uc>" + to + "</uc></row></root>",
@@ -212,7 +213,8 @@ namespace ERP.Tests
             Assert.Contains("\"Send the report\"", screen);
             Assert.Contains("\"Visit the depot\"", screen);
             Assert.DoesNotContain("Not for admin", screen);
-            Assert.Equal(3, s.Kept("notification").Count);
+            Assert.DoesNotContain("Sent by admin", screen);
+            Assert.Equal(4, s.Kept("notification").Count);
         }
 
         /// <summary>Types the support message and answers yes.</summary>
