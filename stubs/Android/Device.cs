@@ -23,7 +23,8 @@ namespace AndroidStandIn
         public static readonly Dictionary<Type, Service> Services = new Dictionary<Type, Service>();
         public static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter)> Receivers = new List<(BroadcastReceiver, IntentFilter)>();
         public static Assembly App;
-        public static double Latitude = 23.8103, Longitude = 90.4125;
+        const double HomeLatitude = 23.8103, HomeLongitude = 90.4125;   // where a new phone is until the host moves it
+        public static double Latitude = HomeLatitude, Longitude = HomeLongitude;
         public static string PhotoFile;
         static (Activity Caller, int Code, Intent Intent) _photoRequest;
 
@@ -51,7 +52,7 @@ namespace AndroidStandIn
             {
                 _life.Value = ++_lives;
                 Stack.Clear(); Dialogs.Clear(); Toasts.Clear(); Opened.Clear(); Crashes.Clear();
-                Services.Clear(); Receivers.Clear(); PhotoFile = null; _photoRequest = default;
+                Services.Clear(); Receivers.Clear(); PhotoFile = null; _photoRequest = default; Move(HomeLatitude, HomeLongitude);
                 lock (Android.Gms.Maps.GoogleMap.Maps) Android.Gms.Maps.GoogleMap.Maps.Clear();
             });
         }
