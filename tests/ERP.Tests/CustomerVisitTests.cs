@@ -70,8 +70,8 @@ namespace ERP.Tests
             s.Phone.StartActivity("LT_Customer_Entry_Activity");
             s.Phone.Click("btn_new");
             s.Phone.Type("et_customer_name", "Corner Shop");
-            s.Phone.Click("customer_location");
-            string screen = s.Phone.Wait("marker: Corner Shop");   // the position is looked up behind a progress dialog
+            string screen = s.Phone.Click("customer_location");
+
             Assert.StartsWith("== LT_Location_LatLng_On_Map_Activity", screen);
             Assert.Contains("marker: Corner Shop (23.8103, 90.4125)", screen);
         }
