@@ -203,6 +203,10 @@ namespace ERP.Tests
             Assert.Contains("tv_on_sales TextView \"25.00\"", screen);
             Assert.Contains("tv_od_order TextView \"2\"", screen);
             Assert.Contains("tv_on_cancel TextView \"1\"", screen);
+            screen = p.Click("cv_od_cancel");
+            Assert.Contains("listview_user_list ListView (1 rows)\n  0: \"Bob Field | 1002\" \"555\" \"Total Cancelled: 1\"", screen.Replace("\r", ""));
+            p.Back();
+            Assert.Contains("No delivery found.", p.Click("cv_od_deliver"));
         }
 
         [Fact]

@@ -270,9 +270,9 @@ namespace ERP
         {
             try
             {
-                if (new MyCommon_BLL().Convert_Decimal_Value(_dbo._od_invoice) == 0)
+                if (new MyCommon_BLL().Convert_Decimal_Value(_dbo._od_deliver) == 0)
                 {
-                    new MyMessageForm().Information_Message(this, "No invoice found.");
+                    new MyMessageForm().Information_Message(this, "No delivery found.");
                     return;
                 }
 
@@ -293,7 +293,7 @@ namespace ERP
                     return;
                 }
 
-                _dash_bo_single._op1 = "6"; _dash_bo_single._title = "On Date Invoice";
+                _dash_bo_single._op = "6"; _dash_bo_single._title = "On Date Invoice";
                 Intent intent = new Intent(this, typeof(OR_Dashboard_All_Detail_Activity));
                 intent.PutExtra("LT_Dashboard_Single_BO", JsonConvert.SerializeObject(_dash_bo_single)); StartActivity(intent);
             }
