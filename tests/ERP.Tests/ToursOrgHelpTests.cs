@@ -207,14 +207,15 @@ namespace ERP.Tests
         // ---- issue 13: help, tutorials, company information, subscription ----
 
         [Theory]
-        [InlineData("LT_Compability_Check_Activity", "txt_information_message TextView \"Your mobile is fully compatible.\"")]
+        [InlineData("LT_Compability_Check_Activity", "txt_information_message TextView \"Your mobile is fully compatible.\"", "\"Latitude : 23.8103\nLongitude : 90.4125\n")]
         [InlineData("LT_Software_Company_Info_Activity", "navigation_text TextView \"DRAROLIN Info\"")]
         [InlineData("OR_Help_Activity", "tv_toolbar_title TextView \"HELP MENU\"")]
-        public void An_information_page_shows_its_content(string activity, string shown)
+        public void An_information_page_shows_its_content(string activity, params string[] shown)
         {
             using var s = new Session();
             s.SignIn();
-            Assert.Contains(shown, s.Phone.StartActivity(activity));
+            string screen = s.Phone.StartActivity(activity);
+            foreach (string text in shown) Assert.Contains(text, screen);
         }
 
         [Fact]

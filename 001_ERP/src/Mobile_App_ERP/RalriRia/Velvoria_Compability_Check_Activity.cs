@@ -52,7 +52,7 @@ namespace ERP
                     new MyMessageForm().Information_Message(this, "Please turn on your location service.");
                     return;
                 }
-                BO.LT_Location_BO _myLocation = new BO.LT_Location_BO();
+                BO.LT_Location_BO _myLocation = await new GoogleMap_Utility().Get_Current_Location();
                 tv_text.Text = "Latitude : " + _myLocation._latitude + "\nLongitude : " + _myLocation._longitude + "\nCountry : " + _myLocation._country + "\nDivision : " + _myLocation._division + "\nDistrict : " + _myLocation._district + "\nThana : " + _myLocation._thana + "\nArea : " + _myLocation._area + "\nSub Area : " + _myLocation._sub_area;
                 if (_myLocation != null && _myLocation._longitude != "0")
                 {
