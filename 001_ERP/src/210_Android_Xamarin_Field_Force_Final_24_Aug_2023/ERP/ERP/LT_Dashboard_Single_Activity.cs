@@ -505,7 +505,7 @@ namespace ERP
 
                 BO.LT_Report_BO _report = new BO.LT_Report_BO();
                 _report._from_date = tv_date.Text;
-                _report._to_date = to_date;
+                _report._to_date = tv_date.Text;
                 _report._dept_code = "0";
                 _report._loc_code = "0";
                 
@@ -544,7 +544,7 @@ namespace ERP
 
                 BO.LT_Report_BO _report = new BO.LT_Report_BO();
                 _report._from_date = tv_date.Text;
-                _report._to_date = to_date;
+                _report._to_date = tv_date.Text;
                 _report._dept_code = "0";
                 _report._loc_code = "0";
                 
@@ -584,7 +584,7 @@ namespace ERP
 
                 BO.LT_Report_BO _report = new BO.LT_Report_BO();
                 _report._from_date = tv_date.Text;
-                _report._to_date = to_date;
+                _report._to_date = tv_date.Text;
                 _report._dept_code = "0";
                 _report._loc_code = "0";
                
@@ -623,7 +623,7 @@ namespace ERP
 
                 BO.LT_Report_BO _report = new BO.LT_Report_BO();
                 _report._from_date = tv_date.Text;
-                _report._to_date = to_date;
+                _report._to_date = tv_date.Text;
                 _report._dept_code = "0";
                 _report._loc_code = "0";
 
