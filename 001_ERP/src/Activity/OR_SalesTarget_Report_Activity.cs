@@ -135,7 +135,7 @@ namespace ERP
                     }
                     catch (Exception e)
                     {
-
+                        RunOnUiThread(() => new MyMessageForm().Information_Message_Toast(this, e.Message));
                     }
 
 
