@@ -250,7 +250,10 @@ namespace ERP
                     }
                     catch (Exception e)
                     {
-
+                        RunOnUiThread(() =>
+                        {
+                            new MyMessageForm().Information_Message_Toast(this, e.Message);
+                        });
                     }
 
 
