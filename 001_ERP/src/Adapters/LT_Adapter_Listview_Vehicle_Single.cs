@@ -108,7 +108,7 @@ namespace ERP
             return _view;
         }
 
-        void Layout_IN_Clicked(object sender, EventArgs e)
+        async void Layout_IN_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -125,7 +125,7 @@ namespace ERP
                 }
                 using (var webClient = new System.Net.WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(_str);
+                    var imageBytes = await webClient.DownloadDataTaskAsync(_str);
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
                         imageBitmap = Android.Graphics.BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
