@@ -225,6 +225,7 @@ namespace ERP
 
 							}
 
+							prodialog.Dismiss();
 							return;
 						}
 
@@ -236,6 +237,7 @@ namespace ERP
 								new MyMessageForm().Information_Message(this, "No Location Found. Please try again.");
 							});
 
+							prodialog.Dismiss();
 							return;
 						}
 
@@ -334,6 +336,7 @@ namespace ERP
 
 							}
 
+							prodialog.Dismiss();
 							return;
 						}
 
@@ -345,6 +348,7 @@ namespace ERP
 								new MyMessageForm().Information_Message(this, "No Location Found. Please try again.");
 							});
 
+							prodialog.Dismiss();
 							return;
 						}
 
