@@ -349,7 +349,11 @@ namespace ERP
 					}
 					catch (Exception ex)
 					{
-
+						this.RunOnUiThread(() =>
+						{
+							prodialog.Dismiss();
+							new MyMessageForm().Failure_Message(this, ex.Message);
+						});
 					}
 				}).Start();
 			}
