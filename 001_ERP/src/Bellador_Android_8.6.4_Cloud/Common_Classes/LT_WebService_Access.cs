@@ -59,7 +59,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(tms_stream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (webclient != null) { webclient.Dispose(); webclient = null; }
@@ -138,7 +138,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(tms_stream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (webclient != null) { webclient.Dispose(); webclient = null; }
@@ -218,7 +218,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(tms_stream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (webclient != null) { webclient.Dispose(); webclient = null; }
@@ -295,7 +295,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(tms_stream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (webclient != null) { webclient.Dispose(); webclient = null; }
@@ -399,7 +399,7 @@ namespace ERP
                 json_serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = json_serializer.ReadObject(tms_stream) as BO.Result_BO;
             }
-            catch { }
+            catch (Exception ex) { ret_obj._Message = ex.Message; }
             finally
             {
                 if (webclient != null) { webclient.Dispose(); webclient = null; }
