@@ -59,6 +59,10 @@ namespace ERP
                     _view.FindViewById<TextView>(Resource.Id.lvp_tv_amount_type).Text = lists._amount_type;
                     _view.FindViewById<TextView>(Resource.Id.lvp_tv_amount).Text = lists._amount;
                 }
+                else
+                {
+                    _view.FindViewById<LinearLayout>(Resource.Id.lvp_subview).Visibility = ViewStates.Gone;
+                }
             }
 
             _view.StartAnimation(AnimationUtils.LoadAnimation(_context, Resource.Animation.animation_slide_in_left));
