@@ -65,6 +65,10 @@ namespace ERP
             holder = (ViewHolder)_view.GetTag(Resource.Id.combine_tag_viewholder);
             BO.LT_Task_BO lists = _list[position];
             {
+                holder._lout_user.Visibility = ViewStates.Visible;
+                holder._feedback.Visibility = ViewStates.Visible;
+                holder._assign_by.Visibility = ViewStates.Visible;
+
                 if (Option == MyEnum.LT_Activity_Options.task_single_own.ToString() && lists._sid == _me._uid)
                 {
                     holder._lout_user.Visibility = ViewStates.Gone;
@@ -90,12 +94,6 @@ namespace ERP
 
                 }
 
-                if (Option == MyEnum.LT_Activity_Options.task_single_assign.ToString())
-                {
-                    holder._feedback.Visibility = ViewStates.Gone;
-                    holder._assign_by.Visibility = ViewStates.Gone;
-
-                }
                 else
                 {
                     holder._name.Text = lists._snm;
