@@ -99,7 +99,7 @@ namespace ERP
             _view.StartAnimation(AnimationUtils.LoadAnimation(_context, Resource.Animation.animation_slide_in_left));
             return _view;
         }
-        private void Layout_IN_Clicked(object sender, System.EventArgs e)
+        private async void Layout_IN_Clicked(object sender, System.EventArgs e)
         {
             try
             {
@@ -114,7 +114,7 @@ namespace ERP
 
                 using (var webClient = new WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(src);
+                    var imageBytes = await webClient.DownloadDataTaskAsync(src);
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
@@ -149,7 +149,7 @@ namespace ERP
             }
         }
 
-        private void Layout_OUT_Clicked(object sender, System.EventArgs e)
+        private async void Layout_OUT_Clicked(object sender, System.EventArgs e)
         {
             try
             {
@@ -164,7 +164,7 @@ namespace ERP
 
                 using (var webClient = new WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(src);
+                    var imageBytes = await webClient.DownloadDataTaskAsync(src);
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
