@@ -177,4 +177,10 @@ namespace Android.Content.Res
     {
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
     }
+
+    public class ColorStateList : Java.Lang.Object
+    {
+        public ColorStateList(Android.Graphics.Color color) => DefaultColor = color;
+        public Android.Graphics.Color DefaultColor { get; }
+    }
 }

@@ -70,6 +70,8 @@ namespace Android.Widget
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
 
         public void SetTextColor(Color color) => TextColor = color;
+        public Android.Content.Res.ColorStateList TextColors => new Android.Content.Res.ColorStateList(TextColor);
+        public void SetTextColor(Android.Content.Res.ColorStateList colors) => TextColor = colors.DefaultColor;
         public void SetTextSize(Android.Util.ComplexUnitType unit, float size) => TextSize = size;
         public override string ShownText => _text;
 

@@ -73,6 +73,7 @@ namespace ERP
                 holder._by = _view.FindViewById<TextView>(Resource.Id.hist_me_tv_by);
                 holder._amt = _view.FindViewById<TextView>(Resource.Id.hist_me_tv_amt);
                 holder._st = _view.FindViewById<TextView>(Resource.Id.hist_me_tv_status);
+                holder._st_default_colors = holder._st.TextColors;
                 holder.tv_mode_for = _view.FindViewById<TextView>(Resource.Id.hist_me_tv_mode_for);
                 _view.SetTag(Resource.Id.combine_tag_viewholder, holder);
             }
@@ -100,6 +101,10 @@ namespace ERP
                 {
                     holder._st.SetTextColor(Color.ParseColor("#ff6699"));
                 }
+                else
+                {
+                    holder._st.SetTextColor(holder._st_default_colors);
+                }
             }
             _view.StartAnimation(AnimationUtils.LoadAnimation(_context, Resource.Animation.animation_slide_in_left));
             return _view;
@@ -116,6 +121,7 @@ namespace ERP
             public TextView _by;
             public TextView _amt;
             public TextView _st;
+            public Android.Content.Res.ColorStateList _st_default_colors;
         }
     }
 }
