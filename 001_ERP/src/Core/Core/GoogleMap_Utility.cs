@@ -574,9 +574,9 @@ namespace ERP
 				{
 					int mode = 0;
 					mode = Android.Provider.Settings.Secure.GetInt(context.ContentResolver, Android.Provider.Settings.Secure.LocationMode);
-					if (mode >= 2)
+					if (mode >= 1)
 					{
-						if (mode == 3) return true;
+						if (mode == 1 || mode == 3) return true;
 					}
 					return false;
 
