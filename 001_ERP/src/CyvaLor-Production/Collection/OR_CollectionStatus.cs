@@ -286,7 +286,7 @@ namespace ERP
                     }
                     catch (Exception)
                     {
-
+                        this.RunOnUiThread(() => new MyMessageForm().Information_Message_Toast(this, "Could not load data. Please check your connection and try again."));
                     }
                     prodialog.Dismiss();
                 })).Start();
