@@ -71,8 +71,9 @@ namespace Android.OS
 
         public class WakeLock : Java.Lang.Object
         {
-            public void Acquire() { }
-            public void Release() { }
+            public bool IsHeld { get; private set; }
+            public void Acquire() => IsHeld = true;
+            public void Release() => IsHeld = false;
         }
     }
 

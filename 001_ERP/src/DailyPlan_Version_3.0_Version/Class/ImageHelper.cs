@@ -231,7 +231,7 @@ namespace ERP
 
                     CompressionQuality = 92
                 };
-                storeOption.Name = DateTime.Now.ToString() + ".jpg";
+                storeOption.Name = DateTime.Now.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture) + ".jpg";
                 storeOption.RotateImage = false;
                 storeOption.PhotoSize = Plugin.Media.Abstractions.PhotoSize.Full;
                 storeOption.MaxWidthHeight = 1000;
@@ -296,7 +296,7 @@ namespace ERP
                         try
                         {
 
-                            img_view.Visibility = Android.Views.ViewStates.Gone;
+                            _activity.RunOnUiThread(() => img_view.Visibility = Android.Views.ViewStates.Gone);
                             await CrossMedia.Current.Initialize();
 
                             var _medapicker = CrossMedia.Current;
@@ -528,6 +528,7 @@ namespace ERP
                     _wait_time = new MyCommon_BLL().Convert_Integer_Value(_user_acc_bo._int);
                 }
 
+                _timer?.Dispose();
                 _timer = new Timer((o) =>
                 {
                    
@@ -586,6 +587,8 @@ namespace ERP
 
         public override void OnDestroy()
         {
+            _timer?.Dispose();
+            _timer = null;
             base.OnDestroy();
         }
 
@@ -927,10 +930,11 @@ namespace ERP
     {
         public override void OnReceive(Context context, Intent intent)
         {
+            PowerManager.WakeLock wl = null;
             try
             {
                 PowerManager _pm = (PowerManager)context.GetSystemService(Context.PowerService);
-                PowerManager.WakeLock wl = _pm.NewWakeLock(WakeLockFlags.Partial, "BackgroundReceiver");
+                wl = _pm.NewWakeLock(WakeLockFlags.Partial, "BackgroundReceiver");
                 wl.Acquire();
 
 
@@ -959,12 +963,15 @@ namespace ERP
                 intent1.AddFlags(ActivityFlags.NewTask);
                 Application.Context.StartService(intent1);
                 Toast.MakeText(context, "Alarm Success : Phase-2", ToastLength.Long).Show();
-
-                wl.Release();
             }
             catch (Exception ex)
             {
                 Toast.MakeText(context, "Alarm  Error : Phase-2 " + ex.Message, ToastLength.Long).Show();
+            }
+            finally
+            {
+                if (wl != null && wl.IsHeld)
+                    wl.Release();
             }
         }
     }
