@@ -401,6 +401,7 @@ namespace ERP
                         Bitmap selectedBitmap = (Bitmap)extras.GetParcelable("data");
 
                         _user_image.SetImageBitmap(selectedBitmap);
+                        is_photo_changed = true;
                     }
                 }
                 else if (requestCode == 4)
@@ -427,20 +428,42 @@ namespace ERP
                 _bo._id = _me._uid;
                 _bo._op = 2;
 
-                lst_bo = new LT_WebService_Access().Get_Lt_User_Info(_bo);
-
-                tv_user_id.Text = lst_bo[0]._id;
-                et_f_name.Text = lst_bo[0]._fn;
-                et_email.Text = lst_bo[0]._em;
-                et_mobile.Text = lst_bo[0]._mob;
-                et_gps_latitude.Text = lst_bo[0]._off_lat;
-                et_gps_longitude.Text = lst_bo[0]._off_lng;
-                et_address.Text = lst_bo[0]._pre_add;
-                string _photo_url = new MyCommon_BLL().Get_User_Image_URL_UserId(_bo._id, _bo._cc);
-                if (URLExists(_photo_url))
+                Thread thread = new Thread(() =>
                 {
-                    new ImageHelper().Set_Image_FromUrl_Async(_photo_url, _user_image);
-                }
+                    try
+                    {
+                        lst_bo = new LT_WebService_Access().Get_Lt_User_Info(_bo);
+                        string _photo_url = new MyCommon_BLL().Get_User_Image_URL_UserId(_bo._id, _bo._cc);
+                        bool _photo_exists = URLExists(_photo_url);
+
+                        this.RunOnUiThread(() =>
+                        {
+                            try
+                            {
+                                tv_user_id.Text = lst_bo[0]._id;
+                                et_f_name.Text = lst_bo[0]._fn;
+                                et_email.Text = lst_bo[0]._em;
+                                et_mobile.Text = lst_bo[0]._mob;
+                                et_gps_latitude.Text = lst_bo[0]._off_lat;
+                                et_gps_longitude.Text = lst_bo[0]._off_lng;
+                                et_address.Text = lst_bo[0]._pre_add;
+                                if (_photo_exists)
+                                {
+                                    new ImageHelper().Set_Image_FromUrl_Async(_photo_url, _user_image);
+                                }
+                            }
+                            catch (System.Exception)
+                            {
+                                // ignored
+                            }
+                        });
+                    }
+                    catch (System.Exception)
+                    {
+                        // ignored
+                    }
+                });
+                thread.Start();
             }
             catch (System.Exception ex)
             {
