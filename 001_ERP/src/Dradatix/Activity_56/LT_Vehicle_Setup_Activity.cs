@@ -121,7 +121,7 @@ namespace ERP
                 }
                 new MyMessageForm().Information_Message(this, rbo._Message);
             }
-            catch (Exception) { }
+            catch (Exception ex) { new MyMessageForm().Information_Message(this, ex.Message); }
         }
     }
 }
