@@ -255,7 +255,13 @@ namespace ERP
                                 });
                             }
                         }
-                        catch (Exception ex) { }
+                        catch (Exception ex)
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, ex.Message);
+                            });
+                        }
                         prodialog.Dismiss();
                     })).Start();
                 }
