@@ -437,7 +437,7 @@ namespace ERP
                     }
                     catch (Exception ex)
                     {
-
+                        this.RunOnUiThread(() => progressBar.Dismiss());
                     }
                 })).Start();
             }
