@@ -151,7 +151,6 @@ namespace ERP.Tests
             Assert.Contains("et_lt_la_reason EditText \"Medical\"", screen);
             Assert.Contains("0: \"" + Today + "\"", screen);
 
-            s.Phone.Click("btn_add_pa");
             s.Phone.Click("btn_delete");
             Assert.Contains("Deleted successfully.", s.Phone.Click("btnPopUpYes"));
             Assert.Equal("Family visit", (string)Assert.Single(s.Kept("leave"))["_reason"]);

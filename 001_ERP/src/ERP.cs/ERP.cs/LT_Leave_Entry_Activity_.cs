@@ -370,6 +370,7 @@ namespace ERP
                                 {
                                     if (_list_all != null)
                                     {
+                                        _list_applied_date = _list_all;
                                         _lv_adapter = new Adapter_Listview_Leave_Days(this, Resource.Layout.row_listview_entry_1, _list_all, 1);
                                         lv_leave.Adapter = _lv_adapter;
                                         tv_total.Text = "Total Days : " + _list_all.Count.ToString();
