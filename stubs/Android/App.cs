@@ -167,6 +167,7 @@ namespace Android.App
         internal FragmentTransaction(FragmentManager manager) { _manager = manager; }
         public FragmentTransaction Add(int containerViewId, Fragment fragment) => Replace(containerViewId, fragment);
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Replace(containerViewId, fragment);
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Replace(containerViewId, fragment);
         public FragmentTransaction Replace(int containerViewId, Fragment fragment)
         {
             _ops.Add(() =>

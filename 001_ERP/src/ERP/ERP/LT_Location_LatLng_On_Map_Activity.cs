@@ -76,7 +76,7 @@ namespace ERP
                     mapFragment = MapFragment.NewInstance(myoption);
                     mapFragment.GetMapAsync(this);
                     FragmentTransaction fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 1;
                 }
@@ -90,7 +90,7 @@ namespace ERP
                     mapFragment = MapFragment.NewInstance(myoption);
                     mapFragment.GetMapAsync(this);
                     FragmentTransaction fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 2;
                 }
