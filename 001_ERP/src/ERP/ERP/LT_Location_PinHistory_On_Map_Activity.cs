@@ -75,7 +75,7 @@ namespace ERP
                     mapFragment = MapFragment.NewInstance(myoption);
                     mapFragment.GetMapAsync(this);
                     FragmentTransaction fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 1;
                 }
@@ -89,7 +89,7 @@ namespace ERP
                     mapFragment = MapFragment.NewInstance(myoption);
                     mapFragment.GetMapAsync(this);
                     FragmentTransaction fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 2;
                 }
