@@ -234,7 +234,7 @@ namespace ERP
                 OR_Product_BO bo = new OR_Product_BO();
 
                 bool _IsExists = false;
-                foreach (OR_Product_BO v in MyStatic_Class._sales_order._product_list)
+                foreach (OR_Product_BO v in MyStatic_Class._sales_order._product_list ?? new List<OR_Product_BO>())
                 {
                     if (_prd_id.ToString() == v._pid)
                     {
