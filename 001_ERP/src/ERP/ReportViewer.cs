@@ -84,7 +84,7 @@ namespace ERP
                 }
                 else if (report_format == "2")
                 {
-                    intent.SetDataAndType(path, "application/msword");
+                    intent.SetDataAndType(path, "application/vnd.ms-excel");
                 }
 
                 Application.Context.StartActivity(intent);
