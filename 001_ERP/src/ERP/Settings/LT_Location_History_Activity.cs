@@ -236,13 +236,19 @@ namespace ERP
                 prodialog.Show();
 
                 new Thread(async () => {
+                    try
+                    {
+                        rbo = new LT_WebService_Access().Report_Get_Location_Info(bo);
+                        sbo = new MyCommon_BLL().Show_Report(rbo._File_Byte, MyStatic_Class._Report_Name, bo._report_format, this);
 
-                    rbo = new LT_WebService_Access().Report_Get_Location_Info(bo);
-                    sbo = new MyCommon_BLL().Show_Report(rbo._File_Byte, MyStatic_Class._Report_Name, bo._report_format, this);
-
-                    for (int i = 0; i < 5; i++) { await Task.Delay(1); }
-                    if (!sbo._Result) { new MyMessageForm().Information_Message_Toast(this, sbo._Message); }
-                    prodialog.Dismiss();
+                        for (int i = 0; i < 5; i++) { await Task.Delay(1); }
+                        if (!sbo._Result) { RunOnUiThread(() => new MyMessageForm().Information_Message_Toast(this, sbo._Message)); }
+                    }
+                    catch (Exception) { }
+                    finally
+                    {
+                        RunOnUiThread(() => prodialog.Dismiss());
+                    }
                 }).Start();
 
             }
