@@ -301,6 +301,7 @@ namespace ERP
         {
             try {
                 MapReady += (sender, args) => {
+                    _myMap.MarkerClick -= _myMap_MarkerClick;
                     _myMap.MarkerClick += _myMap_MarkerClick;                    
                 };
 
