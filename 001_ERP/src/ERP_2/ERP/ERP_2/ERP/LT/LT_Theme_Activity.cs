@@ -487,10 +487,13 @@ namespace ERP
 
                             }
 
-                            var _dbh = new DataBase();
-                            _dbh.Theme_BO_CreateTable();
-                            _dbh.Theme_BO_Delete_All();
-                            _dbh.Theme_BO_Insert(_tbo[0]);
+                            if (_tbo.Count > 0)
+                            {
+                                var _dbh = new DataBase();
+                                _dbh.Theme_BO_CreateTable();
+                                _dbh.Theme_BO_Delete_All();
+                                _dbh.Theme_BO_Insert(_tbo[0]);
+                            }
                         }
                         catch (Exception)
                         {
