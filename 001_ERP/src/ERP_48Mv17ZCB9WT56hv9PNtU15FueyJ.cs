@@ -121,6 +121,7 @@ namespace ERP
                     {
                         item._ha = chk_box_all.Checked;
                     }
+                    _can_load_more_items = false;
                     _list_user_current = _user_un_assigned;
                     adapter_listview = new LT_Adapter_User_Search_Assign(this, Resource.Layout.lt_task_submission_user_checkbox_row, _user_un_assigned, 1);
                     lv_user.Adapter = adapter_listview;
