@@ -59,6 +59,7 @@ namespace ERP
             }
             catch (Exception ex)
             {
+                return_obj._Message = ex.Message;
 
             }
             return return_obj;
@@ -159,6 +160,7 @@ namespace ERP
             }
             catch (Exception ex)
             {
+                return_obj._Message = ex.Message;
 
             }
             return return_obj;
@@ -338,8 +340,9 @@ namespace ERP
                     ret_obj = ser_obj.ReadObject(response_stream) as Result_BO;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
 
             }
             return ret_obj;
@@ -390,8 +393,9 @@ namespace ERP
                     ret_obj = ser_obj.ReadObject(response_stream) as Result_BO;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
 
             }
             return ret_obj;
@@ -443,6 +447,7 @@ namespace ERP
             }
             catch (Exception ex)
             {
+                return_obj._Message = ex.Message;
 
             }
 
@@ -590,8 +595,9 @@ namespace ERP
                     ret_obj = ser_obj.ReadObject(response_stream) as Result_BO;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
 
             }
             return ret_obj;
