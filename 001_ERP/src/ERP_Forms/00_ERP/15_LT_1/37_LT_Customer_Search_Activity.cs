@@ -269,6 +269,7 @@ namespace ERP
                 _customer_bao._ctype = _cust_type[spinner_type.SelectedItemPosition]._Code;
 
                 _list_customer = db.LT_Customer_BO_Select(_customer_bao);
+                _is_searching = false;
                 try
                 {
                     _list_customer_current.Clear();
@@ -341,6 +342,7 @@ namespace ERP
                         {
                             _list_customer_current.Clear();
                             _current_page_value = 0;
+                            _is_searching = false;
                         }
                         catch
                         {
