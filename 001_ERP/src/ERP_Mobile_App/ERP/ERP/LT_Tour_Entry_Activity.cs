@@ -342,7 +342,7 @@ namespace ERP
             }
             catch(Exception ex)
             {
-
+                new MyMessageForm().Information_Message(this, ex.Message);
             }
         }
 
