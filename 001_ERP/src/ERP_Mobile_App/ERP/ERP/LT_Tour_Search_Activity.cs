@@ -267,7 +267,7 @@ namespace ERP
                     try
                     {
                         List<BO.LT_Tour_BO> _list_temp = await new LT_WebService_Access().Get_Lt_Tour_Info(_vbo);
-                        _list_all = _list_temp;
+                        _list_all = _list_temp ?? new List<BO.LT_Tour_BO>();
                         _list_current = _list_all;
 
                         RunOnUiThread(() =>
