@@ -325,6 +325,7 @@ namespace ERP
                             {
                                 _current_page_value = 0;
                                 _list_user_current = new List<LT_User_BO>();
+                                _is_searching = false;
                             }
                             catch (Exception ex)
                             {
