@@ -130,7 +130,7 @@ namespace ERP
             {
                 using (var _conn = new SQLite.SQLiteConnection(System.IO.Path.Combine(db_path, "LT_User_Access_BO.db"), true))
                 {
-                    order_bo = _conn.Table<LT_User_Access_BO>().ToList()[0];
+                    order_bo = _conn.Table<LT_User_Access_BO>().FirstOrDefault() ?? order_bo;
                     return order_bo;
                 }
             }
@@ -297,7 +297,7 @@ namespace ERP
 
                 using (var _conn = new SQLite.SQLiteConnection(System.IO.Path.Combine(db_path, "WebService_BO.db"), true))
                 {
-                    _conn.Query<WebService_BO>("Update WebService_BO set _URL_Name=? where _User_Id=?", bo._URL_Name);
+                    _conn.Query<WebService_BO>("Update WebService_BO set _URL_Name=?", bo._URL_Name);
                     return true;
                 }
             }
@@ -831,7 +831,13 @@ namespace ERP
             {
                 using (var _conn = new SQLite.SQLiteConnection(System.IO.Path.Combine(db_path, "Theme_BO.db"), true))
                 {
-                    _bo = (_conn.Table<Theme_BO>().Select(i => i).ToList())[0];
+                    var _list = _conn.Table<Theme_BO>().Select(i => i).ToList();
+                    if (_list.Count == 0)
+                    {
+                        _bo._status = false;
+                        return _bo;
+                    }
+                    _bo = _list[0];
                     return _bo;
                 }
             }
