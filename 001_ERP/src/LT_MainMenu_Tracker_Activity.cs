@@ -769,7 +769,7 @@ namespace ERP
                         }
                         try
                         {
-                            Customize_Theme_Apply();
+                            RunOnUiThread(() => Customize_Theme_Apply());
                         }
                         catch (Exception)
                         {
