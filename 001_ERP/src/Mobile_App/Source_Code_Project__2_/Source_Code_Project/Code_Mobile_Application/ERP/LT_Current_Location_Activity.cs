@@ -230,6 +230,7 @@ namespace ERP
             {
                 MapReady += (sender, args) =>
                 {
+                    _myMap.MarkerClick -= _myMap_MarkerClick;
                     _myMap.MarkerClick += _myMap_MarkerClick;
                     if(Isloading == true)
                     {
