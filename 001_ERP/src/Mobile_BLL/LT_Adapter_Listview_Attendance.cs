@@ -119,7 +119,7 @@ namespace ERP
         }
 
 
-        private void Layout_IN_Clicked(object sender, EventArgs e)
+        private async void Layout_IN_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -137,7 +137,7 @@ namespace ERP
 
                 using (var webClient = new WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(new System.Uri(_img_url1));
+                    var imageBytes = await webClient.DownloadDataTaskAsync(new System.Uri(_img_url1));
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
@@ -178,7 +178,7 @@ namespace ERP
             }
         }
 
-        private void Layout_OUT_Clicked(object sender, EventArgs e)
+        private async void Layout_OUT_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -196,7 +196,7 @@ namespace ERP
 
                 using (var webClient = new WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(new System.Uri(_img_url1));
+                    var imageBytes = await webClient.DownloadDataTaskAsync(new System.Uri(_img_url1));
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
