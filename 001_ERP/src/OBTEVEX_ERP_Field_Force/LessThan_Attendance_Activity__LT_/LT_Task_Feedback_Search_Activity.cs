@@ -208,7 +208,7 @@ namespace ERP
                      bo._cc = _me._cc.ToString(); 
 
                     bo._option = 3;
-                _lists = await new LT_WebService_Access().Get_Lt_Task_Assigned_Info(bo);
+                _lists = await new LT_WebService_Access().Get_Lt_Task_Assigned_Info(bo) ?? new List<BO.LT_Task_BO>();
 
                 if (_lists != null)
                 {
