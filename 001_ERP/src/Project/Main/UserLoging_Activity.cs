@@ -513,13 +513,13 @@ namespace ERP
         {
 
 
-            if (et_password.InputType == Android.Text.InputTypes.TextVariationVisiblePassword)
+            if (et_password.InputType == (Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationVisiblePassword))
             {
-                et_password.InputType = Android.Text.InputTypes.TextVariationPassword;
+                et_password.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
             }
             else
             {
-                et_password.InputType = Android.Text.InputTypes.TextVariationVisiblePassword;
+                et_password.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationVisiblePassword;
             }
         }
 
@@ -948,7 +948,14 @@ namespace ERP
                             #endregion
                         }
                         catch (Exception ex)
-                        { }
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, "Login Failed !!! Please check your internet balance.");
+                            });
+                            prodialog.Dismiss();
+                            return;
+                        }
 
 
                         try
