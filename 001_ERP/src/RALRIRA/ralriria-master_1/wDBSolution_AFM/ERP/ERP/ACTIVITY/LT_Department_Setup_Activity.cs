@@ -435,7 +435,14 @@ namespace ERP
                             prodialog.Dismiss();
                         }));
                     }
-                    catch (Exception) { }
+                    catch (Exception)
+                    {
+                        base.RunOnUiThread(new Action(() =>
+                        {
+                            prodialog.Dismiss();
+                            new MyMessageForm().Failure_Message(this, "Failure.");
+                        }));
+                    }
                 })).Start();
             }
             catch
