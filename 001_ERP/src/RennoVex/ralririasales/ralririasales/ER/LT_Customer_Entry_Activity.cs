@@ -746,6 +746,9 @@ namespace ERP
 								});
 							}
 						} catch (Exception ex) {
+							RunOnUiThread (() => {
+								new MyMessageForm ().Information_Message (this, "Customer information could not be sent. Please try again.");
+							});
 						}
 
 						prodialog.Dismiss ();
