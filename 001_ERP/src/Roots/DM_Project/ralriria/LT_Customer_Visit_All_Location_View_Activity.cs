@@ -103,7 +103,7 @@ namespace ERP
                     mapFragment = MapFragment.NewInstance(mapOptions);
                     mapFragment.GetMapAsync(this);
                     Android.App.FragmentTransaction fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 1;
                 }
@@ -117,7 +117,7 @@ namespace ERP
                     mapFragment = MapFragment.NewInstance(mapOptions);
                     mapFragment.GetMapAsync(this);
                     Android.App.FragmentTransaction fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 2;
 
