@@ -116,7 +116,7 @@ namespace ERP
                     mapFragment = MapFragment.NewInstance(mapOptions);
                     mapFragment.GetMapAsync(this);
                     Android.App.FragmentTransaction fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 1;
                 }
@@ -131,7 +131,7 @@ namespace ERP
                     mapFragment = MapFragment.NewInstance(mapOptions);
                     mapFragment.GetMapAsync(this);
                     Android.App.FragmentTransaction fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 2;
 
@@ -173,7 +173,7 @@ namespace ERP
         {
             try
             {
-                MapReady += (sender, args) => {
+                MapReady += async (sender, args) => {
                     try
                     {
                         if (_myMap != null)
@@ -214,7 +214,7 @@ namespace ERP
 
                                 using (var webClient = new WebClient())
                                 {
-                                    byte[] imageBytes = webClient.DownloadData(new Uri(_url));
+                                    byte[] imageBytes = await webClient.DownloadDataTaskAsync(new Uri(_url));
                                     if (imageBytes != null && imageBytes.Length > 0)
                                     {
                                         imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
