@@ -239,6 +239,10 @@ namespace ERP
                         }
                         catch (Exception ex)
                         {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Succesfull_Message(this, "Sending failed. " + ex.Message);
+                            });
                         }
                         prodialog.Dismiss();
                     });
