@@ -24,8 +24,9 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = serializer.ReadObject(stream) as BO.Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
             }
             finally
             {
@@ -56,8 +57,9 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = serializer.ReadObject(stream) as BO.Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
             }
             finally
             {
@@ -229,8 +231,9 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = serializer.ReadObject(stream) as BO.Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
             }
             finally
             {
@@ -341,8 +344,9 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = serializer.ReadObject(stream) as BO.Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
             }
             finally
             {
@@ -448,8 +452,9 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = serializer.ReadObject(stream) as BO.Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
             }
             finally
             {
@@ -529,8 +534,9 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = serializer.ReadObject(stream) as BO.Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
             }
             finally
             {
@@ -610,8 +616,9 @@ namespace ERP
                 serializer = new DataContractJsonSerializer(typeof(BO.Result_BO));
                 ret_obj = serializer.ReadObject(stream) as BO.Result_BO;
             }
-            catch
+            catch (Exception ex)
             {
+                ret_obj._Message = ex.Message;
             }
             finally
             {
