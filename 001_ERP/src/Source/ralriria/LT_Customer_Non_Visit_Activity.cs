@@ -477,7 +477,13 @@ namespace ERP
                                 });
                             }
                         }
-                        catch (Exception ex) { }
+                        catch (Exception ex)
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, "Unable to send. Please check your connection and try again.");
+                            });
+                        }
                         prodialog.Dismiss();
 
                     })).Start();
