@@ -342,6 +342,7 @@ namespace ERP
                     }
                     catch (Exception ex)
                     {
+                        RunOnUiThread(() => prodialog.Dismiss());
                     }
                 })).Start();
             }
