@@ -323,6 +323,9 @@ namespace ERP
                                 {
                                     if (_list_user != null)
                                     {
+                                        _list_user_current = new List<LT_User_BO>();
+                                        _current_page_value = 0;
+                                        _is_searching = false;
                                         Load_ListView_MoreItems(_items_per_page);
                                         if (_option == "1")
                                         {
