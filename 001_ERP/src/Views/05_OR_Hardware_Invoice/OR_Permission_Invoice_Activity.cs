@@ -145,15 +145,28 @@ namespace ERP
                     if(_option=="2")
                     obj._op = (int)MyEnum.Operation_Type.Update;
 
-                    if (new LT_WebService_Access().Set_Permission_Invoice(obj)._Result)
+                    new System.Threading.Thread(() =>
                     {
-                         new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
-                    }
+                        bool _saved = false;
+                        try
+                        {
+                            _saved = new LT_WebService_Access().Set_Permission_Invoice(obj)._Result;
+                        }
+                        catch { }
 
-                    else
-                    {
-                         new MyMessageForm().Failure_Message(this, "Failure.");
-                    }
+                        RunOnUiThread(() =>
+                        {
+                            if (_saved)
+                            {
+                                 new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
+                            }
+
+                            else
+                            {
+                                 new MyMessageForm().Failure_Message(this, "Failure.");
+                            }
+                        });
+                    }).Start();
 
                 };
 
