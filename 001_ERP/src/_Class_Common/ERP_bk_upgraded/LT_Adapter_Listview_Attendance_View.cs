@@ -129,7 +129,7 @@ namespace ERP
             return _view;
         }
 
-        private void Layout_IN_Clicked(object sender, EventArgs e)
+        private async void Layout_IN_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -144,7 +144,7 @@ namespace ERP
                 var image_url = _bll.Get_Attendance_Image_URL(list._ref_in);
                 using (var webClient = new WebClient())
                 {
-                    var imageWebBytes = webClient.DownloadData(image_url);
+                    var imageWebBytes = await webClient.DownloadDataTaskAsync(image_url);
                     if (imageWebBytes != null && imageWebBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageWebBytes, 0, imageWebBytes.Length);
@@ -176,7 +176,7 @@ namespace ERP
             }
         }
 
-        private void Layout_OUT_Clicked(object sender, EventArgs e)
+        private async void Layout_OUT_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -191,7 +191,7 @@ namespace ERP
                 var image_url = _bll.Get_Attendance_Image_URL(list._ref_out);
                 using (var webClient = new WebClient())
                 {
-                    var imageWebBytes = webClient.DownloadData(image_url);
+                    var imageWebBytes = await webClient.DownloadDataTaskAsync(image_url);
                     if (imageWebBytes != null && imageWebBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageWebBytes, 0, imageWebBytes.Length);
