@@ -126,7 +126,7 @@ namespace ERP
             return _view;
         }
 
-        private void Layout_IN_Clicked(object sender, EventArgs e)
+        private async void Layout_IN_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -141,7 +141,7 @@ namespace ERP
                 var image_url = _bll.Get_Vehicle_Image_URL(list._ref_s);
                 using (var webClient = new WebClient())
                 {
-                    var imageWebBytes = webClient.DownloadData(image_url);
+                    var imageWebBytes = await webClient.DownloadDataTaskAsync(image_url);
                     if (imageWebBytes != null && imageWebBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageWebBytes, 0, imageWebBytes.Length);
@@ -173,7 +173,7 @@ namespace ERP
             }
         }
 
-        private void Layout_OUT_Clicked(object sender, EventArgs e)
+        private async void Layout_OUT_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -188,7 +188,7 @@ namespace ERP
                 var image_url = _bll.Get_Vehicle_Image_URL(list._ref_e);
                 using (var webClient = new WebClient())
                 {
-                    var imageWebBytes = webClient.DownloadData(image_url);
+                    var imageWebBytes = await webClient.DownloadDataTaskAsync(image_url);
                     if (imageWebBytes != null && imageWebBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageWebBytes, 0, imageWebBytes.Length);
