@@ -265,7 +265,7 @@ namespace ERP
                                     db.LT_User_Access_BO_CreateTable();
                                     db.LT_User_Access_BO_Insert(baoo);
 
-                                    tv_C_Code.Text = rbo._General_No;
+                                    RunOnUiThread(() => { tv_C_Code.Text = rbo._General_No; });
                                 }
                                 catch (Exception ex)
                                 {
@@ -273,7 +273,7 @@ namespace ERP
                                 try
                                 {
                                     BO.Theme_BO _obj_Theme_BO = new BO.Theme_BO();
-                                    _obj_Theme_BO._c_code = tv_C_Code.Text.Trim();
+                                    _obj_Theme_BO._c_code = (rbo._General_No ?? "").Trim();
                                     _obj_Theme_BO._option = "1";
                                     LT_WebService_Access _LT_WebService_Access = new LT_WebService_Access();
 
@@ -294,9 +294,12 @@ namespace ERP
                                     {
                                     }
 
-                                    db.Theme_BO_CreateTable();
-                                    db.Theme_BO_Delete_All();
-                                    db.Theme_BO_Insert(_tbo[0]);
+                                    if (_tbo.Count > 0)
+                                    {
+                                        db.Theme_BO_CreateTable();
+                                        db.Theme_BO_Delete_All();
+                                        db.Theme_BO_Insert(_tbo[0]);
+                                    }
                                     BO.Theme_BO _Theme_BO = new BO.Theme_BO();
                                     _Theme_BO = db.Theme_BO_Select();
                                     RunOnUiThread(() =>
@@ -329,6 +332,10 @@ namespace ERP
                     }
                     catch (Exception ex)
                     {
+                        RunOnUiThread(() =>
+                        {
+                            new MyMessageForm().Information_Message(this, "Error:" + ex.Message);
+                        });
                     }
 
                     // runs in a separate thread (a "background task")
@@ -403,9 +410,12 @@ namespace ERP
                             }
 
 
-                            db.Theme_BO_CreateTable();
-                            db.Theme_BO_Delete_All();
-                            db.Theme_BO_Insert(_tbo[0]);
+                            if (_tbo.Count > 0)
+                            {
+                                db.Theme_BO_CreateTable();
+                                db.Theme_BO_Delete_All();
+                                db.Theme_BO_Insert(_tbo[0]);
+                            }
                             BO.Theme_BO _Theme_BO = new BO.Theme_BO();
                             _Theme_BO = db.Theme_BO_Select();
                         }
