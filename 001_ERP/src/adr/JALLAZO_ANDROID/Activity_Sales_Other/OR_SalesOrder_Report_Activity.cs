@@ -182,6 +182,7 @@ namespace ERP
                 _sales_bo._Report_File_Name = list_report_type[spinner_rpt_type.SelectedItemPosition]._Name_One;
                 _sales_bo._status_code = list_order_status[spinner_status.SelectedItemPosition]._Code;
 
+                _sales_bo._Report_Format = new TempDatabase_Update().Get_Report_Format_List()[spinner_rpt_format.SelectedItemPosition]._Code;
                 _sales_bo._op = 3;
 
 
