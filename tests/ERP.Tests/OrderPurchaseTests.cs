@@ -210,6 +210,21 @@ namespace ERP.Tests
             Assert.Contains("Total : 0", screen);
             var order = s.Kept("sales_order")[0];
             Assert.Equal(("Invoice Done", _uid), ((string)order["_status_name"], (string)order["_order_by_user_id"]));
+
+            // a search stays on the list when the invoiced order leaves it
+            foreach (var cid in new[] { "1001", "1002" })
+                new LT_WebService_Access().Set_Sales_Order_Customer(new Sales_BO
+                {
+                    _c_code = _cc, _User_Id = _uid, _cid = cid, _paymode_id = "1", _inv_type_id = "1", _wh_id = "1001", _op = 1,
+                    _product_list = { new OR_Product_BO { _pid = "1001", _pnm = "Floor Tile", _qty = 1, _rate = 12.5m, _net_amt = 12.5m } },
+                });
+            p.StartActivity("OR_SalesOrder_To_Invoice_Activity");
+            p.Search("sv_search_list", "Cobalt");
+            p.Pick("lv_sales_order", 0);
+            p.Click("btn_approve");
+            screen = p.Click("btn_message_yes");
+            Assert.Contains("Total : 0", screen);
+            Assert.DoesNotContain("Bolt Shop", screen);
         }
 
         [Fact]

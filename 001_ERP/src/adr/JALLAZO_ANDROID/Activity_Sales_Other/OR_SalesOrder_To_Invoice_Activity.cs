@@ -137,9 +137,10 @@ namespace ERP
                 try
                 {
                     order_list.RemoveAt(_row_index);
-                    adapter_listview = new OR_Adapter_Sales_Order(this, Resource.Layout.OR_SalesOrder_Report_Listview_Control2, order_list, 2);
+                    order_list_current = Find_From_List(sv_search_list.Query, order_list);
+                    adapter_listview = new OR_Adapter_Sales_Order(this, Resource.Layout.OR_SalesOrder_Report_Listview_Control2, order_list_current, 2);
                     lv_sales_order.Adapter = adapter_listview;
-                    tv_lb_pending_status.Text = "Total : " + order_list.Count;
+                    tv_lb_pending_status.Text = "Total : " + order_list_current.Count;
                 }
                 catch (Exception ex)
                 {
