@@ -134,6 +134,11 @@ namespace ERP
                     Result_BO res = new Result_BO();
                     LT_User_Location_BO user_obj = new LT_User_Location_BO();
                     user_obj = Get_User_Object();
+                    if (user_obj == null)
+                    {
+                        new MyMessageForm().Failure_Message(this, "Failure.");
+                        return;
+                    }
                     user_obj._op = 1;
                     if (_option == "2")
                     {
@@ -166,7 +171,7 @@ namespace ERP
                 user_obj._code = _code;
                 user_obj._xml_str = Get_Xml_String();
             }
-            catch (Exception) { }
+            catch (Exception) { return null; }
             return user_obj;
         }
         private string Get_Xml_String()
