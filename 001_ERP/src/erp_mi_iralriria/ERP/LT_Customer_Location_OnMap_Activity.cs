@@ -92,7 +92,7 @@ namespace ERP
                     mapFragment.GetMapAsync(this);
 
                     Android.App.FragmentTransaction fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
 
                     option = 1;
@@ -110,7 +110,7 @@ namespace ERP
                     mapFragment.GetMapAsync(this);
 
                     Android.App.FragmentTransaction fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
 
                     option = 2;
@@ -158,7 +158,7 @@ namespace ERP
             try
             {
                 //-- Initial MapFragment --
-                MapReady += (sender, args) =>
+                MapReady += async (sender, args) =>
                 {
                     try
                     {
@@ -181,7 +181,7 @@ namespace ERP
                             {
                                 using (WebClient webClient = new WebClient())
                                 {
-                                    byte[] data = webClient.DownloadData(new Uri(_image_url));
+                                    byte[] data = await webClient.DownloadDataTaskAsync(new Uri(_image_url));
 
                                     if (data != null && data.Length > 0)
                                     {
