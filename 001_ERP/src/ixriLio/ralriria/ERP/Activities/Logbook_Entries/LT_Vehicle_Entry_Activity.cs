@@ -476,8 +476,13 @@ namespace ERP
                                 });
                             }
                         }
-                        catch (Exception)
-                        { }
+                        catch (Exception ex)
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, "Meter reading not sent. " + ex.Message);
+                            });
+                        }
                         progress_dialog.Dismiss();
 
                     });
