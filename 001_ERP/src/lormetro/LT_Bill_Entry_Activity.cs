@@ -415,6 +415,9 @@ namespace ERP
                 et_print.Text = "";
                 et_others.Text = "";
                 et_description.Text = "";
+                i = 0;
+                rotation = 0;
+                img_view.Rotation = 0;
    
                 new ImageHelper().Clear_ImageView(img_view);
 
