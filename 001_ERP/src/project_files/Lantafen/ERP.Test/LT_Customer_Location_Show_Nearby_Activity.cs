@@ -105,7 +105,7 @@ namespace ERP
                     mapFragment.GetMapAsync(this);
 
                     FragmentTransaction fragTx = this.FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 1;
                 }
@@ -122,7 +122,7 @@ namespace ERP
                     mapFragment.GetMapAsync(this);
 
                     FragmentTransaction fragTx = this.FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 2;
                 }
