@@ -412,6 +412,7 @@ namespace ERP
             {
                 MapReady += (object sender, EventArgs args) =>
                 {
+                    _myMap.MarkerClick -= _myMap_MarkerClick;
                     _myMap.MarkerClick += _myMap_MarkerClick;
                 };
 
