@@ -105,7 +105,7 @@ namespace ERP
             }
             catch (Exception ex)
             {
-
+                new MyMessageForm().Information_Message(this, "Unable to load officer list. " + ex.Message);
             }
 
 
@@ -468,7 +468,7 @@ namespace ERP
             }
             catch (Exception ex)
             {
-
+                new MyMessageForm().Information_Message(this, "Record Send Failure. " + ex.Message);
             }
         }
         void Invisible_All_Button()
