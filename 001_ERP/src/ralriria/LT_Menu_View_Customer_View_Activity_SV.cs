@@ -146,6 +146,7 @@ namespace ERP
                 {
                     _list_customer_current.Clear();
                     _current_page_value = 0;
+                    _is_searching = false;
                 }
                 catch (Exception ex) { }
 
@@ -324,6 +325,7 @@ namespace ERP
                         {
                             _list_customer_current.Clear();
                             _current_page_value = 0;
+                            _is_searching = false;
                         }
                         catch (Exception ex) { }
 
