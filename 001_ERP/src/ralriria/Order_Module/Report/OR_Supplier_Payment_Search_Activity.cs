@@ -214,6 +214,11 @@ namespace ERP
                 new MyMessageForm().Information_Message(this, "To date cannot less than from date.");
                 return;
             }
+            if (list_dealer == null)
+            {
+                new MyMessageForm().Information_Message(this, "Supplier list could not be loaded.");
+                return;
+            }
             bo._sid = list_dealer[spinner_dealer.SelectedItemPosition]._Code;
             bo._op = 2;
             ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, "Loading...");
@@ -259,6 +264,7 @@ namespace ERP
                     }
                     catch (Exception ex)
                     {
+                        RunOnUiThread(() => new MyMessageForm().Information_Message_Toast(this, "Unable to load payment list."));
                     };
                     prodialog.Dismiss();
                 }).Start();
