@@ -284,7 +284,7 @@ namespace ERP
             {
                 prodialog.Show();
 
-                new Thread(new ThreadStart(async delegate
+                new System.Threading.Thread(new ThreadStart(async delegate
                 {
                     try
                     {
