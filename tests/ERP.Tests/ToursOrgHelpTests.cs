@@ -157,14 +157,22 @@ namespace ERP.Tests
         {
             using var s = new Session();
             string cc = s.Register()._General_No;
-            new LT_WebService_Access().Set_Lt_Department_Ins_Upd_Del(new BO.LT_Department_BO { _name = "Sales", _status = "A", _c_code = cc, _op = 1 });
+            foreach (string dept in new[] { "Sales", "Service" })
+                new LT_WebService_Access().Set_Lt_Department_Ins_Upd_Del(new BO.LT_Department_BO { _name = dept, _status = "A", _c_code = cc, _op = 1 });
             s.SignInAs(Session.Admin, Session.Password);
             string screen = s.Phone.StartActivity("LT_Location_Setup_Activity");
             Assert.Contains("spinner_department_name Spinner \"Sales\"", screen);
             Assert.Contains("Please enter location name.", Send(s, "btn_send", "btn_yes"));
             Location(s, "Dhaka");
+            Pick(s, "spinner_department_name", 1);
             Assert.Contains("(2 rows)", Location(s, "Chittagong"));
-            Assert.All(s.Kept("location"), r => Assert.Equal("1001", (string)r["_dept_uni_code"]));
+            Assert.Equal(new[] { "1001", "1002" }, s.Kept("location").Select(r => (string)r["_dept_uni_code"]));
+            foreach (int row in new[] { 0, 1 })
+            {
+                Pick(s, "lv_location", row);
+                Send(s, "btn_send", "btn_yes");
+            }
+            Assert.Equal(new[] { "1001", "1002" }, s.Kept("location").Select(r => (string)r["_dept_uni_code"]));
 
             Assert.Contains("et_name EditText \"Dhaka\"", Pick(s, "lv_location", 0));
             Assert.Contains("(1 rows)", Send(s, "btn_delete", "btn_yes"));

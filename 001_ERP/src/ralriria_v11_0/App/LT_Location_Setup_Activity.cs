@@ -128,6 +128,15 @@ namespace ERP
                 tv_unique_code.Text = bo._uni_id.ToString();
                 et_name.Text = bo._name;
 
+                for (int intLoop = 0; intLoop < list_department.Count; intLoop++)
+                {
+                    if (string.Equals(bo._dept_uni_code, list_department[intLoop]._Code))
+                    {
+                        spinner_department.SetSelection(intLoop);
+                        break;
+                    }
+                }
+
                 for (int intLoop = 0; intLoop < list_status.Count; intLoop++)
                 {
                     if (bo._status.Equals(list_status[intLoop]._Code))
@@ -391,6 +400,7 @@ namespace ERP
                     }
                     catch (Exception)
                     {
+                        RunOnUiThread(() => prodialog.Dismiss());
                     }
                 })).Start();
             }
