@@ -167,7 +167,7 @@ namespace ERP
                     bo._rpt_format= new TempDatabase_Update().Get_Report_Format_List()[spinner_rpt_format.SelectedItemPosition]._Code;
                     bo._op = 1;
                 }
-                catch (System.Exception ex) { }
+                catch (System.Exception ex) { new MyMessageForm().Information_Message_Toast(this, ex.Message); return; }
                 Android.App.ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, MyMessage_String.loading_report);
                 prodialog.Show();
                 new System.Threading.Thread(async () =>
