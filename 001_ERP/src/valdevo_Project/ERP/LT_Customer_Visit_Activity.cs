@@ -684,7 +684,13 @@ namespace ERP
                             }
 
                         }
-                        catch (Exception) { }
+                        catch (Exception)
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new LT_Common_Access.MyMessageForm().Information_Message(this, "Visit could not be sent. Please try again.");
+                            });
+                        }
 
                          prodialog.Dismiss();
                     })).Start();
@@ -771,7 +777,14 @@ namespace ERP
 
                             prodialog.Dismiss();
                         }
-                        catch (Exception) { }
+                        catch (Exception)
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                prodialog.Dismiss();
+                                new LT_Common_Access.MyMessageForm().Information_Message(this, "No Location Found. Please try again.");
+                            });
+                        }
                     })).Start();
                 }
                 catch
