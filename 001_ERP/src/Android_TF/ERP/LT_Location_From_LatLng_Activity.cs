@@ -71,7 +71,7 @@ namespace ERP
                     mapFragment = MapFragment.NewInstance(mapOptions);
                     mapFragment.GetMapAsync(this);
                     var fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 1;
                 }
@@ -83,7 +83,7 @@ namespace ERP
                     mapFragment = MapFragment.NewInstance(mapOptions);
                     mapFragment.GetMapAsync(this);
                     var fragTx = FragmentManager.BeginTransaction();
-                    fragTx.Add(Resource.Id.map, mapFragment, "map");
+                    fragTx.Replace(Resource.Id.map, mapFragment, "map");
                     fragTx.Commit();
                     option = 2;
                 }
