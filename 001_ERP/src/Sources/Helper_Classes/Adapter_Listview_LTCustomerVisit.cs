@@ -150,7 +150,7 @@ namespace ERP
             return _view;
         }
 
-        private void Img_detail_Clicked(object sender, EventArgs e)
+        private async void Img_detail_Clicked(object sender, EventArgs e)
         {
             try
             {
@@ -165,7 +165,7 @@ namespace ERP
 
                 using (var webClient = new WebClient())
                 {
-                    var imageBytes = webClient.DownloadData(new System.Uri(url));
+                    var imageBytes = await webClient.DownloadDataTaskAsync(new System.Uri(url));
                     if (imageBytes != null && imageBytes.Length > 0)
                     {
                         imageBitmap = BitmapFactory.DecodeByteArray(imageBytes, 0, imageBytes.Length);
