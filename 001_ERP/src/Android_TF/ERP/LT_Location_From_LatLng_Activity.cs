@@ -119,7 +119,7 @@ namespace ERP
         {
             try
             {
-                MapReady += (object sender, EventArgs args) =>
+                MapReady += async (object sender, EventArgs args) =>
                 {
                     try
                     {
@@ -136,7 +136,7 @@ namespace ERP
                             {
                                 using (var webClient = new WebClient())
                                 {
-                                    byte[] imgBytes = webClient.DownloadData(new System.Uri(surl));
+                                    byte[] imgBytes = await webClient.DownloadDataTaskAsync(new System.Uri(surl));
                                     if (imgBytes != null && imgBytes.Length > 0)
                                     {
                                         imgBitmap = Android.Graphics.BitmapFactory.DecodeByteArray(imgBytes, 0, imgBytes.Length);
