@@ -1,4 +1,4 @@
-// Company administration, theme, officers and permissions (issue 19): each screen through the device host
+// Company administration, theme, officers and permissions: each screen through the device host
 // on a signed-in device, asserting on what it shows and what the web service stand-in kept.
 using System.Linq;
 using Xunit;

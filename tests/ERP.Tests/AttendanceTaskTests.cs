@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ERP.Tests
 {
-    /// <summary>Attendance, tasks, bills and vehicle logs (issue 16): each screen through the device host.</summary>
+    /// <summary>Attendance, tasks, bills and vehicle logs: each screen through the device host.</summary>
     public class AttendanceTaskTests
     {
         static string Today => DateTime.Now.ToString("yyyy-MM-dd");

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ERP.Tests
 {
-    /// <summary>Customer entry, visits, non-visits, their searches and report; the location screens (issue 15).</summary>
+    /// <summary>Customer entry, visits, non-visits, their searches and report; the location screens.</summary>
     public class CustomerVisitTests
     {
         static string Today => System.DateTime.Now.ToString("yyyy-MM-dd");

@@ -1,4 +1,4 @@
-// The dashboards (issue 18): tracking and ordering, main, all, single and detail screens through the device
+// The dashboards: tracking and ordering, main, all, single and detail screens through the device
 // host, on the records of a day posted through the app's own web service client.
 using BO;
 using Newtonsoft.Json;

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace ERP.Tests
 {
-    /// <summary>Leave, holidays, weekends, support requests and notifications (issue 6); location tracking (issue 7).</summary>
+    /// <summary>Leave, holidays, weekends, support requests and notifications; location tracking.</summary>
     public class LeaveLocationTests
     {
         static string Admin => "{\"_id\":\"1001\",\"_nm\":\"admin\",\"_fn\":\"" + Today + "\"}";

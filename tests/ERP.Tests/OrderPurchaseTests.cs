@@ -1,4 +1,4 @@
-// Sales orders, products, collections and purchases (issue 17): each screen through the device host, on
+// Sales orders, products, collections and purchases: each screen through the device host, on
 // records posted through the app's own web service client before sign-in.
 using BO;
 using Xunit;

@@ -1,5 +1,5 @@
-// Sales targets, products, sales reports (issue 9); collections, forecasts and the customer ledger
-// (issue 10): each screen through the device host, on records posted through the app's own client.
+// Sales targets, products, sales reports; collections, forecasts and the customer ledger:
+// each screen through the device host, on records posted through the app's own client.
 using BO;
 using Xunit;
 
@@ -60,7 +60,7 @@ namespace ERP.Tests
             Assert.True(collection ? ws.Set_Collection_Target_Customer(t)._Result : ws.Set_Sales_Target(t)._Result);
         }
 
-        // ---------------------------------------------------------------- issue 9
+        // ---------------------------------------------------------------- sales targets, products, sales reports
 
         [Fact]
         public void Sales_target_menu_opens_each_of_its_screens()
@@ -297,7 +297,7 @@ namespace ERP.Tests
             Assert.Equal("%PDF", File.ReadAllText(Path.Combine(s.Dir, "sdcard", "order.pdf")));
         }
 
-        // ---------------------------------------------------------------- issue 10
+        // ---------------------------------------------------------------- collections, forecasts, customer ledger
 
         [Fact]
         public void Collection_status_lists_searches_and_filters_by_location()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace ERP.Tests
 {
-    // The start (issue 14): the launcher, registration, password change, the welcome page, every menu, the
+    // The start: the launcher, registration, password change, the welcome page, every menu, the
     // attendance send, the colour picker, and the location service and receivers in the background.
     public class StartTests
     {

@@ -1,5 +1,5 @@
-// Tours, travelling and vehicle setup (issue 8); organisation setup (issue 12); help, tutorials, company
-// information and subscription (issue 13): each screen through the device host on a signed-in device.
+// Tours, travelling and vehicle setup; organisation setup; help, tutorials, company
+// information and subscription: each screen through the device host on a signed-in device.
 using System.Linq;
 using Xunit;
 
@@ -9,7 +9,7 @@ namespace ERP.Tests
     {
         const string T = "LT_Tour_Entry_Layout_", TourYes = "MyMessageForm_PopUp_YesNo_btn_ok";
 
-        // ---- issue 8: tours, travelling, vehicle setup ----
+        // ---- tours, travelling, vehicle setup ----
 
         [Fact]
         public void Tour_entry_saves_two_plans_and_edits_one_picked_from_its_search()
@@ -115,7 +115,7 @@ namespace ERP.Tests
             Assert.Contains("radio_need RadioButton \"Need\" [x]", s.Phone.StartActivity("LT_Vehicle_Setup_Activity"));
         }
 
-        // ---- issue 12: organisation setup ----
+        // ---- organisation setup ----
 
         [Fact]
         public void Department_setup_saves_two_departments_and_deletes_one()
@@ -212,7 +212,7 @@ namespace ERP.Tests
             Assert.Equal("South", (string)s.Kept("sales_location").Single()["_Name"]);
         }
 
-        // ---- issue 13: help, tutorials, company information, subscription ----
+        // ---- help, tutorials, company information, subscription ----
 
         [Theory]
         [InlineData("LT_Compability_Check_Activity", "txt_information_message TextView \"Your mobile is fully compatible.\"", "\"Latitude : 23.8103\nLongitude : 90.4125\n")]
