@@ -187,7 +187,6 @@ namespace ERP
 
 
             ProgressDialog prodialog = new MyCommon_BLL().Get_ProgressDialog(this, "Loading...");
-            Activity dae = this;
             try
             {
                 prodialog.Show();
@@ -200,12 +199,12 @@ namespace ERP
                         {
                             try
                             {
-                                adapter_listview = new OR_Adapter_Sales_Order(dae, Resource.Layout.OR_SalesOrder_Report_Listview_Control2, order_list, 2);
+                                adapter_listview = new OR_Adapter_Sales_Order(this, Resource.Layout.OR_SalesOrder_Report_Listview_Control2, order_list, 2);
                                 lv_sales_order.Adapter = adapter_listview;
 
                                 if (order_list.Count == 0)
                                 {
-                                    new MyMessageForm().Information_Message_Toast(dae, "No record found.");
+                                    new MyMessageForm().Information_Message_Toast(this, "No record found.");
                                 }
                                 if (order_list.Count == 0)
                                 {
