@@ -227,7 +227,7 @@ namespace ERP
                 }
                 else if (_option == MyEnum.LT_Activity_Options.leave_report.ToString())
                 {
-                    list_report_type = new MyCommon_BLL().LT_Get_Report_Info("12");
+                    list_report_type = new MyCommon_BLL().LT_Get_Report_Info("13");
                 }
                
                 new LT_Load_Spinner().Load_Report_Information(this, spinner_rpt_type, list_report_type);

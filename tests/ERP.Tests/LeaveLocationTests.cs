@@ -104,6 +104,15 @@ namespace ERP.Tests
             Assert.Equal(new[] { "Family visit", "Medical" }, kept.Select(l => (string)l["_reason"]));
             Assert.Equal("2026-12-11, 2026-12-12", (string)kept[0]["_date_str"]);
             Assert.Equal("Pending", (string)kept[1]["_status"]);
+
+            s.Phone.StartActivity("LT_Attendance_Report_Activity", "option=leave_report");
+            s.Phone.Click("tv_fr_date");
+            s.Phone.Date("2026-12-01");
+            s.Phone.Click("tv_to_date");
+            s.Phone.Date("2026-12-31");
+            string text = Session.Opened(s.Phone.Click("btn_attendance_report"));
+            Assert.StartsWith("Lt_Leave_Details", text);
+            Assert.Contains("_reason=Medical", text);
         }
 
         [Fact]
