@@ -106,14 +106,27 @@ namespace ERP
                     o = Get_User_Object();
                     o._op = 3;// modification
 
-                    if (new LT_WebService_Access().Set_Lt_User_UserWise_Permission(o)._Result)
+                    new Thread(() =>
                     {
-                        new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
-                    }
-                    else
-                    {
-                        new MyMessageForm().Failure_Message(this, "Failure.");
-                    }
+                        bool _saved = false;
+                        try
+                        {
+                            _saved = o._xml_str != null && new LT_WebService_Access().Set_Lt_User_UserWise_Permission(o)._Result;
+                        }
+                        catch { }
+
+                        RunOnUiThread(() =>
+                        {
+                            if (_saved)
+                            {
+                                new MyMessageForm().Succesfull_Message(this, "Information Saved Successfully.");
+                            }
+                            else
+                            {
+                                new MyMessageForm().Failure_Message(this, "Failure.");
+                            }
+                        });
+                    }).Start();
                 });
                 mydialog.FindViewById<Button>(Resource.Id.btn_no).Click += ((s, arg) => { mydialog.Dismiss(); });
             }
