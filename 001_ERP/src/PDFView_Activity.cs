@@ -43,10 +43,15 @@ namespace ERP
 
                 file.SetReadable(true);
                 var uri = Android.Net.Uri.FromFile(file);
+                // Change For Android 7.0
+                if ((int)Android.OS.Build.VERSION.SdkInt >= 24)
+                {
+                    uri = AndroidX.Core.Content.FileProvider.GetUriForFile(this, PackageName + ".provider", file);
+                }
 
                 Intent intentView = new Intent(Intent.ActionView);
                 intentView.SetDataAndType(uri, "application/pdf");
-                intentView.SetFlags(ActivityFlags.NewTask | ActivityFlags.NewDocument);
+                intentView.SetFlags(ActivityFlags.NewTask | ActivityFlags.NewDocument | ActivityFlags.GrantReadUriPermission);
 
                 this.StartActivity(intentView);
 
