@@ -108,12 +108,7 @@ namespace ERP
 
                     new Thread(() =>
                     {
-                        bool _saved = false;
-                        try
-                        {
-                            _saved = o._xml_str != null && new LT_WebService_Access().Set_Lt_User_UserWise_Permission(o)._Result;
-                        }
-                        catch { }
+                        bool _saved = o._xml_str != null && new LT_WebService_Access().Set_Lt_User_UserWise_Permission(o)._Result;
 
                         RunOnUiThread(() =>
                         {
